@@ -525,7 +525,7 @@ public class CharactersFeuerwehrTalk : MonoBehaviour
 			return;
 		
 		// only if player is in interior or at the ladder
-		if((GameGlobals.player_mode != GameGlobals.PLAYER_MODE.INNEN) && 
+		if((GameGlobals.player_mode != GameGlobals.PLAYER_MODE.LAUFEN) && 
 		   (GameGlobals.player_mode != GameGlobals.PLAYER_MODE.AUF_LEITER) && 
 		   (GameGlobals.player_mode != GameGlobals.PLAYER_MODE.IM_KORB))
 			return;
@@ -582,7 +582,7 @@ public class CharactersFeuerwehrTalk : MonoBehaviour
 
 		}			
 		// check Zimmerbrand
-		if(alarmControl.einsatztyp == AlarmControl.EINSATZTYP.ZIMMERBRAND)
+		if(alarmControl.einsatztyp == AlarmControl.EINSATZTYP.BRANDEINSATZ)
 		{
 			playerInDangerZone = checkPlayerDangerZone(10);
 			

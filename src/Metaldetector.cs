@@ -38,10 +38,10 @@ public class MetalDetector : MonoBehaviour {
 			this.gameObject.transform.renderer.materials[0].color = colorOff;
 			alarmLight.light.enabled = false;
 		}
-		if ((GameGlobals.player_mode != GameGlobals.PLAYER_MODE.FUSS) && (GameGlobals.player_mode != GameGlobals.PLAYER_MODE.ROBOTER)) return;
+		if ((GameGlobals.player_mode != GameGlobals.PLAYER_MODE.LAUFEN) && (GameGlobals.player_mode != GameGlobals.PLAYER_MODE.ROBOTER)) return;
 		if (mode == 0) {
 			Vector3 spielerpos;
-			if (GameGlobals.player_mode == GameGlobals.PLAYER_MODE.FUSS) {
+			if (GameGlobals.player_mode == GameGlobals.PLAYER_MODE.LAUFEN) {
 				spielerpos = player.transform.position;
 			} else {
 				spielerpos = roboter.transform.position;

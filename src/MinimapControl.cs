@@ -277,7 +277,7 @@ public class MinimapControl : MonoBehaviour {
 		icon_rollfeld_32R.transform.localEulerAngles = new Vector3(0, mainCamera.transform.localEulerAngles.y + 180, 0);
 		icon_rollfeld_32R.transform.localScale = new Vector3(icon_size*1.5f, icon_size*1.5f, icon_size*1.5f);		
 		
-		if (( GameGlobals.alarmState != GameGlobals.AlarmState.NO_ALARM ) && ( GameGlobals.alarmState != GameGlobals.AlarmState.ALARM_WAIT_FOR_EVENT ) && ( GameGlobals.alarmState != GameGlobals.AlarmState.ALARM_BEENDET )) {	
+		if (( GameGlobals.alarmState != GameGlobals.AlarmState.KEIN_ALARM ) && ( GameGlobals.alarmState != GameGlobals.AlarmState.ALARM_WAIT_FOR_EVENT ) && ( GameGlobals.alarmState != GameGlobals.AlarmState.ALARM_BEENDET )) {	
 			icon_einsatzort.transform.localPosition = new Vector3(GameGlobals.einsatzPositionInSzene.x,0.5f,GameGlobals.einsatzPositionInSzene.z);
 			float tintColor = Mathf.Sin(fade_counter);
 			Color newTintColor = new Color(1.0f, 1.0f, 1.0f, tintColor);

@@ -407,7 +407,7 @@ public class MainMenu : MonoBehaviour
         else
         {
             // Game normal or was it quit manually?
-            if (GameGlobals.ingameExitCondition == GameGlobals.INGAME_EXIT_CONDITION.DEFAULT ||
+            if (GameGlobals.ingameExitCondition == GameGlobals.INGAME_EXIT_CONDITION.NONE ||
                 GameGlobals.ingameExitCondition == GameGlobals.INGAME_EXIT_CONDITION.MANUAL_EXIT)
             {
                 // Reset these helper globals

@@ -85,8 +85,8 @@ public class Sport : MonoBehaviour {
 	
 	void Update () {
 		if (sportMode == 0) {
-			if (GameGlobals.alarmState != GameGlobals.AlarmState.ALARM_NONE && GameGlobals.alarmState != GameGlobals.AlarmState.ALARM_WAIT_FOR_EVENT) return;
-			if (GameGlobals.playerHoldsObject != GameGlobals.HoldsObject.NONE) return;
+			if (GameGlobals.alarmState != GameGlobals.AlarmState.KEIN_ALARM && GameGlobals.alarmState != GameGlobals.AlarmState.ALARM_WAIT_FOR_EVENT) return;
+			if (GameGlobals.playerHoldsObject != GameGlobals.PLAYER_OBJECT.NICHTS) return;
 			if (GameGlobals.main_game_state == GameGlobals.MAIN_GAME_STATE.TUTORIAL_MAIN) return;
 			
 			if (Distance(player.transform.position, laufband1CameraRefPos.transform.position, 1.3f)) {
@@ -245,7 +245,7 @@ public class Sport : MonoBehaviour {
 			
 			
 			hudDisplay.progressValue += Time.deltaTime * 0.2f;
-			if (hudDisplay.progressValue >= 1.0f | (GameGlobals.alarmState != GameGlobals.AlarmState.ALARM_NONE && GameGlobals.alarmState != GameGlobals.AlarmState.ALARM_WAIT_FOR_EVENT)) {
+			if (hudDisplay.progressValue >= 1.0f | (GameGlobals.alarmState != GameGlobals.AlarmState.KEIN_ALARM && GameGlobals.alarmState != GameGlobals.AlarmState.ALARM_WAIT_FOR_EVENT)) {
 				hudDisplay.progressValue = 1.0f;
 				hudDisplay.showProgressBar = false;
 				
@@ -289,7 +289,7 @@ public class Sport : MonoBehaviour {
 			
 			
 			hudDisplay.progressValue += Time.deltaTime * 0.05f;
-			if (hudDisplay.progressValue >= 1.0f | (GameGlobals.alarmState != GameGlobals.AlarmState.ALARM_NONE && GameGlobals.alarmState != GameGlobals.AlarmState.ALARM_WAIT_FOR_EVENT)) {
+			if (hudDisplay.progressValue >= 1.0f | (GameGlobals.alarmState != GameGlobals.AlarmState.KEIN_ALARM && GameGlobals.alarmState != GameGlobals.AlarmState.ALARM_WAIT_FOR_EVENT)) {
 				hudDisplay.progressValue = 1.0f;
 				hudDisplay.showProgressBar = false;
 				

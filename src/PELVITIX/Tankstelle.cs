@@ -125,7 +125,7 @@ public class Tankstelle : MonoBehaviour {
 		{
 			if (Distance(GameGlobals.player_fahrzeug_list[GameGlobals.player_vehicle].transform.position, this.gameObject.transform.position, 8.0f)) {
 				if (Distance(player.transform.position, this.gameObject.transform.position, 2.5f) &&
-					GameGlobals.player_mode == GameGlobals.PLAYER_MODE.PLAYER) {
+					GameGlobals.player_mode == GameGlobals.PLAYER_MODE.LAUFEN) {
 					
 					if (Input.GetKey(KeyCode.E) && GameGlobals.fahrzeugTankstand[GameGlobals.player_vehicle] < GameGlobals.fahrzeugTankstandMax[GameGlobals.player_vehicle])
 					{
@@ -232,14 +232,14 @@ public class Tankstelle : MonoBehaviour {
 			}
 		} else {
 			// Fahrzeug kann nicht beim Mond bzw. in der Kartoffel betankt werden
-			if (GameGlobals.player_vehicle == (int)GameGlobals.VEHICLES.BOMBER) return;
-			if (GameGlobals.player_vehicle == (int)GameGlobals.VEHICLES.CANNONSHIP) return;
-			if (GameGlobals.player_vehicle == (int)GameGlobals.VEHICLES.BLACKMAMBA) return;
-			if (GameGlobals.player_vehicle == (int)GameGlobals.VEHICLES.PIKO) return;
+			if (GameGlobals.player_vehicle == GameGlobals.F01_ELF) return;
+			if (GameGlobals.player_vehicle == GameGlobals.F02_NAW) return;
+			if (GameGlobals.player_vehicle == GameGlobals.F03_RTW) return;
+			if (GameGlobals.player_vehicle == GameGlobals.F09_DREHLEITER) return;
 			
 			if (Distance(GameGlobals.player_fahrzeug_list[GameGlobals.player_vehicle].transform.position, this.gameObject.transform.position, 8.0f)) {
 				if (Distance(player.transform.position, this.gameObject.transform.position, 2.5f) &&
-					GameGlobals.player_mode == GameGlobals.PLAYER_MODE.PLAYER) {
+					GameGlobals.player_mode == GameGlobals.PLAYER_MODE.LAUFEN) {
 					
 					if (Input.GetKey(KeyCode.E) && GameGlobals.wasserfuellstand[GameGlobals.player_vehicle] < GameGlobals.wasserfuellstandMax[GameGlobals.player_vehicle])
 					{

@@ -630,7 +630,7 @@ public class AICharacterEinsatz : AICharacter
       case State.Follow_RetryCalcPath:
         {
           // no player check here, so setting state to idle later works
-          if (GameGlobals.player_mode != GameGlobals.PLAYER_MODE.GEBEN)
+          if (GameGlobals.player_mode != GameGlobals.PLAYER_MODE.LAUFEN)
           {
             m_state = State.Follow_Init;
           }
@@ -707,7 +707,7 @@ public class AICharacterEinsatz : AICharacter
         
       case State.Medic_Init:
         {
-          if (GameGlobals.player_mode == GameGlobals.PLAYER_MODE.GEBEN)
+          if (GameGlobals.player_mode == GameGlobals.PLAYER_MODE.LAUFEN)
           {
             if (GameGlobals.playerHoldsObject == GameGlobals.PLAYER_OBJECT.PERSON
                 || saniTestFlag == true)

@@ -164,7 +164,7 @@ public class MissionBergung : MonoBehaviour
     {
         m_sanitaeterSpawned = false;
         
-        if (GameGlobals.player_vehicle == GameGlobals.Fahrzeug.FLORIAN_52)
+        if (GameGlobals.player_vehicle == GameGlobals.F09_DREHLEITER)
         {
             m_opfer = opfer;
             //random zwischen dach (8 Positionen/Objekte) und Haus (5 Positionen)
@@ -196,7 +196,7 @@ public class MissionBergung : MonoBehaviour
                 m_opfer.SetActiveRecursively(true);
             }
         }
-        if(GameGlobals.player_vehicle != GameGlobals.Fahrzeug.FLORIAN_52)
+        if(GameGlobals.player_vehicle != GameGlobals.F09_DREHLEITER)
         {
             m_opfer = opferLiegend;
             //random zwischen Hangar (5 Positionen/Objekte)
@@ -256,7 +256,7 @@ public class MissionBergung : MonoBehaviour
                     }
 
                     //überprüfe Abstand zum Opfer
-                    if (GameGlobals.player_vehicle == GameGlobals.Fahrzeug.FLORIAN_52)
+                    if (GameGlobals.player_vehicle == GameGlobals.F09_DREHLEITER)
                     {// bei DLK in Relation zum Opfer zuerst den Spieler in die Mitte des Objektes setzen, dann nix mehr aendern, sonst kann man nicht mit der DLK hinkommen 
                         if (CheckDistanceToCharacterDLK(m_opfer))
                         {
@@ -337,7 +337,7 @@ public class MissionBergung : MonoBehaviour
 
             case State.Abfahrt:
                 {
-                    if (GameGlobals.alarmState == GameGlobals.AlarmState.AUFHEBEN)
+                    if (GameGlobals.alarmState == GameGlobals.AlarmState.KEIN_ALARM)
                     {
                         m_sanitaeter.SetActiveRecursively(false);
                         state = State.Inactive;

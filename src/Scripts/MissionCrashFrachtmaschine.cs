@@ -107,7 +107,7 @@ public class MissionCrashFrachtmaschine : MonoBehaviour {
         GameGlobals.einsatzPositionInSzene = locationPos[einsatzLocation];
 
         //blocken von Bahnen je nach location
-        if (rollfeldToBlock[einsatzLocation] == EinsatzRollfeldBlock.Rollfeld.NICHTS)
+        if (rollfeldToBlock[einsatzLocation] == EinsatzRollfeldBlock.Rollfeld.ROLLFELD_NONE)
         {
             missionMode = 2;
         }

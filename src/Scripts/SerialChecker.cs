@@ -102,7 +102,7 @@ public class SerialChecker : MonoBehaviour
                     Debug.Log("Server response code: " + m_serverResponse.ToString());
 
                     // Check server response code
-                    if (m_serverResponse == SerialServerResponse.Ok)
+                    if (m_serverResponse == SerialServerResponse.OK)
                     {
                         // Valid serial, put into player prefs
                         PlayerPrefs.SetString(PREF_SERIAL_KEY, strSerial);

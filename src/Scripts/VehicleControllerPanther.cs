@@ -694,7 +694,7 @@ public class VehicleControllerPanther : VehicleController {
 		rollklappenControll();
 		
 		// Interaction mit Rollklappen
-		if((GameGlobals.player_mode == GameGlobals.PLAYER_MODE.NICHTS) && (GameGlobals.playerInteractionEnabled == true)){
+		if((GameGlobals.player_mode == GameGlobals.PLAYER_MODE.LAUFEN) && (GameGlobals.playerInteractionEnabled == true)){
 			
 			if(Distance(position_klappe_links.transform.position, player.transform.position, 1.5f) && ((klappeLinksMode == 0)||(klappeLinksMode == 2))){
 				if(Input.GetKeyDown(KeyCode.E)) {

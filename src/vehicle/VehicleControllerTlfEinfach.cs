@@ -321,7 +321,7 @@ public class VehicleControllerTlfEinfach: VehicleController
 
 
 
-        if (GameGlobals.player_mode == GameGlobals.PLAYER_MODE.FOOT && GameGlobals.playerInteractionEnabled) //wichtig!
+        if (GameGlobals.player_mode == GameGlobals.PLAYER_MODE.LAUFEN && GameGlobals.playerInteractionEnabled) //wichtig!
 		{
 			if(Distance(position_klappe_links.transform.position, player.transform.position, 1.5f))
 			{

@@ -305,7 +305,7 @@ public class VehicleAIControllerWechsellader : VehicleAIController {
 		if(mode==2){//Container heruntergelassen- Player kann manipulieren wenn innerhalb Einsatzgebiet
 			
 			
-			if ( GameGlobals.player_mode==GameGlobals.PLAYER_MODE.FOOT &&  GameGlobals.playerInteractionEnabled && containerUnten){//WL1 hinten Sicht: links-rechts vertauscht
+			if ( GameGlobals.player_mode==GameGlobals.PLAYER_MODE.LAUFEN &&  GameGlobals.playerInteractionEnabled && containerUnten){//WL1 hinten Sicht: links-rechts vertauscht
 				if((Distance(position_klappe_links.transform.position,player.transform.position,1.5f)  | (Distance(position_klappe_rechts.transform.position,player.transform.position,1.5f)) ) && (rollklappenMode==0 | rollklappenMode==2)){
 					if(Input.GetKeyDown(KeyCode.E)){
 						if(rollklappenOffen){rollklappenStartCloseAnim=true;}else{rollklappenStartOpenAnim=true;}	

@@ -205,7 +205,7 @@ public class AlarmControl : MonoBehaviour
 			{
 				GameGlobals.alarmEinsatzort = GameGlobals.einsatzorte[10];
 			}
-			if (unfallort == GameGlobals.UNFALLORT.AUSSERHALB)
+			if (unfallort == GameGlobals.UNFALLORT.ROLLFELD_06)
 			{
 				GameGlobals.alarmEinsatzort = GameGlobals.einsatzorte[11];
 			}						
@@ -233,7 +233,7 @@ public class AlarmControl : MonoBehaviour
 			{
 				GameGlobals.alarmEinsatzort = GameGlobals.einsatzorte[4];
 			}
-			if (unfallort == GameGlobals.UNFALLORT.AUSSERHALB)
+			if (unfallort == GameGlobals.UNFALLORT.ROLLFELD_06)
 			{
 				GameGlobals.alarmEinsatzort = GameGlobals.einsatzorte[5];
 			}

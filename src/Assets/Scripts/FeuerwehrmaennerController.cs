@@ -159,7 +159,7 @@ public class FeuerwehrmaennerController : MonoBehaviour
 
     void CheckAlarm()
     {
-        if (fakeAlarm == true && GameGlobals.alarmState == GameGlobals.AlarmState.ALARM_IDLE)
+        if (fakeAlarm == true && GameGlobals.alarmState == GameGlobals.AlarmState.KEIN_ALARM)
         {
             GameGlobals.alarmState = GameGlobals.AlarmState.ALARM_AUSRUECKEN;
         }

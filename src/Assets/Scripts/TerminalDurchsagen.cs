@@ -66,7 +66,7 @@ public class TerminalDurchsagen: MonoBehaviour {
 			timer -= Time.deltaTime;
 			if (timer <= 0f) {
 				AudioClip ac = durchsagenAudioClips[Random.Range(0, 25)];
-				if(GameGlobals.alarmState != GameGlobals.AlarmState.NONE) {
+				if(GameGlobals.alarmState != GameGlobals.AlarmState.KEIN_ALARM) {
 					ac = durchsagenAudioClips[25];
 				}
 				int count = 0;

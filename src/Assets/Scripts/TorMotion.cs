@@ -199,7 +199,7 @@ public class TorMotion: MonoBehaviour
 			}
 			if (dist < 4.0f) {
 				if (tor_status[i] == TOR_CLOSED) {
-					if ((Input.GetKeyDown(KeyCode.E)) && ((int)GameGlobals.player_mode == (int)GameGlobals.PlayerMode.MODE_DEFAULT)) {
+					if ((Input.GetKeyDown(KeyCode.E)) && ((int)GameGlobals.player_mode == (int)GameGlobals.PLAYER_MODE.LAUFEN)) {
 						tor_status[i] = TOR_OPENING;
 						tor_anim[i].Play("open");
 
@@ -222,7 +222,7 @@ public class TorMotion: MonoBehaviour
 						}
 					}
 					if (!positionFound) {
-						if ((Input.GetKeyDown(KeyCode.E)) && ((int)GameGlobals.player_mode == (int)GameGlobals.PlayerMode.MODE_DEFAULT)) {
+						if ((Input.GetKeyDown(KeyCode.E)) && ((int)GameGlobals.player_mode == (int)GameGlobals.PLAYER_MODE.LAUFEN)) {
 							tor_status[i] = TOR_CLOSING;
 							tor_anim[i].Play("close");
 
@@ -252,7 +252,7 @@ public class TorMotion: MonoBehaviour
 			}
 		}
 		
-		if ((int)GameGlobals.player_mode == (int)GameGlobals.PlayerMode.MODE_DEFAULT) {
+		if ((int)GameGlobals.player_mode == (int)GameGlobals.PLAYER_MODE.LAUFEN) {
 			if (showMessageOeffnen == true) {
 				hudDisplay.interactionRolltorOeffnen = true;
 			}

@@ -115,7 +115,7 @@ public class VehicleControllerELF : VehicleController {
 		if(GameGlobals.player_mode == GameGlobals.PLAYER_MODE.LAUFEN && GameGlobals.playerInteractionEnabled){
 			if(Distance(player.transform.position, position_kofferraum.transform.position, 2f)) {
 				if(Input.GetKeyDown(KeyCode.F) == true && !hudDisplay.showMessageBoxAlarmbefehl && !hudDisplay.showMessageBoxWaitKey) {
-					if(GameGlobals.playerHoldsObject == GameGlobals.PLAYER_OBJECT.NOTHING) {
+					if(GameGlobals.playerHoldsObject == GameGlobals.PLAYER_OBJECT.NICHTS) {
 						hudArmsObjects.putObjectsBackPlaySound();
 						GameGlobals.playerHoldsObject = GameGlobals.PLAYER_OBJECT.FEUERLOESCHER;
 						hudDisplay.loeschmittelanzeigeActive = true;

@@ -302,7 +302,7 @@ public class VehicleControllerEMF : VehicleController {
 				}
 				if(hecktuereOffen == true  && !hudDisplay.showMessageBoxAlarmbefehl && !hudDisplay.showMessageBoxWaitKey){ 
 					if(Input.GetKeyDown(KeyCode.F) == true) {
-						if(GameGlobals.playerHoldsObject == GameGlobals.PLAYER_OBJECT.NOTHING) {
+						if(GameGlobals.playerHoldsObject == GameGlobals.PLAYER_OBJECT.NICHTS) {
 							hudArmsObjects.putObjectsBackPlaySound();
 							GameGlobals.playerHoldsObject = GameGlobals.PLAYER_OBJECT.FEUERLOESCHER;
 							hudDisplay.loeschmittelanzeigeActive = true;
@@ -318,7 +318,7 @@ public class VehicleControllerEMF : VehicleController {
 					}
 					
 					if(Input.GetKeyDown(KeyCode.G) == true) {
-						if(GameGlobals.playerHoldsObject == GameGlobals.PLAYER_OBJECT.NOTHING) {
+						if(GameGlobals.playerHoldsObject == GameGlobals.PLAYER_OBJECT.NICHTS) {
 							hudArmsObjects.putObjectsBackPlaySound();
 							GameGlobals.playerHoldsObject = GameGlobals.PLAYER_OBJECT.GEIGERZAEHLER;
 						} else {

@@ -470,7 +470,7 @@ public class VehicleControllerTlfFrontwerfer : VehicleController
 		rollklappenControll();
 		
 		
-		if(GameGlobals.player_mode == GameGlobals.PLAYER_MODE.NONE){
+		if(GameGlobals.player_mode == GameGlobals.PLAYER_MODE.LAUFEN){
 			
 			if(GameGlobals.playerInteractionEnabled == true){
 				// Rollklappe links

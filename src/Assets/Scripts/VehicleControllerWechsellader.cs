@@ -390,7 +390,7 @@ public class VehicleControllerWechsellader : VehicleController
         this.soundcontroll();
 
         // player IS watching the screen and doing actions
-        if (GameGlobals.player_mode == GameGlobals.PLAYER_MODE.INTERAKTION && GameGlobals.playerInteractionEnabled)
+        if (GameGlobals.player_mode == GameGlobals.PLAYER_MODE.LAUFEN && GameGlobals.playerInteractionEnabled)
         {
             if (containerUnten)
             {

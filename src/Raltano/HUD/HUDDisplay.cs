@@ -1188,7 +1188,7 @@ public class HUDDisplay : UnityEngine.MonoBehaviour
 		{
 			this.roboterButtons();
 		}
-		else if (GameGlobals.player_mode == GameGlobals.PLAYER_MODE.AUSSERHALB)
+		else if (GameGlobals.player_mode == GameGlobals.PLAYER_MODE.LAUFEN)
 		{
 			this.interactionButtons();
 		}
@@ -1522,7 +1522,7 @@ public class HUDDisplay : UnityEngine.MonoBehaviour
 			}), guistyle2);
 			GUI.EndGroup();
 		}
-		if (GameGlobals.main_game_state == GameGlobals.MAIN_GAME_STATE.INIT)
+		if (GameGlobals.main_game_state == GameGlobals.MAIN_GAME_STATE.INIT_NEW_DAY)
 		{
 			return;
 		}

@@ -23,13 +23,13 @@ public class Absperrhut : MonoBehaviour {
 	// Update is called once per frame
 	void Update ()
 	{
-		if(GameGlobals.player_mode != GameGlobals.PLAYER_MODE.HEAD)
+		if(GameGlobals.player_mode != GameGlobals.PLAYER_MODE.LAUFEN)
 		{
 			return ;
 		}
 		
 		if(Distance(this.gameObject.transform.position, player.transform.position, 1.5f)
-			&& GameGlobals.playerHoldsObject == GameGlobals.PLAYER_OBJECT.NOTHING)
+			&& GameGlobals.playerHoldsObject == GameGlobals.PLAYER_OBJECT.NICHTS)
 		{
 			if(Input.GetKeyDown(KeyCode.H))
 			{

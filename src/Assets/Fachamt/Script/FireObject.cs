@@ -1,14 +1,5 @@
 using UnityEngine;
 using System;
-using JsonFx.IO;
-using JsonFx.Json;
-using JsonFx;
-using JsonFx.Model;
-using JsonFx.Serialization;
-using JsonFx.Serialization.Resolvers;
-using JsonFx.Json.Resolvers;
-using JsonFx.Serialization.Providers;
-using JsonFx.Json.Serialization;
 
 
 public class FireObject : MonoBehaviour {

@@ -775,7 +775,7 @@ public class FireWaterSystem : MonoBehaviour
 
 	public void createSmokePlane(FireObject.FIRE_TYP_SIZE sizeTyp, float size, Vector3 pos)
 	{
-		if(sizeTyp == FireObject.FIRE_TYP_SIZE.TINY)
+		if(sizeTyp == FireObject.FIRE_TYP_SIZE.VERY_SMALL)
 		{
 			for(int i=0; i<MAX_SMOKE_PLANES; i++)
 			{			

@@ -66,7 +66,7 @@ public class Training : MonoBehaviour
 
 		DisablePlayer();
 		
-		if( GameGlobals.playerHoldsObject != ToolType.NONE )
+		if( GameGlobals.playerHoldsObject != GameGlobals.PLAYER_OBJECT.NICHTS )
 		{			
 			// has player not free hands						
 			m_state = Training.State.HaendeNichtFrei;

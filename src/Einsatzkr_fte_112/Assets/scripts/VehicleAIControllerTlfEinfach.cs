@@ -164,7 +164,7 @@ public class VehicleAIControllerTlfEinfach : VehicleAIController {
 			return;	
 		}
 		
-		if((GameGlobals.player_mode == GameGlobals.PLAYER_MODE.FOOT) && (GameGlobals.playerInteractionEnabled == true)) {
+		if((GameGlobals.player_mode == GameGlobals.PLAYER_MODE.LAUFEN) && (GameGlobals.playerInteractionEnabled == true)) {
 			
 			if(Distance(position_klappe_links.transform.position, player.transform.position, 1.5f) == true) {
 				

@@ -174,7 +174,7 @@ public class VehicleAIControllerDrehleiter : VehicleAIController {
 			return;
 		}
 
-		if(GameGlobals.player_mode == GameGlobals.PLAYER_MODE.FPS) { if(GameGlobals.playerInteractionEnabled == true) {
+		if(GameGlobals.player_mode == GameGlobals.PLAYER_MODE.LAUFEN) { if(GameGlobals.playerInteractionEnabled == true) {
 
 			if(Distance(position_klappe_links_schlauch.transform.position, player.transform.position, 1.0f) | Distance(position_klappe_links_absperrhut.transform.position, player.transform.position, 1.0f))
 			{

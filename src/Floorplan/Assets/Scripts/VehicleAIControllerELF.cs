@@ -43,7 +43,7 @@ public class VehicleAIControllerELF : VehicleAIController {
 			return;
 		}
 
-		if(GameGlobals.player_mode == GameGlobals.PLAYER_MODE.FPS) { if(GameGlobals.playerInteractionEnabled == true) {
+		if(GameGlobals.player_mode == GameGlobals.PLAYER_MODE.LAUFEN) { if(GameGlobals.playerInteractionEnabled == true) {
 
 			if(Distance(player.transform.position, position_kofferraum.transform.position, 2.0f)) {
 				if(Input.GetKeyDown(KeyCode.F) && hudDisplay.showMessageBoxAlarmbefehl == false && hudDisplay.showMessageBoxWaitKey == false) {

@@ -382,9 +382,9 @@ public class VehicleController : MonoBehaviour {
 		
 		setSoundVolumes();
 		
-		if(GameGlobals.player_mode == GameGlobals.PLAYER_MODE.NORMAL && GameGlobals.playerInteractionEnabled)
+		if(GameGlobals.player_mode == GameGlobals.PLAYER_MODE.LAUFEN && GameGlobals.playerInteractionEnabled)
 		{
-			if(GameGlobals.playerHoldsObject == GameGlobals.PLAYER_OBJECT.NONE)
+			if(GameGlobals.playerHoldsObject == GameGlobals.PLAYER_OBJECT.NICHTS)
 			{
 				if(Distance(player.transform.position, enterPosition1.transform.position, 1.0f) || 
 		   		   Distance(player.transform.position, enterPosition2.transform.position, 1.0f))
@@ -619,7 +619,7 @@ public class VehicleController : MonoBehaviour {
 		{
 			if(!Distance(gameObject.transform.position, new Vector3(222.0f, 0.0f, 90.0f), 90.0f))
 			{
-				if(GameGlobals.alarmState == GameGlobals.ALARM_STATE.NEUTRAL)
+				if(GameGlobals.alarmState == GameGlobals.AlarmState.KEIN_ALARM)
 				{
 					GameObject vocal;
 					vocal = (GameObject) Instantiate(sfxVocal);
@@ -634,7 +634,7 @@ public class VehicleController : MonoBehaviour {
 		{
 			if(Distance(gameObject.transform.position, new Vector3(222.0f, 0.0f, 90.0f), 50.0f))
 			{
-				if(GameGlobals.alarmState == GameGlobals.ALARM_STATE.NEUTRAL)
+				if(GameGlobals.alarmState == GameGlobals.AlarmState.KEIN_ALARM)
 				{
 					GameObject vocal;
 					vocal = (GameObject) Instantiate(sfxVocal);

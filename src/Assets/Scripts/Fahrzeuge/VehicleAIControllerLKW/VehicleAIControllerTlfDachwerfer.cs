@@ -558,7 +558,7 @@ public class VehicleAIControllerTlfDachwerfer : VehicleAIController
         partSystemWerfer.enableEmission = dachwerfer_active;
 
         //Player wenn im Fahrzeug
-        if (GameGlobals.player_mode == GameGlobals.PLAYER_MODE.IM_FAHRZEUG && GameGlobals.playerInteractionEnabled)
+        if (GameGlobals.player_mode == GameGlobals.PLAYER_MODE.LAUFEN && GameGlobals.playerInteractionEnabled)
         {
             //Rollklappen
             if (Distance(position_klappe_links.transform.position, player.transform.position, 1.5f))

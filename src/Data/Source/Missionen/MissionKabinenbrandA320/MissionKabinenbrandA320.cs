@@ -91,7 +91,7 @@ public class MissionKabinenbrandA320 : MonoBehaviour {
 		GameGlobals.einsatzPositionInSzene = locationPos[einsatzLocation];
 		
 		//Busy-Wait-Modus wenn Rollfeld geblockt ist
-		if (rollfeldToBlock[einsatzLocation] == EinsatzRollfeldBlock.Rollfeld.NICHTS) {
+		if (rollfeldToBlock[einsatzLocation] == EinsatzRollfeldBlock.Rollfeld.ROLLFELD_NONE) {
 			missionMode = 2;
 		} else if (rollfeldToBlock[einsatzLocation] == EinsatzRollfeldBlock.Rollfeld.ROLLFELD_06_24) {
 			GameGlobals.sperreLandbahn06_24 = true;

@@ -791,7 +791,7 @@ public class VehicleControllerPanther7 : VehicleController {
 		rollklappenControll();
 		
 		
-		if(GameGlobals.player_mode == GameGlobals.PLAYER_MODE.ZU_FUSS && GameGlobals.playerInteractionEnabled == true) {
+		if(GameGlobals.player_mode == GameGlobals.PLAYER_MODE.LAUFEN && GameGlobals.playerInteractionEnabled == true) {
 			
 			/// INTERAKTIONEN 
 			/// -----------------------------------------------------------------------------------------
