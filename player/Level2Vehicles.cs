@@ -1,5 +1,5 @@
 // Level 2, the vehicles: the eleven fire-brigade vehicles under "Fahrzeuge_Spieler" (player and AI controllers, lights, sensors,
-// the parts their scripts look up), the garage exits of the AI drivers, the cars' dirt maps, the station's beacons and floodlights and a parked car.
+// the parts their scripts look up), the garage exits of the AI drivers, the station's beacons and floodlights and a parked car.
 using System;
 using UnityEngine;
 using Typ = FahrzeugBeleuchtung.Fahrzeugtyp;
@@ -35,10 +35,6 @@ static partial class Levels
 
 	static void Vehicles()
 	{
-		Sounds("vocal blinker taste wasserwerfer_gross wasserwerfer_klein wasserwerfer_monitor wasserwerfer_nadel pumpeStart pumpeRun pumpeStop martinshornKlein martinshornGross " +
-			"motorPkwStart motorPkwRun motorPkwStop motorLkwStart motorLkwRun motorLkwStop motorTransporterStart motorTransporterRun motorTransporterStop " +
-			"motorPantherStart motorPantherRun motorPantherStop van_door_close van_shiftdoor_open van_shiftdoor_close");
-
 		Vehicle(0, "Florian1_Einsatzleitung", typeof(VehicleControllerELF), typeof(VehicleAIControllerELF), Typ.ELF, 4.2f,
 			Cockpit + Wheels4 + "body_main/cockpit/cockpit_shadow_cast! body_main/cockpit/motorhaube! body_main/cockpit/temperaturanzeige/nadel position_kofferraum dirt_map_collision_mesh# camera_action_pos");
 		Vehicle(1, "Florian2_Notarztwagen", null, typeof(VehicleAIControllerNaw), Typ.NAW, 4.5f, "");
@@ -89,21 +85,6 @@ static partial class Levels
 		Scene.Add<BoxCollider>(FZ + "DrehleiterColmesh/colmesh_leiter").size = new Vector3(1.2f, 0.6f, 12f);
 		Scene.Add<BoxCollider>(FZ + "DrehleiterColmesh/colmesh_leiterende").size = new Vector3(1.5f, 1.2f, 1.5f);
 		Scene.Obj(FZ + "ABC_Roboter");
-
-		// The dirt: a 512x512 blend map per drivable vehicle (NAW and RTW have none), the ground's dirtiness, the brushes.
-		var dirt = Scene.Add<CarDirtManager>("Main");
-		if (dirt.dirtBlendMaps == null || dirt.dirtBlendMaps.Length < 11)
-		{
-			dirt.dirtBlendMaps = new Texture2D[11];
-			foreach (int i in new[] { 0, 3, 4, 5, 6, 7, 8, 9, 10 }) dirt.dirtBlendMaps[i] = Texture2D.Blank("dirt_blendmap_" + i, 512, 512, new Color(1f, 1f, 1f, 0f));
-		}
-		if (dirt.undergroundMap == null) dirt.undergroundMap = Texture2D.Blank("underground_map", 1024, 1024, new Color(0.4f, 0.3f, 0.2f, 0.6f));
-		if (dirt.dirtBrushes == null || dirt.dirtBrushes.Length < 4)
-		{
-			dirt.dirtBrushes = new Texture2D[4];
-			for (int i = 0; i < 4; i++) dirt.dirtBrushes[i] = Texture2D.Blank("dirt_brush_" + i, 32, 32, new Color(0.4f, 0.3f, 0.2f, 0.25f * (i + 1)));
-		}
-		if (dirt.cleanBrush == null) dirt.cleanBrush = Texture2D.Blank("clean_brush", 32, 32, new Color(1f, 1f, 1f, 1f));
 
 		// The station's beacons (lit while the vehicles turn out), its floodlights and a visitor's car on the car park.
 		for (int i = 0; i < 2; i++)
@@ -213,12 +194,7 @@ static partial class Levels
 	{
 		var anim = Scene.Add<Animation>(path);
 		anim.playAutomatically = false;
-		foreach (var n in new[] { a, b })
-		{
-			var clip = new AnimationClip { name = n };
-			clip.SetCurve("", typeof(Transform), "localPosition.y", AnimationCurve.Linear(0f, 0f, seconds, 0f));
-			anim.AddClip(clip, n);
-		}
+		foreach (var n in new[] { a, b }) anim.AddClip(new AnimationClip(n, seconds), n);
 	}
 
 	// The vehicle's skin as a box the cleaner's ray can hit: six faces, each with its own part of the 512x512 dirt map.
@@ -241,11 +217,5 @@ static partial class Levels
 		}
 		m.vertices = v; m.uv = uv; m.triangles = t;
 		return m;
-	}
-
-	// Sound templates under DynamicSoundEffects that the vehicles copy ("sfx_" + name).
-	static void Sounds(string names)
-	{
-		foreach (var n in names.Split(' ')) Scene.Sound("DynamicSoundEffects/sfx_" + n, n.StartsWith("motor") && n.EndsWith("Run") || n.StartsWith("martinshorn") ? 4f : 1.5f).loop = n.EndsWith("Run") || n.StartsWith("martinshorn");
 	}
 }

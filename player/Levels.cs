@@ -12,6 +12,8 @@ static partial class Levels
 		if (level == 1) Menu();
 		else if (level == 2)
 		{
+			// The airport ground: the casts, character controllers and rigidbodies stand on it.
+			Scene.At("Boden", new Vector3(0f, -0.5f, 0f), typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(4000f, 1f, 4000f);
 			MainScene();
 			Vehicles();
 			Missions();

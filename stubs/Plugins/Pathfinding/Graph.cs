@@ -43,10 +43,12 @@ namespace Pathfinding
 				if (m == null || !m.walkable) continue;
 				Vector3 a = vertices[m.v1], b = vertices[m.v2], c = vertices[m.v3];
 				if (!Polygon.IsClockwise(a, b, c)) { var t = b; b = c; c = t; }
-				if (Polygon.IsClockwise(a, b, p) && Polygon.IsClockwise(b, c, p) && Polygon.IsClockwise(c, a, p)) return m;
+				if (Side(a, b, p) >= 0 && Side(b, c, p) >= 0 && Side(c, a, p) >= 0) return m;	// edges count as inside
 			}
 			return null;
 		}
+
+		static float Side(Vector3 a, Vector3 b, Vector3 c) { return (c.x - a.x) * (b.z - a.z) - (b.x - a.x) * (c.z - a.z); }
 
 		internal static NavGraph[] Parse(string text)
 		{

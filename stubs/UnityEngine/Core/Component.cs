@@ -11,6 +11,7 @@ namespace UnityEngine
 		public GameObject gameObject { get { return go; } internal set { go = value; } }
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go != null ? go.name : base.name; } set { if (go != null) go.name = value; else base.name = value; } }
+		public bool active { get { return go.activeInHierarchy; } set { go.SetActive(value); } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
 
 		// Hooks the frame loop calls on built-in components (see Engine).

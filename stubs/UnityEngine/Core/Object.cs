@@ -97,7 +97,9 @@ namespace UnityEngine
 				foreach (var c in go.components)
 					if (!c.destroyed && type.IsInstanceOfType(c)) list.Add(c);
 			}
-			return list.ToArray();
+			var result = Array.CreateInstance(type, list.Count);
+			for (int i = 0; i < list.Count; i++) result.SetValue(list[i], i);
+			return (Object[])result;
 		}
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }

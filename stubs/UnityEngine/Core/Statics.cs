@@ -128,7 +128,12 @@ namespace UnityEngine
 		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Engine.Write("Error: " + message); }
 		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogException(Exception exception) { Engine.Write("Exception: " + exception); }
+		// As Unity prints it: the exception, then the script frames of its stack (the stand-in's reflection frames left out).
+		public static void LogException(Exception exception)
+		{
+			var frames = (exception.StackTrace ?? "").Split('\n').Where(l => !l.Contains(" System.Reflection.") && !l.Contains(" System.RuntimeMethodHandle."));
+			Engine.Write("Exception: " + exception.GetType().Name + ": " + exception.Message + "\n" + string.Join("\n", frames).TrimEnd());
+		}
 		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f, bool depthTest = true) { }
 		public static void DrawRay(Vector3 start, Vector3 dir) { }

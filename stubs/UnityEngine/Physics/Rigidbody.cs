@@ -243,10 +243,14 @@ namespace UnityEngine
 			var n = h.m_Normal;
 			float vn = Vector3.Dot(vel, n);
 			if (vn < 0f) vel -= n * vn;
+			// sliding friction only with a PhysicMaterial set: a script-driven car resting on its body box must still move
 			var mat = own[0].sharedMaterial;
-			float dec = (mat != null ? mat.dynamicFriction : 0.6f) * Physics.gravity.magnitude * dt;
-			var vt = vel - n * Vector3.Dot(vel, n);
-			vel -= vt.magnitude <= dec ? vt : vt.normalized * dec;
+			if (mat != null)
+			{
+				float dec = mat.dynamicFriction * Physics.gravity.magnitude * dt;
+				var vt = vel - n * Vector3.Dot(vel, n);
+				vel -= vt.magnitude <= dec ? vt : vt.normalized * dec;
+			}
 			angVel *= Mathf.Clamp01(1f - 5f * dt);
 		}
 	}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+static partial class Levels
+{
+	static void World()
+	{
+	}
+}
