@@ -48,18 +48,17 @@ static partial class Levels
 		Vehicle(5, "Florian6_TLF_Dachwerfer", typeof(VehicleControllerTlfDachwerfer), typeof(VehicleAIControllerTlfDachwerfer), Typ.TLF_DACHWERFER, 7f,
 			Cockpit + Wheels4 + Klappen + "body_main/kleinteile body_main/radaufhaengung dirt_map_collision_mesh# body_main/dachwerfer_horizontal_axis/dachwerfer/duese " +
 			"body_main/dachwerfer_horizontal_axis/dachwerfer/aiParticles% body_main/dachwerfer_horizontal_axis/dachwerfer/camera_action_pos");
+		Scene.Add<SkinnedMeshRenderer>(FZ + "Florian7_EMF/body_main/Fahrer/fman_mask_12_4_12_helm/jrig00");
 		Vehicle(6, "Florian7_EMF", typeof(VehicleControllerEMF), typeof(VehicleAIControllerEmf), Typ.EINSATZMESSFAHRZEUG, 5f,
 			Cockpit + WheelsR + "body_main/cockpit/cockpit_shadow_cast! body_main/cockpit/motorhaube! body_main/cockpit/temperaturanzeige/nadel position_hecktuere position_seitentuere " +
 			"position_roboter body_main/computerPosition body_main/hecktuere_links body_main/hecktuere_rechts body_main/tuere_seite body_main/roboter " +
 			"body_main/dirt_map_collision_mesh# camera_action_pos");
-		Scene.Add<SkinnedMeshRenderer>(FZ + "Florian7_EMF/body_main/Fahrer/fman_mask_12_4_12_helm/jrig00");
 		Vehicle(7, "Florian8_Wechsellader", typeof(VehicleControllerWechsellader), typeof(VehicleAIControllerWechsellader), Typ.WECHSELLADER, 8f,
 			Cockpit + WheelsR + "body_main/cockpit/cockpit_shadow_cast! wheel_ml wheel_mr body_main/Feuerwehrmann_Beifahrer body_main/details body_main/radaufhaengungen " +
 			"dirt_map_collision_main# camera_action_pos " + Container + "! " + Container + "/position_klappe_links " + Container + "/position_klappe_rechts " +
 			Container + "/position_klappe_hinten " + Container + "/position_absperrhut " + Container + "/position_besen_bindemittel " + Container + "/position_bleibehaelter " +
 			Container + "/position_pumpe " + Container + "/rollklappen_animation~ " + Container + "/heckklappe " + Container + "/container_innen/pumpe_schlauch");
 		Anim(FZ + "Florian8_Wechsellader/body_main/hubarm_animation", "runter", "rauf", 6f);
-		Place(FZ + "Florian8_Wechsellader/" + Container, 0, 1.2f, -1.5f);
 		Vehicle(8, "Florian9_Drehleiter", typeof(VehicleControllerDrehleiter), typeof(VehicleAIControllerDrehleiter), Typ.DREHLEITER, 9f,
 			Cockpit + Wheels4 + "body_main/cockpit/cockpit_shadow_cast! body_main/standbeine_links_part1! body_main/standbeine_links_part1/standbeine_links_part2 " +
 			"body_main/standbeine_rechts_part1! body_main/standbeine_rechts_part1/standbeine_rechts_part2 body_main/aufbau_main/luefterblatt body_main/aufbau_main/zylinder_part1 " +
@@ -69,9 +68,6 @@ static partial class Levels
 			Leiter + "/leiter_part2/leiter_part3/drehleiter_colliderpos " + Leiter + "/leiter_part2/leiter_part3/drehleiter_endpos_oben " +
 			Leiter + "/leiter_part2/leiter_part3/kabine/korb_exit_pos " + Leiter + "/leiter_part2/leiter_part3/camera_action_pos");
 		Scene.Add<ExtraWheels>(FZ + "Florian9_Drehleiter").combinedWheels = false;
-		Place(FZ + "Florian9_Drehleiter/" + Leiter, 0, 3.2f, -3f);
-		Place(FZ + "Florian9_Drehleiter/" + Leiter + "/leiter_part2", 0, 0, 3.309609f);
-		Place(FZ + "Florian9_Drehleiter/" + Leiter + "/leiter_part2/leiter_part3/kabine", 0, 0, 9f);
 		Vehicle(9, "Florian10_Panther", typeof(VehicleControllerPanther7), typeof(VehicleAIControllerPanther7), Typ.PANTHER, 9f,
 			Cockpit + Panther + "body_main/dachwerfer_horizontal_axis/dachwerfer/duese body_main/dachwerfer_horizontal_axis/dachwerfer/aiParticles% " +
 			"body_main/dachwerfer_horizontal_axis/dachwerfer/camera_action_pos body_main/lichtmast/arm1/arm2/arm3/arm4/kopf/light1* body_main/lichtmast/arm1/arm2/arm3/arm4/kopf/light2*");
@@ -80,7 +76,11 @@ static partial class Levels
 			"body_main/dachwerfer_arm1/dachwerfer_arm2/dachwerfer_gross_part1/dachwerfer_gross_part2/duese body_main/dachwerfer_arm1/dachwerfer_arm2/dachwerfer_gross_part1/dachwerfer_gross_part2/aiParticles%");
 
 		// Loose parts the vehicles move around: the swap body's collider, the ladder's colliders, the ABC robot's place (its parts are the robot's).
+		// The swap body's collider sits inside its truck: vehicles (layer 13) do not collide with vehicles or with the dirt meshes (layer 10).
+		Physics.IgnoreLayerCollision(13, 13);
+		Physics.IgnoreLayerCollision(13, 10);
 		Scene.Add<BoxCollider>(FZ + "WechselladerContainerCollider").size = new Vector3(2.5f, 2.6f, 6f);
+		Scene.Obj(FZ + "WechselladerContainerCollider").layer = 13;
 		Parts(FZ + "WechselladerContainerCollider", "dirt_map_collision_container#");
 		Scene.Add<BoxCollider>(FZ + "DrehleiterColmesh/colmesh_leiter").size = new Vector3(1.2f, 0.6f, 12f);
 		Scene.Add<BoxCollider>(FZ + "DrehleiterColmesh/colmesh_leiterende").size = new Vector3(1.5f, 1.2f, 1.5f);
@@ -89,16 +89,15 @@ static partial class Levels
 		// The station's beacons (lit while the vehicles turn out), its floodlights and a visitor's car on the car park.
 		for (int i = 0; i < 2; i++)
 		{
-			var beacon = Scene.At("Feuerwache_Beleuchtung/Rundumleuchte_0" + (i + 1), new Vector3(178f + 40f * i, 4f, 76f), typeof(Rundumleuchte));
-			beacon.GetComponent<Rundumleuchte>().alarmOnly = true;
 			Scene.Obj("Feuerwache_Beleuchtung/Rundumleuchte_0" + (i + 1) + "/reflektor", typeof(MeshRenderer));
+			Scene.At("Feuerwache_Beleuchtung/Rundumleuchte_0" + (i + 1), new Vector3(178f + 40f * i, 4f, 76f), typeof(Rundumleuchte)).GetComponent<Rundumleuchte>().alarmOnly = true;
 			Scene.At("Feuerwache_Beleuchtung/Scheinwerfer_0" + (i + 1), new Vector3(175f + 45f * i, 8f, 74f), typeof(Light), typeof(Scheinwerfer)).GetComponent<Light>().type = LightType.Spot;
 		}
+		Parts("Parkplatz/PKW_01", "spotlight_scheinwerfer_links* spotlight_scheinwerfer_rechts*");
 		var car = Scene.At("Parkplatz/PKW_01", new Vector3(230f, 0f, 120f), typeof(MeshRenderer));
 		car.GetComponent<Renderer>().materials = Mats(8);
 		var lights = car.AddComponent<Fahrzeug_Beleuchtung_Normale_Fahrzeuge>();
 		lights.mat_frontscheinwerfer = 1; lights.mat_rueckleuchten = 2; lights.mat_bremslicht = 3; lights.mat_blinker_links = 4; lights.mat_blinker_rechts = 5; lights.mat_rueckfahrscheinwerfer = 6;
-		Parts("Parkplatz/PKW_01", "spotlight_scheinwerfer_links* spotlight_scheinwerfer_rechts*");
 	}
 
 	// One vehicle: body, physics, lights, the AI driver with its sensors and garage exit, the controllers and the listed parts.
@@ -106,9 +105,9 @@ static partial class Levels
 	{
 		string path = FZ + name;
 		var pos = new Vector3(162f + 7f * index, 0.05f, 84f);
-		var go = Scene.At(path, pos);
-		go.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
+		var go = Scene.Obj(path);	// built at the origin, placed last: a child made later keeps its world position
 		go.tag = "Feuerwehr";
+		go.layer = 13;
 		var body = go.AddComponent<Rigidbody>();
 		body.mass = length < 5f ? 2500f : 14000f;
 		var control = go.AddComponent<CarControl>();
@@ -154,6 +153,8 @@ static partial class Levels
 		}
 		Place(path + "/sensor_front/left", -0.8f, 0f, 0f);
 		Place(path + "/sensor_front/right", 0.8f, 0f, 0f);
+		go.transform.position = pos;
+		go.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
 		Scene.At("Garagenausfahrten/" + driver.carID, new Vector3(pos.x, 0f, 66f));
 	}
 

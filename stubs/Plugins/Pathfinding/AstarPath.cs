@@ -11,9 +11,8 @@ public class AstarPath : MonoBehaviour
 	public AstarData astarData = new AstarData();
 	public NavGraph[] graphs { get { return astarData.graphs; } }
 
-	// Real A* sets active in Awake; the ctor does it at AddComponent time so earlier Awakes (MainGame) find it too.
+	// Real A* sets active in Awake; here the ctor does it, at AddComponent time, so that earlier Awakes (MainGame's) find it too.
 	public AstarPath() { active = this; }
-	void Awake() { active = this; }
 	void OnDestroy() { if (active == this) active = null; }
 	void LateUpdate() { Seeker.ProcessQueue(); }
 

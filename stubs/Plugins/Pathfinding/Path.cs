@@ -19,7 +19,6 @@ namespace Pathfinding
 		public Vector3 startPoint, endPoint;
 		public Vector3[] vectorPath;
 		public bool error;
-		public string errorLog = "";
 		public NNConstraint nnConstraint = NNConstraint.Default;
 		public OnPathDelegate callback;
 

@@ -6,28 +6,20 @@ using Pathfinding;
 public class Seeker : MonoBehaviour
 {
 	public OnPathDelegate pathCallback;
-	Path current, pending;
+	Path pending;
 	OnPathDelegate pendingCallback;
 	static readonly List<Seeker> queue = new List<Seeker>();
-
-	public Path StartPath(Vector3 start, Vector3 end, OnPathDelegate callback = null, int graphMask = -1)
-	{
-		return StartPath(new Path(start, end, null), callback, graphMask);
-	}
 
 	// A newer request replaces one not yet computed, as in A*.
 	public Path StartPath(Path p, OnPathDelegate callback = null, int graphMask = -1)
 	{
 		if (p.nnConstraint == null) p.nnConstraint = NNConstraint.Default;
 		p.nnConstraint.graphMask = graphMask;
-		current = pending = p;
+		pending = p;
 		pendingCallback = callback;
 		if (!queue.Contains(this)) queue.Add(this);
 		return p;
 	}
-
-	public Path GetCurrentPath() { return current; }
-	public bool IsDone() { return pending == null; }
 
 	// Any Seeker's LateUpdate, or AstarPath's, serves the whole queue: like A*, a disabled Seeker still gets its path.
 	void LateUpdate() { ProcessQueue(); }

@@ -25,8 +25,6 @@ public class CharacterMotor : MonoBehaviour
 	public bool grounded = true;
 	bool lastJump;
 
-	public void SetVelocity(Vector3 velocity) { grounded = false; movement.velocity = velocity; }
-
 	void FixedUpdate()
 	{
 		var controller = GetComponent<CharacterController>();

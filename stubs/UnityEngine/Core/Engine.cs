@@ -14,7 +14,9 @@ namespace UnityEngine
 		public static event Action<string> Log;
 		public static bool QuitRequested;
 		public static float FrameTime = 1f / 30f;
-		public static string DataPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".config", "unity3d", "Feuerwehr", "Flughafen");
+		static string dataPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".config", "unity3d", "Feuerwehr", "Flughafen");
+		// Application.persistentDataPath: savegames and PlayerPrefs.
+		public static string DataPath { get { return dataPath; } set { dataPath = value; PlayerPrefs.Reload(); } }
 		static bool building;
 		static int pendingLevel = -1;
 		static AsyncOperation pendingOp;

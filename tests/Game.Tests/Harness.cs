@@ -1,0 +1,31 @@
+// Runs the game as the Player does: the levels it builds, the frames it steps, the commands it takes; collects the log.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+static class Harness
+{
+	public static readonly List<string> Log = new List<string>();
+	static bool registered;
+
+	// A fresh data folder (savegames, PlayerPrefs) and a fresh log.
+	public static void Reset()
+	{
+		if (!registered) { Engine.Log += Log.Add; Levels.Register(); registered = true; }
+		Engine.DataPath = Path.Combine(Path.GetTempPath(), "ffs-tests-" + Guid.NewGuid().ToString("N"));
+		Engine.QuitRequested = false;
+		Time.timeScale = 1f;
+		Log.Clear();
+	}
+	public static void Menu() { Reset(); Engine.LoadLevelNow(1); Program.Frames(60); }
+	public static void Command(string line) { Assert.True(Program.Command(line), line); }
+	public static void Frames(int n) { Program.Frames(n); }
+	public static bool Drawn(string text) { return GUIDriver.LastPass.Any(c => c.Text != null && c.Text.Contains(text)); }
+	public static string[] Exceptions() { return Log.Where(l => l.StartsWith("Exception:")).ToArray(); }
+	public static void NoExceptions() { Assert.Empty(Exceptions()); }
+}
