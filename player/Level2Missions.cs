@@ -157,8 +157,8 @@ static partial class Levels
 			i++;
 		}
 		// neighbours: bin bags beside the waste container, a petrol drum that explodes beside the oil tank
-		MBurn(MLook(MKid(Scene.Obj("Brandobjekte/MUELLCONTAINER"), "muellsack", new Vector3(2.5f, 0f, 0f))), FT.MUELLSACK_A).autoActivate = false;
-		MBlast(MKid(Scene.Obj("Brandobjekte/OELTANK_01"), "benzinfass", new Vector3(8f, 0f, 0f)), FT.BENZINFASS, 3f, false).autoActivate = false;
+		MBurn(MLook(MKid(Scene.Obj("Brandobjekte/MUELLCONTAINER"), "muellsack", new Vector3(1.5f, 0f, 0f))), FT.MUELLSACK_A);
+		MBlast(MKid(Scene.Obj("Brandobjekte/OELTANK_01"), "benzinfass", new Vector3(2.5f, 0f, 0f)), FT.BENZINFASS, 3f, false);
 	}
 
 	// ---- J13: the missions ----

@@ -37,8 +37,8 @@ static partial class Levels
 	{
 		Vehicle(0, "Florian1_Einsatzleitung", typeof(VehicleControllerELF), typeof(VehicleAIControllerELF), Typ.ELF, 4.2f,
 			Cockpit + Wheels4 + "body_main/cockpit/cockpit_shadow_cast! body_main/cockpit/motorhaube! body_main/cockpit/temperaturanzeige/nadel position_kofferraum dirt_map_collision_mesh# camera_action_pos");
-		Vehicle(1, "Florian2_Notarztwagen", null, typeof(VehicleAIControllerNaw), Typ.NAW, 4.5f, "");
-		Vehicle(2, "Florian3_Rettungswagen", null, typeof(VehicleAIControllerRTW), Typ.RTW, 5f, "");
+		Vehicle(1, "Florian2_Notarztwagen", null, typeof(VehicleAIControllerNaw), Typ.NAW, 4.5f, Wheels4);
+		Vehicle(2, "Florian3_Rettungswagen", null, typeof(VehicleAIControllerRTW), Typ.RTW, 5f, Wheels4);
 		Vehicle(3, "Florian4_TLF_Einfach", typeof(VehicleControllerTlfEinfach), typeof(VehicleAIControllerTlfEinfach), Typ.TLF_NORMAL, 7f,
 			Cockpit + Wheels4 + Klappen + "body_main/kleinteile1 body_main/kleinteile2 body_main/radaufhaengung dirt_map_collision_mesh# camera_action_pos");
 		Vehicle(4, "Florian5_TLF_Frontwerfer", typeof(VehicleControllerTlfFrontwerfer), typeof(VehicleAIControllerTlfFrontwerfer), Typ.TLF_FRONTWERFER, 7f,
@@ -59,6 +59,7 @@ static partial class Levels
 			Container + "/position_klappe_hinten " + Container + "/position_absperrhut " + Container + "/position_besen_bindemittel " + Container + "/position_bleibehaelter " +
 			Container + "/position_pumpe " + Container + "/rollklappen_animation~ " + Container + "/heckklappe " + Container + "/container_innen/pumpe_schlauch");
 		Anim(FZ + "Florian8_Wechsellader/body_main/hubarm_animation", "runter", "rauf", 6f);
+		Place(FZ + "Florian8_Wechsellader/" + Container, 0f, 1.7f, -1.2f);
 		Vehicle(8, "Florian9_Drehleiter", typeof(VehicleControllerDrehleiter), typeof(VehicleAIControllerDrehleiter), Typ.DREHLEITER, 9f,
 			Cockpit + Wheels4 + "body_main/cockpit/cockpit_shadow_cast! body_main/standbeine_links_part1! body_main/standbeine_links_part1/standbeine_links_part2 " +
 			"body_main/standbeine_rechts_part1! body_main/standbeine_rechts_part1/standbeine_rechts_part2 body_main/aufbau_main/luefterblatt body_main/aufbau_main/zylinder_part1 " +
@@ -150,6 +151,16 @@ static partial class Levels
 		{
 			var sensor = Scene.Add<AISensor>(path + "/" + s);
 			sensor.type = s == "sensor_left" ? AISensorType.Left : s == "sensor_right" ? AISensorType.Right : s == "sensor_front_left" ? AISensorType.FrontLeft : s == "sensor_front_right" ? AISensorType.FrontRight : AISensorType.Front;
+		}
+		// it stands on its wheels (wheel_*, the tires below them): left or right, and along the body by front, middle or back
+		foreach (Transform w in go.transform)
+		{
+			string n = w.name;
+			if (!n.StartsWith("wheel_")) continue;
+			float along = n.Contains("front2") ? 0.3f : n.Contains("front") || n == "wheel_fl" || n == "wheel_fr" ? 0.7f : n.Contains("middle") || n.Contains("back1") || n.EndsWith("_ml") || n.EndsWith("_mr") ? -0.3f : -0.7f;
+			w.localPosition = new Vector3(n.Contains("left") || n.EndsWith("l") ? -1.1f : 1.1f, 0.55f, along * length * 0.5f);
+			w.gameObject.layer = 13;
+			w.gameObject.AddComponent<WheelCollider>().radius = 0.5f;
 		}
 		Place(path + "/sensor_front/left", -0.8f, 0f, 0f);
 		Place(path + "/sensor_front/right", 0.8f, 0f, 0f);

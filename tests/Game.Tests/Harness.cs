@@ -13,11 +13,15 @@ static class Harness
 	public static readonly List<string> Log = new List<string>();
 	static bool registered;
 
-	// A fresh data folder (savegames, PlayerPrefs) and a fresh log.
+	// No objects left from another test (the menu keeps its own across loads), default settings,
+	// a fresh data folder (savegames, PlayerPrefs) and a fresh log.
 	public static void Reset()
 	{
 		if (!registered) { Engine.Log += Log.Add; Levels.Register(); registered = true; }
 		Engine.DataPath = Path.Combine(Path.GetTempPath(), "ffs-tests-" + Guid.NewGuid().ToString("N"));
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType(typeof(Transform))) if (t && t.parent == null) UnityEngine.Object.DestroyImmediate(t.gameObject);
+		GameGlobals.ingameExitCondition = GameGlobals.INGAME_EXIT_CONDITION.NONE;
+		Settings.Instance.Restore();
 		Engine.QuitRequested = false;
 		Time.timeScale = 1f;
 		Log.Clear();
