@@ -73,10 +73,10 @@ static partial class Levels
 		for (int i = 0; i < 4; i++) dirt.dirtBrushes[i] = Scene.Tex("dirt_brush_" + i, 32, 32);
 		dirt.cleanBrush = Scene.Tex("clean_brush", 32, 32);
 		var sport = main.AddComponent<Sport>();
-		sport.Laufband1 = GymDevice("Laufband1", new Vector3(174, 1, 113), "arm_links");
-		sport.Laufband2 = GymDevice("Laufband2", new Vector3(174, 1, 116), "arm_links");
-		sport.Hantelbank1 = GymDevice("Hantelbank1", new Vector3(178, 1, 113), "hantelstange_animiert", "hantelstange");
-		sport.Hantelbank2 = GymDevice("Hantelbank2", new Vector3(178, 1, 116), "hantelstange_animiert", "hantelstange");
+		sport.Laufband1 = GymDevice("Laufband1", new Vector3(174, 0, 113), "arm_links");
+		sport.Laufband2 = GymDevice("Laufband2", new Vector3(174, 0, 116), "arm_links");
+		sport.Hantelbank1 = GymDevice("Hantelbank1", new Vector3(178, 0, 113), "hantelstange_animiert", "hantelstange");
+		sport.Hantelbank2 = GymDevice("Hantelbank2", new Vector3(178, 0, 116), "hantelstange_animiert", "hantelstange");
 		main.AddComponent<PauseDialog>().guiSkin = IngameSkin();
 
 		Scene.Obj("VisSky", typeof(VisSky));
@@ -92,8 +92,16 @@ static partial class Levels
 	static GameObject GymDevice(string name, Vector3 pos, params string[] parts)
 	{
 		var go = Scene.At("Feuerwache/Fitnessraum/" + name, pos);
-		Scene.Obj("Feuerwache/Fitnessraum/" + name + "/CameraRefPos").transform.localPosition = new Vector3(0, 1.6f, -0.3f);
-		foreach (var p in parts) Scene.Obj("Feuerwache/Fitnessraum/" + name + "/" + p, typeof(MeshRenderer));
+		Local("Feuerwache/Fitnessraum/" + name + "/CameraRefPos").transform.localPosition = new Vector3(0, 1.7f, 0);	// eye height over the device
+		foreach (var p in parts) Local("Feuerwache/Fitnessraum/" + name + "/" + p, typeof(MeshRenderer));
+		return go;
+	}
+
+	// A part made under an object already placed: at the object, not at the world origin.
+	static GameObject Local(string path, params System.Type[] types)
+	{
+		var go = Scene.Obj(path, types);
+		go.transform.localPosition = Vector3.zero;
 		return go;
 	}
 
@@ -152,7 +160,7 @@ static partial class Levels
 		trophies.AddComponent<Trophies>();
 		Scene.At("Feuerwache/Leitstand/Ueberwachungsmonitor", new Vector3(188, 5.5f, 109), typeof(MeshRenderer))
 			.AddComponent<Ueberwachungsmonitor>().videoTexture = new MovieTexture("ueberwachungskamera", 60f);
-		Scene.Add<AusrufezeichenMotion>("Zaunkontrolle/ausrufezeichen");	// the fence-check marker that Zaunkontrolle copies
+		Scene.Obj("Zaunkontrolle/ausrufezeichen", typeof(MeshRenderer), typeof(AusrufezeichenMotion));	// the fence-check marker that Zaunkontrolle copies
 		// flip-book textures: radar screen in the control room, lit sign over the gates, water basin of the wash hall
 		Animated<TextureAnimator>("Feuerwache/Leitstand/Radarschirm");
 		Animated<TextureAnimatorSelfIllum>("Feuerwache/Leuchtschrift");
@@ -207,13 +215,12 @@ static partial class Levels
 	{
 		var player = Scene.At("Player", new Vector3(202.2f, 4.25f, 118.8f), typeof(CharacterController), typeof(CharacterMotor), typeof(FPSInputController));
 		player.AddComponent<MouseLook>().axes = MouseLook.RotationAxes.MouseX;
-		var eye = Scene.Obj("Player/FirstPersonCamPos");
+		var eye = Local("Player/FirstPersonCamPos");
 		eye.transform.localPosition = new Vector3(0, 0.8f, 0);
 		eye.AddComponent<MouseLook>().axes = MouseLook.RotationAxes.MouseY;
 		foreach (var s in new[] { "SpielerSchatten", "SpielerSchattenSchutzanzug" })
 		{
-			var anim = Scene.Add<Animation>("Player/" + s);
-			Scene.Add<SkinnedMeshRenderer>("Player/" + s);
+			var anim = Local("Player/" + s, typeof(SkinnedMeshRenderer)).AddComponent<Animation>();
 			foreach (var a in new[] { "arbeitsanzug_idle_stand", "arbeitsanzug_walk1", "arbeitsanzug_run" }) anim.AddClip(new AnimationClip(a, 1.2f), a);
 		}
 		player.AddComponent<PlayerShadow>();
@@ -249,8 +256,8 @@ static partial class Levels
 			for (int v = 0; v < 11; v++)	// each vehicle its own stop around the place, approach then stop
 			{
 				float a = v * Mathf.PI * 2f / 11f;
-				var stop = Scene.At(path + "/anfahrtspunkt_" + fahrtNamen[v] + "/halt", ortPos[i] + new Vector3(Mathf.Cos(a), 0, Mathf.Sin(a)) * 22f).AddComponent<AIWaypoint>();
 				var first = Scene.At(path + "/anfahrtspunkt_" + fahrtNamen[v], ortPos[i] + new Vector3(Mathf.Cos(a), 0, Mathf.Sin(a)) * 45f).AddComponent<AIWaypoint>();
+				var stop = Scene.At(path + "/anfahrtspunkt_" + fahrtNamen[v] + "/halt", ortPos[i] + new Vector3(Mathf.Cos(a), 0, Mathf.Sin(a)) * 22f).AddComponent<AIWaypoint>();
 				first.next = stop;
 				first.textEinsatzort = stop.textEinsatzort = ort.textEinsatzort;
 				first.vocalEinsatzort = stop.vocalEinsatzort = ort.vocalEinsatzort;
@@ -274,17 +281,20 @@ static partial class Levels
 		var chef = Scene.At("Tutorial/Chef", new Vector3(184, 1, 131.5f), typeof(CharacterController), typeof(Seeker), typeof(LocalAvoidance));
 		var anim = chef.AddComponent<Animation>();
 		foreach (var a in new[] { "arbeitsanzug_idle_stand", "normal_work", "arbeitsanzug_walk1", "arbeitsanzug_run" }) anim.AddClip(new AnimationClip(a, 1.2f), a);
-		Scene.Add<SkinnedMeshRenderer>("Tutorial/Chef/body");
+		Local("Tutorial/Chef/body", typeof(SkinnedMeshRenderer));
 		chef.AddComponent<AICharacterFeuerwache>().type = AICharacterFeuerwacheType.Chef;
 
 		// training ground west of the station
 		Scene.At("Training", new Vector3(150, 0, 50)).AddComponent<Training>();
-		Scene.Obj("Training/uebungsbereich").transform.localPosition = Vector3.zero;
+		Local("Training/uebungsbereich");
 
 		// fuel pump and water filling point by the station, and a hydrant on the apron
 		var fuel = Scene.At("Tankstellen/Tankstelle_Wache", new Vector3(236, 0, 70));
 		for (int z = 1; z <= 2; z++)
-			for (int r = 1; r <= 5; r++) Scene.Obj("Tankstellen/Tankstelle_Wache/zaehlwerk" + z + "/ring" + r, typeof(MeshRenderer));
+		{
+			Local("Tankstellen/Tankstelle_Wache/zaehlwerk" + z);
+			for (int r = 1; r <= 5; r++) Local("Tankstellen/Tankstelle_Wache/zaehlwerk" + z + "/ring" + r, typeof(MeshRenderer));
+		}
 		fuel.AddComponent<Tankstelle>().tankstellentyp = Tankstelle.TANKSTELLENTYP.TANKSTELLE;
 		Scene.At("Tankstellen/Wassertankstelle_Wache", new Vector3(236, 0, 80)).AddComponent<Tankstelle>().tankstellentyp = Tankstelle.TANKSTELLENTYP.WASSERTANKSTELLE;
 		Scene.At("Tankstellen/Hydrant_Vorfeld", new Vector3(470, 0, 360)).AddComponent<Tankstelle>().tankstellentyp = Tankstelle.TANKSTELLENTYP.WASSERTANKSTELLE;

@@ -229,6 +229,10 @@ static partial class Levels
 			MLook(Scene.Obj(MI + "MissionenFahrwerkueberhitzung/markierung_rot" + i));
 			MLook(Scene.Obj(MI + "MissionenFahrwerkueberhitzung/markierung_gruen" + i));
 		}
+		string[] models = { "frachtmaschine_757", "frachtmaschine_antonov", "notlandung", "passagiermaschine_707", "passagiermaschine_747", "passagiermaschine_a320", "passagiermaschine_bae", "privatjet_01", "privatjet_02" };
+		FT[] bodies = { FT.TRIEBWERKBRAND_LINKS_757, FT.TRIEBWERKBRAND_LINKS_ANTONOV, FT.NOTLANDUNG_757, FT.TRIEBWERKBRAND_LINKS_707, FT.TRIEBWERKBRAND_LINKS_747,
+			FT.TRIEBWERKBRAND_LINKS_A320, FT.TRIEBWERKBRAND_LINKS_BAE, FT.TRIEBWERKBRAND_LINKS_PRIVATJET1, FT.TRIEBWERKBRAND_LINKS_PRIVATJET2 };
+		for (int i = 0; i < models.Length; i++) MBurn(Scene.Obj("AI_Flugzeuge/Flugzeuge/" + models[i] + "/body_main"), bodies[i]);	// the plane models the airport traffic copies
 		var nl = Scene.Add<MissionNotlandung>("Missionen");
 		nl.vocalEinsatzTyp = Scene.Clip("vocal_notlandung", 3f); nl.textEinsatzTyp = "ID_ALARMBEFEHL_EINSATZTYP_NOTLANDUNG";
 		MShot("sfx_flugzeug_rutscht", 20f);

@@ -23,15 +23,15 @@ static partial class Levels
 	const string Leiter = "body_main/aufbau_main/leiter_part1";
 
 	// Where the interaction and helper points sit on a vehicle (local, metres; the vehicle looks along +z).
-	static readonly string[] partPlaces = {
-		"enter_position1 -1.6 1 1.8", "enter_position2 1.6 1 1.8", "exit_position -1.1 1 1.8", "position_motorhaube 0 1 3.2", "soundPosMotor 0 1 2.8",
-		"soundPosPumpe 0 1 -2", "soundPosMartinshorn 0 2.6 2", "frontscheinwerfer_links -0.8 0.8 3.6", "frontscheinwerfer_rechts 0.8 0.8 3.6",
-		"blaulicht_links -0.7 2.8 2.5", "blaulicht_rechts 0.7 2.8 2.5", "rueckfahrscheinwerfer_links -0.8 0.8 -3.6", "rueckfahrscheinwerfer_rechts 0.8 0.8 -3.6",
-		"position_kofferraum 0 1 -3.4", "position_hecktuere 0 1 -3.4", "position_seitentuere 1.6 1 0.5", "position_roboter 0 0.1 -5",
-		"position_klappe_links_absperrhut -1.7 1 -0.5", "position_klappe_links_besen_bindemittel -1.7 1 -1.5", "position_klappe_links_schlauch -1.7 1 -2",
-		"position_klappe_links -1.7 1 -1", "position_klappe_rechts 1.7 1 -1", "position_klappe_hinten 0 1 -4.2",
-		"sensor_front 0 0.8 4.3", "sensor_front_left -1 0.8 4.3", "sensor_front_right 1 0.8 4.3", "sensor_left -1.4 0.8 0", "sensor_right 1.4 0.8 0",
-		"character_position_01 -3 0 0", "character_position_02 3 0 0", "character_position_03 0 0 -6.5" };
+	const string PartPlaces = "enter_position1 -1.6 1 1.8, enter_position2 1.6 1 1.8, exit_position -1.1 1 1.8, position_motorhaube 0 1 3.2, soundPosMotor 0 1 2.8, " +
+		"soundPosPumpe 0 1 -2, soundPosMartinshorn 0 2.6 2, frontscheinwerfer_links -0.8 0.8 3.6, frontscheinwerfer_rechts 0.8 0.8 3.6, " +
+		"blaulicht_links -0.7 2.8 2.5, blaulicht_rechts 0.7 2.8 2.5, rueckfahrscheinwerfer_links -0.8 0.8 -3.6, rueckfahrscheinwerfer_rechts 0.8 0.8 -3.6, " +
+		"position_kofferraum 0 1 -3.4, position_hecktuere 0 1 -3.4, position_seitentuere 1.6 1 0.5, position_roboter 0 0.1 -5, " +
+		"position_klappe_links_absperrhut -1.7 1 -0.5, position_klappe_links_besen_bindemittel -1.7 1 -1.5, position_klappe_links_schlauch -1.7 1 -2, " +
+		"position_klappe_links -1.7 1 -1, position_klappe_rechts 1.7 1 -1, position_klappe_hinten 0 1 -4.2, " +
+		"sensor_front 0 0.8 4.3, sensor_front/left -0.8 0 0, sensor_front/right 0.8 0 0, sensor_front_left -1 0.8 4.3, sensor_front_right 1 0.8 4.3, " +
+		"sensor_left -1.4 0.8 0, sensor_right 1.4 0.8 0, character_position_01 -3 0 0, character_position_02 3 0 0, character_position_03 0 0 -6.5, " +
+		"body_main/aufbau_main 0 2.6 -1.5, body_main/aufbau_main/position_zugang_leiter 0 -1.6 -3.5";
 
 	static void Vehicles()
 	{
@@ -59,7 +59,9 @@ static partial class Levels
 			Container + "/position_klappe_hinten " + Container + "/position_absperrhut " + Container + "/position_besen_bindemittel " + Container + "/position_bleibehaelter " +
 			Container + "/position_pumpe " + Container + "/rollklappen_animation~ " + Container + "/heckklappe " + Container + "/container_innen/pumpe_schlauch");
 		Anim(FZ + "Florian8_Wechsellader/body_main/hubarm_animation", "runter", "rauf", 6f);
-		Place(FZ + "Florian8_Wechsellader/" + Container, 0f, 1.7f, -1.2f);
+		Places(FZ + "Florian8_Wechsellader", Container + " 0 1.7 -1.2");
+		Places(FZ + "Florian8_Wechsellader/" + Container, "position_klappe_links -1.7 -0.7 0, position_klappe_rechts 1.7 -0.7 0, position_klappe_hinten 0 -0.7 -3.4, " +
+			"position_absperrhut -1.7 -0.7 1, position_besen_bindemittel -1.7 -0.7 -1, position_bleibehaelter 1.7 -0.7 1, position_pumpe 1.7 -0.7 -1");
 		Vehicle(8, "Florian9_Drehleiter", typeof(VehicleControllerDrehleiter), typeof(VehicleAIControllerDrehleiter), Typ.DREHLEITER, 9f,
 			Cockpit + Wheels4 + "body_main/cockpit/cockpit_shadow_cast! body_main/standbeine_links_part1! body_main/standbeine_links_part1/standbeine_links_part2 " +
 			"body_main/standbeine_rechts_part1! body_main/standbeine_rechts_part1/standbeine_rechts_part2 body_main/aufbau_main/luefterblatt body_main/aufbau_main/zylinder_part1 " +
@@ -162,14 +164,13 @@ static partial class Levels
 			w.gameObject.layer = 13;
 			w.gameObject.AddComponent<WheelCollider>().radius = 0.5f;
 		}
-		Place(path + "/sensor_front/left", -0.8f, 0f, 0f);
-		Place(path + "/sensor_front/right", 0.8f, 0f, 0f);
+		Places(path, PartPlaces);
 		go.transform.position = pos;
 		go.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
-		Scene.At("Garagenausfahrten/" + driver.carID, new Vector3(pos.x, 0f, 66f));
+		Scene.At("Garagenausfahrten/" + driver.carID, new Vector3(pos.x, 0f, -16f));
 	}
 
-	// The parts of a list (see the marks above), placed where partPlaces says, at the origin otherwise.
+	// The parts of a list (see the marks above), made at the vehicle's origin with what their mark asks for.
 	static void Parts(string root, string list)
 	{
 		foreach (var item in list.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
@@ -177,13 +178,6 @@ static partial class Levels
 			char mark = item[item.Length - 1];
 			string part = "!*~%#".IndexOf(mark) >= 0 ? item.Substring(0, item.Length - 1) : item;
 			var go = Scene.Obj(root + "/" + part);
-			string leaf = part.Substring(part.LastIndexOf('/') + 1);
-			foreach (var p in partPlaces)
-				if (p.StartsWith(leaf + " ") && part == leaf)
-				{
-					var v = p.Split(' ');
-					Place(root + "/" + part, float.Parse(v[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(v[2], System.Globalization.CultureInfo.InvariantCulture), float.Parse(v[3], System.Globalization.CultureInfo.InvariantCulture));
-				}
 			if (mark == '!' && go.GetComponent<Renderer>() == null) go.AddComponent<MeshRenderer>().materials = Mats(8);
 			if (mark == '*' && go.GetComponent<Light>() == null) { var l = go.AddComponent<Light>(); l.type = LightType.Spot; l.enabled = false; }
 			if (mark == '~') Anim(root + "/" + part, "open", "close", 1.5f);
@@ -192,7 +186,18 @@ static partial class Levels
 		}
 	}
 
-	static void Place(string path, float x, float y, float z) { Scene.Obj(path).transform.localPosition = new Vector3(x, y, z); }
+	// Local positions of existing parts: "path x y z, ...".
+	static void Places(string root, string list)
+	{
+		var t = Scene.Obj(root).transform;
+		foreach (var item in list.Split(','))
+		{
+			var v = item.Trim().Split(' ');
+			var part = t.Find(v[0]);
+			if (part != null) part.localPosition = new Vector3(F(v[1]), F(v[2]), F(v[3]));
+		}
+	}
+	static float F(string s) { return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture); }
 
 	static Material[] Mats(int n)
 	{

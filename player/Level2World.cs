@@ -31,6 +31,13 @@ static partial class Levels
 		People();
 		StationWorld();
 		AirportWorld();
+		// AufzugControl starts its copies with Play(): these templates stay switched on, silent until played
+		foreach (var n in new[] { "aufzug_tuere", "aufzug_ding", "aufzug_start", "aufzug_stop" })
+		{
+			var a = Scene.Add<AudioSource>("DynamicSoundEffects/sfx_" + n);
+			a.playOnAwake = false;
+			a.gameObject.SetActive(true);
+		}
 		// the sound copies these scripts make end themselves (see SfxDone)
 		foreach (var n in new[] { "vocal", "vocalTalk", "besenWesenTuereAuf", "besenWesenOffen", "besenWesenTuereZu", "door_open", "door_close", "gate",
 			"aufzug_tuere", "aufzug_ding", "aufzug_start", "aufzug_stop", "terminal_bingbong", "terminal_durchsage" })
@@ -80,12 +87,13 @@ static partial class Levels
 	// A person: capsule with the feet at the origin, path seeker, animations and a skinned body (layer 21, the characters).
 	static GameObject WPerson(string path, Vector3 pos, string body, params string[] clips)
 	{
-		var go = Scene.At(path, pos, typeof(CharacterController), typeof(Seeker), typeof(LocalAvoidance));
+		var go = Scene.Obj(path, typeof(CharacterController), typeof(Seeker), typeof(LocalAvoidance));
 		var cc = go.GetComponent<CharacterController>();
 		cc.center = new Vector3(0f, 0.9f, 0f); cc.height = 1.8f; cc.radius = 0.3f;
 		go.layer = 21;
 		WAnim(go, 1.2f, clips);
 		WLook(path + "/" + body, true);
+		go.transform.position = pos;
 		return go;
 	}
 
@@ -117,12 +125,10 @@ static partial class Levels
 			Vector3 gate = stand - new Vector3(0f, 0f, 50f), exit = Vector3.Lerp(a, b, 0.9f);
 			// arrival: the landing animation ends on the runway, 80% down; then the plane taxis to its stand
 			string an = A + "AI_Flugzeuge_Anflug/" + n + "_anflug";
-			var arr = Scene.At(an, Vector3.Lerp(a, b, 0.8f));
+			var park = Scene.Obj(an + "/MasterNull/" + (e < 2 || n.StartsWith("notlandung") ? "rotation_null/" : "") + "ref_cube/flugzeug").AddComponent<FlugzeugPlayer>();
+			var arr = Scene.At(an, Vector3.Lerp(a, b, 0.8f));	// placed after its children are made, so they go with it
 			arr.transform.rotation = Quaternion.LookRotation(dir);
 			WAnim(arr, 0f).AddState("landung", 30f);
-			string fz = an + "/MasterNull/" + (e < 2 || n.StartsWith("notlandung") ? "rotation_null/" : "") + "ref_cube/flugzeug";
-			for (int i = fz.IndexOf('/', an.Length); i > 0; i = fz.IndexOf('/', i + 1)) WLocal(fz.Substring(0, i), 0f, 0f, 0f);
-			var park = WLocal(fz, 0f, 0f, 0f).AddComponent<FlugzeugPlayer>();
 			park.wegpunkte = WRoute(A + "Rollwege/" + n + "_anflug", exit, exit + (stand - exit).normalized * 120f, gate, stand);
 			park.geschwindigkeit = new[] { 15f, 0f, 0f, 3f };
 			// departure: from the stand to the runway's start, take-off run, climb
@@ -192,7 +198,7 @@ static partial class Levels
 		driver.zone = zone; driver.carID = id; driver.maxSpeed = 40f; driver.nextWaypointIndex = at;
 		go.AddComponent<AIVehiclesMotorSound>().fahrzeugTyp = sound;
 		WLook(p + "/body_main");
-		var box = Scene.Add<BoxCollider>(p + "/body_main/colmesh");
+		var box = WLocal(p + "/body_main/colmesh", 0f, 0f, 0f).AddComponent<BoxCollider>();
 		box.gameObject.layer = 13;
 		box.size = new Vector3(2.4f, 2.6f, length); box.center = new Vector3(0f, 1.3f, 0f);
 		WLocal(p + "/body_main/sound_motor", 0f, 1f, length / 2f - 1f);
