@@ -66,11 +66,11 @@ static partial class Levels
 		lod.xMin = -3000f; lod.xMax = 3000f; lod.zMin = -3000f; lod.zMax = 3000f;	// the terrain spans about -2817..2480 x, -2648..2648 z
 		main.AddComponent<VitalitySystem>();
 		var dirt = main.AddComponent<CarDirtManager>();
-		dirt.undergroundMap = Scene.Tex("underground_map", 1024, 1024);
+		dirt.undergroundMap = Texture2D.Blank("underground_map", 1024, 1024, new Color(0.5f, 0.5f, 0.5f, 0.6f));	// a plain ground: dirty enough to soil
 		dirt.dirtBlendMaps = new Texture2D[11];
 		foreach (int i in new[] { 0, 3, 4, 5, 6, 7, 8, 9, 10 }) dirt.dirtBlendMaps[i] = Scene.Tex("dirt_blendmap_" + (i + 1), 512, 512);	// no dirt on NAW/RTW
 		dirt.dirtBrushes = new Texture2D[4];
-		for (int i = 0; i < 4; i++) dirt.dirtBrushes[i] = Scene.Tex("dirt_brush_" + i, 32, 32);
+		for (int i = 0; i < 4; i++) dirt.dirtBrushes[i] = Texture2D.Blank("dirt_brush_" + i, 32, 32, new Color(0.5f, 0.5f, 0.5f, 0.5f));
 		dirt.cleanBrush = Scene.Tex("clean_brush", 32, 32);
 		var sport = main.AddComponent<Sport>();
 		sport.Laufband1 = GymDevice("Laufband1", new Vector3(174, 0, 113), "arm_links");
@@ -273,6 +273,8 @@ static partial class Levels
 	static void StationParts()
 	{
 		Scene.Obj("SzeneMain/boden_main_lod_planes", typeof(MeshRenderer));
+		// the upper floor (bed, kitchen, control room, training starter) that the player stands on at y 4.25
+		Scene.At("Feuerwache/Obergeschoss", new Vector3(199.5f, 3f, 118f), typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(32f, 0.5f, 28f);
 
 		// tutorial: the chief walks the station; his tour stops hang under the station's waypoints
 		var tut = Scene.Obj("Tutorial").AddComponent<Tutorial>();

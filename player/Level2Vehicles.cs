@@ -55,9 +55,8 @@ static partial class Levels
 			"body_main/dirt_map_collision_mesh# camera_action_pos");
 		Vehicle(7, "Florian8_Wechsellader", typeof(VehicleControllerWechsellader), typeof(VehicleAIControllerWechsellader), Typ.WECHSELLADER, 8f,
 			Cockpit + WheelsR + "body_main/cockpit/cockpit_shadow_cast! wheel_ml wheel_mr body_main/Feuerwehrmann_Beifahrer body_main/details body_main/radaufhaengungen " +
-			"dirt_map_collision_main# camera_action_pos " + Container + "! " + Container + "/position_klappe_links " + Container + "/position_klappe_rechts " +
-			Container + "/position_klappe_hinten " + Container + "/position_absperrhut " + Container + "/position_besen_bindemittel " + Container + "/position_bleibehaelter " +
-			Container + "/position_pumpe " + Container + "/rollklappen_animation~ " + Container + "/heckklappe " + Container + "/container_innen/pumpe_schlauch");
+			"dirt_map_collision_main# camera_action_pos " + Container + "! " + Under(Container, "position_klappe_links position_klappe_rechts position_klappe_hinten position_absperrhut " +
+			"position_besen_bindemittel position_bleibehaelter position_pumpe rollklappen_animation~ heckklappe container_innen/pumpe_schlauch"));
 		Anim(FZ + "Florian8_Wechsellader/body_main/hubarm_animation", "runter", "rauf", 6f);
 		Places(FZ + "Florian8_Wechsellader", Container + " 0 1.7 -1.2");
 		Places(FZ + "Florian8_Wechsellader/" + Container, "position_klappe_links -1.7 -0.7 0, position_klappe_rechts 1.7 -0.7 0, position_klappe_hinten 0 -0.7 -3.4, " +
@@ -67,16 +66,15 @@ static partial class Levels
 			"body_main/standbeine_rechts_part1! body_main/standbeine_rechts_part1/standbeine_rechts_part2 body_main/aufbau_main/luefterblatt body_main/aufbau_main/zylinder_part1 " +
 			"body_main/aufbau_main/position_zugang_leiter body_main/kleinteile body_main/radaufhaengungen body_main/Feuerwehrmann_Beifahrer position_klappe_rechts " +
 			"position_klappe_links_absperrhut position_klappe_links_schlauch body_main/anim_klappe_links~ body_main/anim_klappe_rechts~ dirt_map_collision_mesh# " +
-			"wheel_middle_left/tire_middle_left wheel_middle_right/tire_middle_right " + Leiter + "! " + Leiter + "/zylinder_part2 " + Leiter + "/drehleiter_endpos_unten " +
-			Leiter + "/leiter_part2/leiter_part3/drehleiter_colliderpos " + Leiter + "/leiter_part2/leiter_part3/drehleiter_endpos_oben " +
-			Leiter + "/leiter_part2/leiter_part3/kabine/korb_exit_pos " + Leiter + "/leiter_part2/leiter_part3/camera_action_pos");
+			"wheel_middle_left/tire_middle_left wheel_middle_right/tire_middle_right " + Leiter + "! " + Under(Leiter, "zylinder_part2 drehleiter_endpos_unten " +
+			"leiter_part2/leiter_part3/drehleiter_colliderpos leiter_part2/leiter_part3/drehleiter_endpos_oben leiter_part2/leiter_part3/kabine/korb_exit_pos leiter_part2/leiter_part3/camera_action_pos"));
 		Scene.Add<ExtraWheels>(FZ + "Florian9_Drehleiter").combinedWheels = false;
 		Vehicle(9, "Florian10_Panther", typeof(VehicleControllerPanther7), typeof(VehicleAIControllerPanther7), Typ.PANTHER, 9f,
 			Cockpit + Panther + "body_main/dachwerfer_horizontal_axis/dachwerfer/duese body_main/dachwerfer_horizontal_axis/dachwerfer/aiParticles% " +
 			"body_main/dachwerfer_horizontal_axis/dachwerfer/camera_action_pos body_main/lichtmast/arm1/arm2/arm3/arm4/kopf/light1* body_main/lichtmast/arm1/arm2/arm3/arm4/kopf/light2*");
 		Vehicle(10, "Florian11_Panther", typeof(VehicleControllerPanther), typeof(VehicleAIControllerPanther), Typ.PANTHER, 9f,
-			Cockpit + Panther + "body_main/dachwerfer_arm1/dachwerfer_arm2/camera_action_pos body_main/dachwerfer_arm1/dachwerfer_arm2/dachwerfer_klein_part1/dachwerfer_klein_part2/duese " +
-			"body_main/dachwerfer_arm1/dachwerfer_arm2/dachwerfer_gross_part1/dachwerfer_gross_part2/duese body_main/dachwerfer_arm1/dachwerfer_arm2/dachwerfer_gross_part1/dachwerfer_gross_part2/aiParticles%");
+			Cockpit + Panther + Under("body_main/dachwerfer_arm1/dachwerfer_arm2", "camera_action_pos dachwerfer_klein_part1/dachwerfer_klein_part2/duese " +
+			"dachwerfer_gross_part1/dachwerfer_gross_part2/duese dachwerfer_gross_part1/dachwerfer_gross_part2/aiParticles%"));
 
 		// Loose parts the vehicles move around: the swap body's collider, the ladder's colliders, the ABC robot's place (its parts are the robot's).
 		// The swap body's collider sits inside its truck: vehicles (layer 13) do not collide with vehicles or with the dirt meshes (layer 10).
@@ -115,7 +113,7 @@ static partial class Levels
 		body.mass = length < 5f ? 2500f : 14000f;
 		var control = go.AddComponent<CarControl>();
 		control.steerMax = 35f;
-		control.maxSpeed = length < 5f ? 40f : 28f;
+		control.maxSpeed = length < 5f ? 22f : 16.7f;	// m/s: 80 and 60 km/h, the AI driver's top speed too
 		go.AddComponent<CarSettings>(); go.AddComponent<CarVisuals>();
 		go.AddComponent<CarAntiRollBar>(); go.AddComponent<CarAntiRollBar>();
 		var lights = go.AddComponent<FahrzeugBeleuchtung>();
@@ -124,7 +122,7 @@ static partial class Levels
 		go.AddComponent<Seeker>();
 		var driver = go.AddComponent<AIDriverFeuerwehr>();
 		driver.carID = (AIDriverSimple.CarID)index;
-		driver.maxSpeed = length < 5f ? 80f : 60f;
+		driver.maxSpeed = control.maxSpeed * 3.6f;
 		go.AddComponent(ai);
 		if (player != null)
 		{
@@ -167,6 +165,7 @@ static partial class Levels
 		Places(path, PartPlaces);
 		go.transform.position = pos;
 		go.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
+		// its garage exit lies 100 m out, so that the straight paths of the Pathfinding stand-in to the alarm places pass beside the station
 		Scene.At("Garagenausfahrten/" + driver.carID, new Vector3(pos.x, 0f, -16f));
 	}
 
@@ -198,6 +197,7 @@ static partial class Levels
 		}
 	}
 	static float F(string s) { return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture); }
+	static string Under(string root, string list) { return root + "/" + string.Join(" " + root + "/", list.Split(' ')); }
 
 	static Material[] Mats(int n)
 	{

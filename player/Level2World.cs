@@ -278,7 +278,7 @@ static partial class Levels
 
 	static float WF(string s) { return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture); }
 
-	// ---- J19: passengers in the terminal and visitors at the station's car park, rabbits in the grass ----
+	// ---- J19: passengers in the terminal and visitors in front of the station, rabbits in the grass ----
 	static void People()
 	{
 		var crowd = Scene.Obj("CharactersCrowd").AddComponent<CrowdController>();
@@ -288,7 +288,7 @@ static partial class Levels
 		for (int i = 0; i < 16; i++)
 		{
 			var type = (AICharacterCrowdType)(i % 3);
-			var pos = i < 12 ? new Vector3(400f + 15f * (i % 6), 0f, 235f + 12f * (i / 6)) : new Vector3(236f + 6f * (i - 12), 0f, 128f);
+			var pos = i < 12 ? new Vector3(400f + 15f * (i % 6), 0f, 235f + 12f * (i / 6)) : new Vector3(150f + 6f * (i - 12), 0f, 60f);
 			var go = WPerson("CharactersCrowd/Passant_" + (i + 1).ToString("00"), pos, "body", "idle1", "idle2", "walk", "run", "run_panik",
 				"female_Idle", "female_walk", "female_run", "female_panic_run", "female_panic");
 			var c = go.AddComponent<AICharacterCrowd>();
