@@ -105,7 +105,7 @@ static partial class Levels
 		return go;
 	}
 
-	// The sound templates: inactive; the scripts copy one, place it and activate it, and it plays.
+	// The sound templates: inactive; the scripts copy one, place it and activate it, and it plays (and goes when it is over).
 	static void Sounds()
 	{
 		foreach (var n in sfxNames)
@@ -114,6 +114,7 @@ static partial class Levels
 			var a = Scene.Sound("DynamicSoundEffects/sfx_" + n, n.StartsWith("vocal") ? 3f : loop ? 10f : 1.5f);
 			a.playOnAwake = true;
 			a.loop = loop;
+			if (!loop) a.gameObject.AddComponent<SfxAutoDestroy>();
 			a.gameObject.SetActive(false);
 		}
 		foreach (var n in new[] { "bg_industrial_01", "bg_industrial_02" })

@@ -9,7 +9,6 @@ using FS = FireObject.FIRE_TYP_SIZE;
 static partial class Levels
 {
 	const string MI = "Missionen/";
-	static readonly Vector3 wache = new Vector3(200f, 0f, 100f);	// the fire station (the vehicles stand at x 162..232, z 84)
 
 	static void Missions()
 	{
@@ -49,13 +48,6 @@ static partial class Levels
 		var t = new Texture[count];
 		for (int i = 0; i < count; i++) t[i] = Scene.Tex(name + "_" + i);
 		return t;
-	}
-	// A sound template that a script copies and switches on: inactive, playing when its copy wakes.
-	static void MShot(string name, float length, bool loop = false)
-	{
-		var a = Scene.Sound("DynamicSoundEffects/" + name, length);
-		a.playOnAwake = !loop; a.loop = loop;
-		a.gameObject.SetActive(false);
 	}
 	// A point on a circle round the airport's middle.
 	static Vector3 MRing(int i, int n, float radius, float turn = 0f)
@@ -113,7 +105,7 @@ static partial class Levels
 		}
 		MLook(Scene.Obj("FireSystem/explosionShockwave", typeof(ExplosionShockwave))).SetActive(false);
 		Scene.Obj("FireSystem/fireLight", typeof(Light), typeof(FireLight)).SetActive(false);
-		fs.indoorSmokeMaterial = Scene.Mat("indoor_smoke");
+		fs.indoorSmokeMaterial = Scene.Mat("indoor_smoke");	// (the fire and explosion sounds they copy are among MainScene's DynamicSoundEffects)
 
 		// One preset per fire type: a starting point and a ring of fire points as big as the type's flames (local offsets; the presets sit at the origin).
 		var types = (FT[])Enum.GetValues(typeof(FT));
@@ -128,15 +120,10 @@ static partial class Levels
 			MKid(p, "startingPoint", new Vector3(0f, 0.5f, 0f));
 			for (int k = 0; k < n; k++) MKid(p, "firePoint", new Vector3(r * Mathf.Cos(k * 2f * Mathf.PI / n), 0.5f, r * Mathf.Sin(k * 2f * Mathf.PI / n)));
 		}
-
-		// The sounds the fire objects copy (MainGame hands them on through GameGlobals).
-		MShot("sfx_fire_big", 4f, true);
-		MShot("sfx_fire_small", 4f, true);
-		for (int i = 1; i <= 3; i++) MShot("sfx_explosion_0" + i, 3f);
 	}
 
 	// Burnable objects in the scene, one for each fire type the alarms and the training light (the missions bring their own),
-	// in rows on the apron west of the station, 40 m apart; some with a neighbour the fire can spread to.
+	// in rows 40 m apart on the ground west of the runways (the training's pallet and car on the training ground); some with a neighbour the fire can spread to.
 	static void BurnableObjects()
 	{
 		int i = 0;
@@ -145,7 +132,9 @@ static partial class Levels
 			string n = t.ToString();
 			if (n.StartsWith("CRASH") || n.StartsWith("TRIEBWERK") || n.StartsWith("TANK") || n.StartsWith("NOTLANDUNG") || n.StartsWith("KABINENBRAND") ||
 				n.StartsWith("UNFALL") || n.StartsWith("ONLY") || t == FT.EXPLOSION || t == FT.BENZINFASS) continue;
-			var go = Scene.At("Brandobjekte/" + n, new Vector3(-500f + 40f * (i % 12), 0f, -300f + 40f * (i / 12)));
+			var pos = new Vector3(-800f + 40f * (i % 12), 0f, 100f + 40f * (i / 12));
+			if (n.StartsWith("TRAINING")) pos = Scene.Obj("Training").transform.position + new Vector3(t == FT.TRAINING_AUTO_BRAND ? -8f : 8f, 0f, 12f);
+			var go = Scene.At("Brandobjekte/" + n, pos);
 			MBurn(MLook(go), t);
 			if (n.EndsWith("_INSIDE"))
 			{
@@ -164,9 +153,6 @@ static partial class Levels
 	// ---- J13: the missions ----
 	static void MissionLocations()
 	{
-		var root = Scene.Obj("Missionen");
-		var rollfelder = (EinsatzRollfeldBlock.Rollfeld[])Enum.GetValues(typeof(EinsatzRollfeldBlock.Rollfeld));
-
 		// Oil spill: 16 accident sites with a burning car (more than 350 m from the station), 30 plain spill places on the roads.
 		var oel = Scene.Add<MissionOelfleck>("Missionen");
 		oel.oelfleckPrefab1 = oel.oelfleckPrefab2 = Scene.Prefab("oelfleck", typeof(MeshRenderer), typeof(Oelfleck));
@@ -235,13 +221,12 @@ static partial class Levels
 		for (int i = 0; i < models.Length; i++) MBurn(Scene.Obj("AI_Flugzeuge/Flugzeuge/" + models[i] + "/body_main"), bodies[i]);	// the plane models the airport traffic copies
 		var nl = Scene.Add<MissionNotlandung>("Missionen");
 		nl.vocalEinsatzTyp = Scene.Clip("vocal_notlandung", 3f); nl.textEinsatzTyp = "ID_ALARMBEFEHL_EINSATZTYP_NOTLANDUNG";
-		MShot("sfx_flugzeug_rutscht", 20f);
-		Scene.Add<SfxVolumeSet>("DynamicSoundEffects/sfx_flugzeug_rutscht");
+		Scene.Add<SfxVolumeSet>("DynamicSoundEffects/sfx_flugzeug_rutscht");	// the sliding plane's sound fades through it
 
 		// Cabin fire in an A320 and the four crashes: "location" markers (with the runway each one closes) and the wreck as inactive templates under baseSetup.
 		Scene.Add<MissionKabinenbrandA320>("Missionen");
 		for (int i = 0; i < 3; i++)
-			MKid(Scene.Obj(MI + "MissionenKabinenbrand"), "location", MRing(i, 3, 650f, 0.7f), typeof(EinsatzRollfeldBlock)).GetComponent<EinsatzRollfeldBlock>().RollfeldToBlock = rollfelder[i];
+			MKid(Scene.Obj(MI + "MissionenKabinenbrand"), "location", MRing(i, 3, 650f, 0.7f), typeof(EinsatzRollfeldBlock)).GetComponent<EinsatzRollfeldBlock>().RollfeldToBlock = (EinsatzRollfeldBlock.Rollfeld)i;
 		MBurn(MLook(Scene.Obj(MI + "MissionenKabinenbrand/baseSetup/flugzeug_main")), FT.KABINENBRAND_A320_01);
 		Scene.Obj(MI + "MissionenKabinenbrand/baseSetup").SetActive(false);
 		Scene.Add<MissionCrashHeli>("Missionen");
@@ -296,11 +281,10 @@ static partial class Levels
 	static void MCrash(string holder, FT part1, int parts, float turn)
 	{
 		var h = Scene.Obj(MI + holder);
-		var rollfelder = (EinsatzRollfeldBlock.Rollfeld[])Enum.GetValues(typeof(EinsatzRollfeldBlock.Rollfeld));
 		for (int i = 0; i < 3; i++)
 		{
 			var loc = MKid(h, "location", MRing(i, 3, 800f, turn), typeof(EinsatzRollfeldBlock));
-			loc.GetComponent<EinsatzRollfeldBlock>().RollfeldToBlock = rollfelder[i];
+			loc.GetComponent<EinsatzRollfeldBlock>().RollfeldToBlock = (EinsatzRollfeldBlock.Rollfeld)i;
 			for (int k = 1; k <= parts; k++) MKid(loc, "crash_part" + k, new Vector3(6f * ((k - 1) % 4), 0f, 6f * ((k - 1) / 4)));
 			MKid(loc, "explosion", new Vector3(3f, 0f, -3f));
 		}
@@ -336,31 +320,28 @@ static partial class Levels
 		Scene.Sound("HUD_objects/hud_feuerloescher", 4f).loop = true;
 		Scene.Sound("HUD_objects/hud_holstrahlrohr_an", 4f).loop = true;
 		Scene.Sound("HUD_objects/hud_geigerzaehler", 2f).loop = true;
-		MShot("sfx_take_object", 0.5f);
 
-		// What the player takes and puts back in the station: the cleaners at the wash bay, the tool, the extinguisher and breathing-air racks, the cone template.
-		arms.sceneObjectHochdruckreiniger1 = MLook(Scene.At("Geraetschaften/hochdruckreiniger_01", wache + new Vector3(40f, 0.5f, -5f)));
-		arms.sceneObjectHochdruckreiniger2 = MLook(Scene.At("Geraetschaften/hochdruckreiniger_02", wache + new Vector3(44f, 0.5f, -5f)));
-		arms.sceneObjectWerkzeug = MLook(Scene.At("Geraetschaften/werkzeug", wache + new Vector3(-10f, 1f, 12f)));
-		arms.sceneObjectLagerFeuerloescher = MLook(Scene.At("Geraetschaften/lager_feuerloescher", wache + new Vector3(-5f, 1f, 12f)));
-		arms.sceneObjectLagerAtemluftflasche = MLook(Scene.At("Geraetschaften/lager_atemluftflasche", wache + new Vector3(0f, 1f, 12f)));
+		// What the player takes and puts back in the station: the cleaners in the wash hall, the tool at the workbench, the extinguisher and
+		// breathing-air racks in the vehicle hall, the cone template.
+		arms.sceneObjectHochdruckreiniger1 = MLook(Scene.At("Geraetschaften/hochdruckreiniger_01", new Vector3(219f, 0.5f, 95f)));
+		arms.sceneObjectHochdruckreiniger2 = MLook(Scene.At("Geraetschaften/hochdruckreiniger_02", new Vector3(225f, 0.5f, 95f)));
+		arms.sceneObjectWerkzeug = MLook(Scene.At("Geraetschaften/werkzeug", new Vector3(212f, 1f, 101f)));
+		arms.sceneObjectLagerFeuerloescher = MLook(Scene.At("Geraetschaften/lager_feuerloescher", new Vector3(182f, 1f, 97f)));
+		arms.sceneObjectLagerAtemluftflasche = MLook(Scene.At("Geraetschaften/lager_atemluftflasche", new Vector3(186f, 1f, 97f)));
 		MLook(Scene.Obj("Geraetschaften/absperrhut", typeof(Absperrhut))).SetActive(false);
-		MLook(Scene.Obj("Feuerwache/colmesh_waschradius")).transform.position = wache + new Vector3(42f, 0.05f, -10f);
+		MLook(Scene.Obj("Feuerwache/colmesh_waschradius")).transform.position = new Vector3(222f, 0.05f, 92f);
 
 		// Metal detector gates at the terminal's security check, the radio in the command car's cockpit.
 		for (int i = 1; i <= 2; i++)
 		{
-			var gate = MLook(Scene.At("Sicherheitskontrolle/metaldetector_0" + i, new Vector3(-150f, 0f, 250f + 4f * i), typeof(MetalDetector)));
+			var gate = MLook(Scene.At("Terminal/Sicherheitskontrolle/metaldetector_0" + i, new Vector3(470f, 0f, 222f + 4f * i), typeof(MetalDetector)));
 			MKid(gate, "light", new Vector3(0f, 2.2f, 0f), typeof(Light)).GetComponent<Light>().range = 3f;
 		}
-		MShot("sfx_metalDetector", 4f);
 		MLook(MKid(FZ + "Florian1_Einsatzleitung/body_main/cockpit/funkgeraet", 0.3f, 1.2f, 1.5f, typeof(BOSFunkgeraet)), 2);
-		MShot("sfx_funk1", 3f);
-		MShot("sfx_funk2", 3f);
 
 		// The ABC robot (the EMF carries it and sets it down): tracks, four wheels, the turning axle with two arms, the hand that takes samples.
 		string R = FZ + "ABC_Roboter";
-		var rob = Scene.At(R, wache + new Vector3(-30f, 0.1f, -30f), typeof(Rigidbody), typeof(RoboterKetten));
+		var rob = Scene.At(R, new Vector3(204f, 0.1f, 76f), typeof(Rigidbody), typeof(RoboterKetten));
 		rob.GetComponent<Rigidbody>().mass = 150f;
 		var ketten = rob.GetComponent<RoboterKetten>();
 		ketten.material = Scene.Mat("roboter_ketten"); ketten.textures = MTex("roboter_kette", 4); ketten.normalMaps = MTex("roboter_kette_normal", 4);

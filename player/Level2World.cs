@@ -122,20 +122,21 @@ static partial class Levels
 			string n = names[k], rwy = n.Substring(n.LastIndexOf('_') + 1);
 			int e = Array.IndexOf(rwyNames, rwy);
 			Vector3 a = rwyEnds[e], b = rwyEnds[e ^ 1], dir = (b - a).normalized, stand = new Vector3(260f + 28f * (k % 16), 0f, 440f + 70f * (k / 16));
-			Vector3 gate = stand - new Vector3(0f, 0f, 50f), exit = Vector3.Lerp(a, b, 0.9f);
-			// arrival: the landing animation ends on the runway, 80% down; then the plane taxis to its stand
+			Vector3 gate = stand - new Vector3(0f, 0f, 50f), exit = Vector3.Lerp(a, b, 0.7f);
+			// arrival: the landing animation ends on the runway, 60% down; then the plane taxis to its stand (20 m/s: the clock runs 96 times faster)
 			string an = A + "AI_Flugzeuge_Anflug/" + n + "_anflug";
 			var park = Scene.Obj(an + "/MasterNull/" + (e < 2 || n.StartsWith("notlandung") ? "rotation_null/" : "") + "ref_cube/flugzeug").AddComponent<FlugzeugPlayer>();
-			var arr = Scene.At(an, Vector3.Lerp(a, b, 0.8f));	// placed after its children are made, so they go with it
+			var arr = Scene.At(an, Vector3.Lerp(a, b, 0.6f));	// placed after its children are made, so they go with it
 			arr.transform.rotation = Quaternion.LookRotation(dir);
 			WAnim(arr, 0f).AddState("landung", 30f);
 			park.wegpunkte = WRoute(A + "Rollwege/" + n + "_anflug", exit, exit + (stand - exit).normalized * 120f, gate, stand);
-			park.geschwindigkeit = new[] { 15f, 0f, 0f, 3f };
+			park.geschwindigkeit = new[] { 0f, 0f, 0f, 3f };
+			park.rollGeschwindigkeit = 20f;
 			// departure: from the stand to the runway's start, take-off run, climb
 			var dep = Scene.At(A + "AI_Flugzeuge_Abflug/" + n + "_abflug", stand).AddComponent<FlugzeugPlayer>();
 			dep.wegpunkte = WRoute(A + "Rollwege/" + n + "_abflug", gate, a + (stand - a).normalized * 150f, a, a + dir * 1500f, a + dir * 3500f + Vector3.up * 300f);
-			dep.geschwindigkeit = new[] { 3f, 0f, 5f, 70f, 85f };
-			dep.beschleunigung = 3f;
+			dep.geschwindigkeit = new[] { 3f, 0f, 8f, 70f, 85f };
+			dep.rollGeschwindigkeit = 20f; dep.beschleunigung = 3f;
 		}
 		// helicopters on their round trips; the traffic control switches them on
 		for (int i = 1; i <= 2; i++)

@@ -1383,7 +1383,7 @@ public class HUDDisplay : UnityEngine.MonoBehaviour
 				this.vocalSample.transform.parent = base.gameObject.transform.parent;
 				this.vocalSample.transform.localPosition = Vector3.zero;
 				this.vocalSample.GetComponent<AudioSource>().clip = this.sampleEinsatzbefehlFahrzeugID[GameGlobals.player_vehicle];
-				this.vocalSample.GetComponent<AudioSource>().Play();
+				this.vocalSample.active = true;
 				this.einsatzbefehlSampleMode = 1;
 			}
 			else if (this.einsatzbefehlSampleMode == 1)
@@ -1394,7 +1394,7 @@ public class HUDDisplay : UnityEngine.MonoBehaviour
 					this.vocalSample.transform.parent = base.gameObject.transform.parent;
 					this.vocalSample.transform.localPosition = Vector3.zero;
 					this.vocalSample.GetComponent<AudioSource>().clip = this.sampleEinsatzbefehlEinsatzort;
-					this.vocalSample.GetComponent<AudioSource>().Play();
+					this.vocalSample.active = true;
 					this.einsatzbefehlSampleMode = 2;
 				}
 			}
@@ -1406,7 +1406,7 @@ public class HUDDisplay : UnityEngine.MonoBehaviour
 					this.vocalSample.transform.parent = base.gameObject.transform.parent;
 					this.vocalSample.transform.localPosition = Vector3.zero;
 					this.vocalSample.GetComponent<AudioSource>().clip = this.sampleEinsatzbefehlEinsatztyp;
-					this.vocalSample.GetComponent<AudioSource>().Play();
+					this.vocalSample.active = true;
 					this.einsatzbefehlSampleMode = 3;
 				}
 			}
@@ -1416,7 +1416,7 @@ public class HUDDisplay : UnityEngine.MonoBehaviour
 				this.vocalSample.transform.parent = base.gameObject.transform.parent;
 				this.vocalSample.transform.localPosition = Vector3.zero;
 				this.vocalSample.GetComponent<AudioSource>().clip = this.sampleEinsatzbefehlSchlusswort;
-				this.vocalSample.GetComponent<AudioSource>().Play();
+				this.vocalSample.active = true;
 				this.einsatzbefehlSampleMode = -1;
 			}
 			if (Input.GetKeyDown(KeyCode.F))
@@ -1438,7 +1438,7 @@ public class HUDDisplay : UnityEngine.MonoBehaviour
 				{
 					this.vocalSample.GetComponent<AudioSource>().clip = this.sampleEinsatzAngenommenFahrzeugID[GameGlobals.player_vehicle];
 				}
-				this.vocalSample.GetComponent<AudioSource>().Play();
+				this.vocalSample.active = true;
 				this.einsatzbefehlSampleMode = -1;
 			}
 			return;

@@ -1,0 +1,381 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using State = GameGlobals.MAIN_GAME_STATE;
+using Mode = GameGlobals.PLAYER_MODE;
+using Exit = GameGlobals.INGAME_EXIT_CONDITION;
+
+// Level 2 as the Player builds it: J06 day cycle (MainGame, VisSky, MusicManager, VitalitySystem), J07 tutorial, J08 training,
+// J09 gym, J10 fuel and water, J11 pause dialog, J23 cameras.
+public class MainGameTests : IDisposable
+{
+	public void Dispose() { Levels.Register(); Harness.Reset(); }
+
+	[Fact]
+	public void TheMainGameRunsFromTheMenuWithoutErrors()
+	{
+		Day.FromMenu(false);
+		Harness.Frames(300);
+		Assert.Equal(State.BESPRECHUNG, GameGlobals.main_game_state);
+		Assert.True(Harness.Drawn("Weiter mit F"));
+		Harness.NoExceptions();
+	}
+
+	[Fact]
+	public void TheBriefingAdvancesWithFAndThenTheClockRuns()
+	{
+		Day.FromMenu(false);
+		var sky = Day.Sky;
+		int start = Day.Minutes();
+		Assert.Equal(8, sky.time_hour);
+		foreach (var text in new[] { "Guten Morgen!", "Du fährst heute den Einsatzleitwagen, Florian 1.", "Dein Fahrzeug ist sauber", "Prüfe vor der Schicht" })
+		{
+			Harness.Frames(30);
+			Assert.True(Harness.Drawn(text), text);	// until F is pressed
+			Harness.Command("key F");
+			Harness.Frames(32);
+		}
+		Assert.Equal(State.TAGESABLAUF, GameGlobals.main_game_state);
+		Assert.True(GameGlobals.playerInteractionEnabled);
+		Assert.InRange(Day.Minutes() - start, 0, 1);	// the clock stood during the briefing
+		Assert.Equal(96f, sky.time_speed);				// a normal day: 96 game seconds a second
+		Harness.Frames(190);
+		Assert.InRange(Day.Minutes() - start, 9, 11);
+		var music = Day.Get<AudioSource>("MusicManager");
+		Assert.True(music.isPlaying && music.clip == Day.Get<MusicManager>("MusicManager").trackIdle);
+		Harness.NoExceptions();
+	}
+
+	[Fact]
+	public void SleepingRunsTheClockFasterAndWakesFourHoursLater()
+	{
+		Day.Start();
+		var sky = Day.Sky;
+		Day.Put(new Vector3(208f, 4.25f, 112f));	// at the bed
+		int start = Day.Minutes();
+		Harness.Command("key E");
+		Assert.Equal(Mode.SCHLAFEN, GameGlobals.player_mode);
+		Assert.Equal(96f * 25f, sky.time_speed);
+		Assert.False(Day.Player.activeSelf);
+		for (int i = 0; i < 400 && GameGlobals.main_game_state == State.SCHLAFEN; i++) Harness.Frames(1);
+		Assert.Equal(State.TAGESABLAUF, GameGlobals.main_game_state);
+		Assert.Equal(Mode.LAUFEN, GameGlobals.player_mode);
+		Assert.InRange(Day.Minutes() - start, 240, 242);
+		Assert.Equal(96f, sky.time_speed);
+		Assert.Equal(0, GameGlobals.sleepingTimeLeft);
+		Assert.True(Day.Player.activeSelf);
+		Harness.NoExceptions();
+	}
+
+	[Fact]
+	public void ThePunchClockEndsTheShiftOnlyFromEightOn()
+	{
+		Day.Start();
+		int days = GameGlobals.spieltage, safeDays = GameGlobals.unfallfreieTage;
+		float kondition = GameGlobals.vitalityPermanentKondition;
+		Day.Put(new Vector3(184f, 1f, 128f));	// at the punch clock
+		Harness.Command("key G");
+		Assert.True(Harness.Drawn("Deine Schicht ist noch nicht vorbei."));
+		Harness.Command("key F");
+		Assert.False(Harness.Drawn("Deine Schicht ist noch nicht vorbei."));
+		Day.SetClock(7, 59);
+		Harness.Frames(25);
+		Assert.True(GameGlobals.schichtBeendenErlaubt);
+		Harness.Command("key F1");
+		Assert.True(Harness.Drawn("Stemple an der Stechuhr aus (G)"));
+		Harness.Command("key F1");
+		Harness.Command("key G");
+		Assert.Equal(State.SCHICHTENDE, GameGlobals.main_game_state);
+		Assert.Equal(Exit.DAY_END_NORMAL, GameGlobals.ingameExitCondition);
+		Assert.True(Harness.Drawn("deine Schicht ist zu Ende"));
+		Harness.Command("key F");
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.Equal(days + 1, GameGlobals.spieltage);
+		Assert.Equal(safeDays + 1, GameGlobals.unfallfreieTage);
+		Assert.Equal(Mathf.Max(kondition - 0.01f, 0.2f), GameGlobals.vitalityPermanentKondition, 4);	// no training today
+		Harness.NoExceptions();
+	}
+
+	[Fact]
+	public void ForgettingToClockOutEndsTheDayAtNoon()
+	{
+		Day.Start();
+		Day.SetClock(7, 59);
+		Harness.Frames(25);
+		Day.SetClock(11, 59);
+		Harness.Frames(25);
+		Assert.Equal(State.SCHICHTENDE, GameGlobals.main_game_state);
+		Assert.Equal(Exit.DAY_END_NORMAL, GameGlobals.ingameExitCondition);
+		Assert.True(Harness.Drawn("Du hast vergessen auszustempeln."));
+		Assert.True(Day.Playing("schichtzwangsende"));
+		Harness.NoExceptions();
+	}
+
+	[Fact]
+	public void AnOverturnedVehicleEndsTheDayAsFailed()
+	{
+		Day.Start();
+		int days = GameGlobals.spieltage;
+		GameGlobals.player_fahrzeug_list[0].transform.rotation = Quaternion.Euler(0f, 180f, 180f);	// on its roof
+		Harness.Frames(100);
+		Assert.Equal(State.SCHICHTENDE, GameGlobals.main_game_state);
+		Assert.Equal(Exit.DAY_END_FAIL, GameGlobals.ingameExitCondition);
+		Assert.True(Harness.Drawn("Du hast einen Unfall gebaut."));
+		Harness.Command("key F");
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.Equal(days + 1, GameGlobals.spieltage);
+		Assert.Equal(0, GameGlobals.unfallfreieTage);
+		Harness.NoExceptions();
+	}
+
+	[Fact]
+	public void TheTutorialChiefShowsHisBoxesAlongTheTour()
+	{
+		Day.FromMenu(true);
+		Assert.Equal(State.TUTORIAL_MAIN, GameGlobals.main_game_state);
+		Assert.True(Harness.Drawn("Willkommen bei der Flughafenfeuerwehr!"));
+		Assert.True(Day.Playing("chef_0"));
+		Assert.False(Day.Player.GetComponent<CharacterMotor>().enabled);	// held while the chief speaks
+		Harness.Command("key F");
+		Assert.False(Harness.Drawn("Willkommen bei der Flughafenfeuerwehr!"));
+		Assert.True(Day.Player.GetComponent<CharacterMotor>().enabled);
+		var chief = GameObject.Find("Tutorial/Chef").transform;
+		var stop = GameObject.Find("Feuerwache/Waypoints/Fuehrung/01_Stechuhr").transform.position;
+		for (int i = 0; i < 300 && Vector3.Distance(chief.position, stop) > 1f; i++) Harness.Frames(1);	// he walks to the punch clock
+		Assert.False(Harness.Drawn("Das ist unsere Küche."));
+		Day.Put(chief.position + new Vector3(2f, 0f, 0f));	// the player comes to him
+		for (int i = 0; i < 100 && !Harness.Drawn("Das ist unsere Küche."); i++) Harness.Frames(1);
+		Assert.True(Harness.Drawn("Das ist unsere Küche."));
+		Harness.NoExceptions();
+	}
+
+	[Fact]
+	public void TrainingStartsTheFireAndFailsWhenTheTimeRunsOut()
+	{
+		Day.Start();
+		Day.Put(new Vector3(187f, 4.25f, 107f));	// at the training starter
+		Harness.Command("key F");
+		Assert.Equal(State.TRAINING, GameGlobals.main_game_state);
+		Assert.True(Harness.Drawn("1. Palettenbrand löschen"));
+		Harness.Command("key Alpha1");
+		Assert.True(Harness.Drawn("Lösche die brennende Palette mit dem Feuerlöscher aus dem ELF"));
+		Harness.Command("key F");
+		Assert.True(GameGlobals.fireActive);
+		Assert.True(Harness.Drawn("Die Übung beginnt in 10 Sekunden."));
+		Harness.Frames(305);
+		Assert.True(Harness.Drawn("Verbleibende Zeit"));
+		Assert.Equal(1, GameGlobals.mission_time_minutes);
+		GameGlobals.mission_time_minutes = 0;	// the last second of the 1:30
+		GameGlobals.mission_time_seconds = 0;
+		Harness.Frames(35);
+		Assert.True(Harness.Drawn("Die Zeit ist abgelaufen. Übung nicht bestanden."));
+		Harness.Command("key F");
+		Assert.False(GameGlobals.uebungActive);
+		Assert.False(GameGlobals.fireActive);
+		Assert.Equal(State.TAGESABLAUF, GameGlobals.main_game_state);
+		Harness.NoExceptions();
+	}
+
+	[Theory]
+	[InlineData(0, "Dein Fahrzeug muss am Übungsgelände stehen.")]		// the ELF far from the training ground
+	[InlineData(3, "Mit diesem Fahrzeug ist keine Übung möglich.")]	// rank 3 drives the EMF
+	public void TrainingIsRefusedWithoutAFittingVehicleAtTheGround(int rank, string text)
+	{
+		Day.Start(rank);
+		if (rank == 0) GameGlobals.player_fahrzeug_list[0].transform.position = new Vector3(400f, 0.05f, 84f);
+		Day.Put(new Vector3(187f, 4.25f, 107f));
+		Harness.Command("key F");
+		Assert.True(Harness.Drawn(text));
+		Assert.False(GameGlobals.fireActive);
+		Harness.Command("key F");
+		Assert.False(GameGlobals.uebungActive);
+		Assert.Equal(State.TAGESABLAUF, GameGlobals.main_game_state);
+		Harness.NoExceptions();
+	}
+
+	[Fact]
+	public void TheTreadmillTrainsConditionAndGivesThePlayerBack()
+	{
+		Day.Start();
+		var cam = GameObject.Find("MainCamera").transform;
+		Day.Put(new Vector3(174f, 1f, 113f));	// on treadmill 1
+		Harness.Command("key F");
+		Assert.Equal(State.SPORT, GameGlobals.main_game_state);
+		Assert.Same(GameObject.Find("Feuerwache/Fitnessraum/Laufband1/CameraRefPos").transform, cam.parent);
+		Assert.False(Day.Player.activeSelf);
+		Assert.True(GameObject.Find("HUD/fortschrittsbalken/leiste").activeSelf);
+		Harness.Frames(160);	// 5 s to 100 %
+		Assert.Equal(1, GameGlobals.vitalityKonditionstraining);
+		Assert.True(GameGlobals.vitalityKondition < GameGlobals.vitalityDailyKondition);	// tired for now
+		Assert.Equal(State.TAGESABLAUF, GameGlobals.main_game_state);
+		Assert.Equal(Mode.LAUFEN, GameGlobals.player_mode);
+		Assert.Null(cam.parent);
+		Assert.True(Day.Player.activeSelf);
+		Harness.NoExceptions();
+	}
+
+	[Theory]
+	[InlineData(0, "Tankstellen/Tankstelle_Wache", true, false)]			// fuel for the ELF
+	[InlineData(1, "Tankstellen/Wassertankstelle_Wache", false, true)]	// water for the TLF of rank 1
+	[InlineData(0, "Tankstellen/Wassertankstelle_Wache", false, false)]	// the ELF carries no water
+	public void HoldingEAtTheStationFillsTheVehicle(int rank, string station, bool fuel, bool water)
+	{
+		Day.Start(rank);
+		int v = GameGlobals.player_vehicle;
+		GameGlobals.fahrzeugTankstand[v] = 10f;
+		GameGlobals.wasserfuellstand[v] = GameGlobals.wasserfuellstandMax[v] / 2f;
+		float water0 = GameGlobals.wasserfuellstand[v];
+		var at = GameObject.Find(station).transform.position;
+		GameGlobals.player_fahrzeug_list[v].transform.position = at + new Vector3(0f, 0.05f, -6f);
+		Day.Put(at + Vector3.up);
+		Input.SetKey(KeyCode.E, true);
+		Harness.Frames(60);
+		Assert.Equal(fuel, Day.Playing("sfx_kraftstoff_tanken"));
+		Assert.Equal(water, Day.Playing("sfx_wasser_tanken"));
+		Input.SetKey(KeyCode.E, false);
+		Harness.Frames(1);
+		Assert.Equal(fuel ? 10f + 60f / 30f * 4000f / 3600f : 10f, GameGlobals.fahrzeugTankstand[v], 1);	// 4000 l an hour
+		Assert.Equal(water ? water0 + 60f / 30f * 400f : water0, GameGlobals.wasserfuellstand[v], 0);		// 400 l a second
+		Assert.Equal(Mode.LAUFEN, GameGlobals.player_mode);
+		Assert.False(Day.Playing("sfx_kraftstoff_tanken") || Day.Playing("sfx_wasser_tanken"));
+		Harness.NoExceptions();
+	}
+
+	[Fact]
+	public void ThePauseDialogKeepsTheSettingsAndContinuesOrQuits()
+	{
+		Day.Start();
+		Harness.Command("key Escape");
+		Assert.Equal(State.PAUSE, GameGlobals.main_game_state);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(Harness.Drawn("Das Spiel ist angehalten."));
+		Day.Slide("Musik:", 0.25f);
+		Day.Slide("Mausempfindlichkeit:", 0.75f);
+		Harness.Command("click Weiterspielen");
+		Harness.Frames(1);
+		Assert.Equal(State.TAGESABLAUF, GameGlobals.main_game_state);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(Harness.Drawn("Das Spiel ist angehalten."));
+		Assert.Equal(0.25f, GameGlobals.music_volume);
+		var s = Settings.Instance;
+		Engine.DataPath = Engine.DataPath;	// read back from the disk
+		s.Restore();
+		Assert.True(s.Load());
+		Assert.Equal(0.25f, s.GetMusicVolume());
+		Assert.Equal(0.75f, s.GetMouseSensitivity());
+
+		Harness.Command("key Escape");
+		Harness.Command("key Escape");	// Esc closes it again
+		Harness.Frames(1);
+		Assert.Equal(State.TAGESABLAUF, GameGlobals.main_game_state);
+		Harness.Command("key Escape");
+		Harness.Command("click Zum Hauptmenü");
+		Harness.Frames(60);
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.Equal(Exit.MANUAL_EXIT, GameGlobals.ingameExitCondition);
+		Assert.True(Harness.Drawn("Neues Spiel"));
+		Harness.NoExceptions();
+	}
+
+	[Fact]
+	public void EnteringAndLeavingTheVehicleSwitchesTheCameras()
+	{
+		Day.Start();
+		var cam = GameObject.Find("MainCamera");
+		var elf = GameGlobals.player_fahrzeug_list[0].transform;
+		Day.Put(elf.Find("enter_position1").position);
+		Harness.Command("key E");
+		Assert.Equal(Mode.FAHREN, GameGlobals.player_mode);
+		Assert.False(Day.Player.activeSelf);
+		Assert.Equal(new[] { typeof(VehicleInsideCamera) }, Day.Cameras(cam));
+		Harness.Frames(5);
+		Assert.InRange(Vector3.Distance(cam.transform.position, elf.position), 0f, 4f);	// in the cab
+		Harness.Command("key F6");
+		Assert.Equal(new[] { typeof(CameraCarFollow) }, Day.Cameras(cam));
+		Harness.Frames(30);
+		Assert.InRange(Vector3.Distance(cam.transform.position, elf.position), 4f, 40f);	// behind it
+		Harness.Command("key F7");
+		Assert.Equal(new[] { typeof(VehicleOutsideCamera) }, Day.Cameras(cam));
+		Harness.Command("key F8");
+		Assert.Equal(new[] { typeof(ActionCamera) }, Day.Cameras(cam));
+		Harness.Command("key E");
+		Assert.Equal(Mode.LAUFEN, GameGlobals.player_mode);
+		Assert.Empty(Day.Cameras(cam));
+		Assert.True(Day.Player.activeSelf);
+		Assert.InRange(Vector3.Distance(Day.Player.transform.position, elf.position), 0.5f, 6f);
+		Harness.NoExceptions();
+	}
+
+	[Fact]
+	public void TheDevelopersBuildShowsTheActiveVehicleAndFliesFree()
+	{
+		Engine.LevelBuilder = level => { Levels.Build(level); if (level == 2) Scene.Add<MainGame>("Main").cheat_version = true; };
+		Day.Start();
+		var cam = GameObject.Find("MainCamera");
+		Assert.True(Harness.Drawn("Aktives Fahrzeug: Einsatzleitung Florian 1"));
+		Harness.Command("key KeypadMultiply");	// next vehicle
+		Assert.Equal(3, GameGlobals.player_vehicle);
+		Assert.True(Harness.Drawn("Aktives Fahrzeug: TLF Einfach Florian 4"));
+		Harness.Command("key Alpha0");
+		Assert.Equal(Mode.FREEFLIGHT, GameGlobals.player_mode);
+		Assert.Equal(new[] { typeof(FreeflightCamera) }, Day.Cameras(cam));
+		Assert.False(Day.Player.activeSelf);
+		var from = cam.transform.position;
+		Harness.Command("key PageUp 30");
+		Assert.InRange(cam.transform.position.y - from.y, 15f, 25f);	// 20 m a second
+		Harness.Command("key Alpha9");
+		Assert.Equal(Mode.LAUFEN, GameGlobals.player_mode);
+		Assert.Empty(Day.Cameras(cam));
+		Assert.True(Day.Player.activeSelf);
+		Harness.NoExceptions();
+	}
+}
+
+// Level 2 for these tests: loaded from the menu or as a further day, the briefing, the player's place, the clock.
+static class Day
+{
+	public static void FromMenu(bool tutorial)
+	{
+		Menus.Start();
+		Menus.Click("Neues Spiel");
+		Menus.Click(tutorial ? "Ja" : "Nein");
+		for (int i = 0; i < 200 && Application.loadedLevel != 2; i++) Harness.Frames(1);
+		Harness.Frames(3);
+		Assert.Equal(2, Application.loadedLevel);
+	}
+	// A further day at this rank, as the menu starts it after a savegame, past the morning briefing.
+	public static void Start(int rank = 0)
+	{
+		Harness.Reset();
+		GameGlobals.neues_spiel = false;
+		GameGlobals.skip_tutorial = true;
+		GameGlobals.rang = rank;
+		Engine.LoadLevelNow(2);
+		Harness.Frames(3);
+		Get<AlarmControl>("Main").alarmCreateTimer = 320f;	// the latest first alarm: none comes within a test (sleep counts 6 times)
+		for (int i = 0; i < 4; i++) { Harness.Command("key F"); Harness.Frames(32); }
+		Assert.Equal(State.TAGESABLAUF, GameGlobals.main_game_state);
+	}
+	public static T Get<T>(string path) where T : Component { return GameObject.Find(path).GetComponent<T>(); }
+	public static VisSky Sky { get { return Get<VisSky>("VisSky"); } }
+	public static GameObject Player { get { return GameGlobals.player.gameObject; } }
+	public static int Minutes() { return Sky.time_hour * 60 + Sky.time_minutes; }
+	public static void SetClock(int hour, int minutes) { Sky.time_hour = hour; Sky.time_minutes = minutes; }
+	public static void Put(Vector3 at) { Player.transform.position = at; Harness.Frames(2); }
+	public static bool Playing(string clip) { return UnityEngine.Object.FindObjectsOfType<AudioSource>().Any(a => a.clip != null && a.clip.name == clip && a.isPlaying); }
+	public static Type[] Cameras(GameObject cam)
+	{
+		return new[] { typeof(FreeflightCamera), typeof(VehicleInsideCamera), typeof(VehicleOutsideCamera), typeof(ActionCamera), typeof(CameraCarFollow) }
+			.Where(t => ((Behaviour)cam.GetComponent(t)).enabled).ToArray();
+	}
+	// The first slider after the label that starts with `label`.
+	public static void Slide(string label, float value)
+	{
+		var pass = GUIDriver.LastPass.ToList();
+		int i = pass.FindIndex(c => c.Text.StartsWith(label));
+		while (i >= 0 && pass[i].Kind != "HorizontalSlider") i++;
+		Assert.True(GUIDriver.Slide(i, value), label);
+		Harness.Frames(1);
+	}
+}
