@@ -71,7 +71,7 @@ static partial class Levels
 		foreach (int i in new[] { 0, 3, 4, 5, 6, 7, 8, 9, 10 }) dirt.dirtBlendMaps[i] = Scene.Tex("dirt_blendmap_" + (i + 1), 512, 512);	// no dirt on NAW/RTW
 		dirt.dirtBrushes = new Texture2D[4];
 		for (int i = 0; i < 4; i++) dirt.dirtBrushes[i] = Texture2D.Blank("dirt_brush_" + i, 32, 32, new Color(0.5f, 0.5f, 0.5f, 0.5f));
-		dirt.cleanBrush = Scene.Tex("clean_brush", 32, 32);
+		dirt.cleanBrush = Texture2D.Blank("clean_brush", 32, 32, Color.white);
 		var sport = main.AddComponent<Sport>();
 		sport.Laufband1 = GymDevice("Laufband1", new Vector3(174, 0, 113), "arm_links");
 		sport.Laufband2 = GymDevice("Laufband2", new Vector3(174, 0, 116), "arm_links");

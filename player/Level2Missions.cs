@@ -345,7 +345,7 @@ static partial class Levels
 		rob.GetComponent<Rigidbody>().mass = 150f;
 		var ketten = rob.GetComponent<RoboterKetten>();
 		ketten.material = Scene.Mat("roboter_ketten"); ketten.textures = MTex("roboter_kette", 4); ketten.normalMaps = MTex("roboter_kette_normal", 4);
-		MLook(MKid(R + "/body_main", 0f, 0.2f, 0f));
+		MLook(MKid(R + "/body_main", 0f, 0.15f, 0f));
 		var rc = rob.AddComponent<RoboterControl>();
 		rc.engineSound = rob.AddComponent<AudioSource>(); rc.engineSound.clip = Scene.Clip("sfx_roboter_motor", 3f); rc.engineSound.loop = true;
 		rc.jointSound = rob.AddComponent<AudioSource>(); rc.jointSound.clip = Scene.Clip("sfx_roboter_gelenk", 2f); rc.jointSound.loop = true;
@@ -355,12 +355,12 @@ static partial class Levels
 		rc.wheelColliderFL = Wheel("wheel_fl", -0.35f, 0.4f); rc.wheelColliderFR = Wheel("wheel_fr", 0.35f, 0.4f);
 		rc.wheelColliderRL = Wheel("wheel_rl", -0.35f, -0.4f); rc.wheelColliderRR = Wheel("wheel_rr", 0.35f, -0.4f);
 		MKid(R + "/body_main/camera_target", 0f, 0.5f, 0f);
-		MLook(MKid(R + "/body_main/hauptachse", 0f, 0.4f, 0.1f));
-		MLook(MKid(R + "/body_main/hauptachse/arm1", 0f, 0.2f, 0.1f));
-		MLook(MKid(R + "/body_main/hauptachse/arm1/arm2", 0f, 0.5f, 0.3f));
+		MLook(MKid(R + "/body_main/hauptachse", 0f, 0.25f, 0.1f));
+		MLook(MKid(R + "/body_main/hauptachse/arm1", 0f, 0.15f, 0.1f));
+		MLook(MKid(R + "/body_main/hauptachse/arm1/arm2", 0f, 0.6f, 0.3f));
 		MKid(R + "/body_main/hauptachse/arm1/arm2/scheinwerfer", 0f, 0.1f, 0.4f, typeof(Light));
 		MKid(R + "/body_main/hauptachse/arm1/arm2/camera_pos", 0f, 0.15f, 0.3f);
-		MLook(MKid(R + "/body_main/hauptachse/arm1/arm2/hand", 0f, 0f, 0.5f));
-		MKid(R + "/body_main/hauptachse/arm1/arm2/hand/hand_pos", 0f, 0f, 0.15f);
+		MLook(MKid(R + "/body_main/hauptachse/arm1/arm2/hand", 0f, 0f, 0.6f));
+		MKid(R + "/body_main/hauptachse/arm1/arm2/hand/hand_pos", 0f, 0f, 0.2f);
 	}
 }

@@ -23,7 +23,7 @@ static partial class Levels
 	const string Leiter = "body_main/aufbau_main/leiter_part1";
 
 	// Where the interaction and helper points sit on a vehicle (local, metres; the vehicle looks along +z).
-	const string PartPlaces = "enter_position1 -1.6 1 1.8, enter_position2 1.6 1 1.8, exit_position -1.1 1 1.8, position_motorhaube 0 1 3.2, soundPosMotor 0 1 2.8, " +
+	const string PartPlaces = "enter_position1 -1.6 1 1.8, enter_position2 1.6 1 1.8, exit_position 0 1 1.8, position_motorhaube 0 1 3.2, soundPosMotor 0 1 2.8, " +
 		"soundPosPumpe 0 1 -2, soundPosMartinshorn 0 2.6 2, frontscheinwerfer_links -0.8 0.8 3.6, frontscheinwerfer_rechts 0.8 0.8 3.6, " +
 		"blaulicht_links -0.7 2.8 2.5, blaulicht_rechts 0.7 2.8 2.5, rueckfahrscheinwerfer_links -0.8 0.8 -3.6, rueckfahrscheinwerfer_rechts 0.8 0.8 -3.6, " +
 		"position_kofferraum 0 1 -3.4, position_hecktuere 0 1 -3.4, position_seitentuere 1.6 1 0.5, position_roboter 0 0.1 -5, " +
@@ -80,6 +80,8 @@ static partial class Levels
 		// The swap body's collider sits inside its truck: vehicles (layer 13) do not collide with vehicles or with the dirt meshes (layer 10).
 		Physics.IgnoreLayerCollision(13, 13);
 		Physics.IgnoreLayerCollision(13, 10);
+		// The crews (layer 21) walk straight to their doors (no navmesh routing here), past the vehicles' bodies (13, the player's 22) and dirt meshes.
+		foreach (int layer in new[] { 10, 13, 22 }) Physics.IgnoreLayerCollision(21, layer);
 		Scene.Add<BoxCollider>(FZ + "WechselladerContainerCollider").size = new Vector3(2.5f, 2.6f, 6f);
 		Scene.Obj(FZ + "WechselladerContainerCollider").layer = 13;
 		Parts(FZ + "WechselladerContainerCollider", "dirt_map_collision_container#");
@@ -135,7 +137,9 @@ static partial class Levels
 			vc.sampleListFahrzeugFreiAufFunk = Scene.Clip("fahrzeug_frei_auf_funk_" + index, 2f);
 			vc.sampleListFahrzeugFreiAufWache = Scene.Clip("fahrzeug_frei_auf_wache_" + index, 2f);
 			Parts(path, "exit_position position_motorhaube enter_position1 enter_position2");
-			go.transform.Find("exit_position").gameObject.AddComponent<VehicleExit>().exitDirection = VehicleExit.ExitDirection.LeftAndRight;
+			var exit = go.transform.Find("exit_position").gameObject.AddComponent<VehicleExit>();	// from the middle, 2 m out: clear of the body either side
+			exit.exitDirection = VehicleExit.ExitDirection.LeftAndRight;
+			exit.sweepDist = 2f;
 		}
 		var main = Scene.Obj(path + "/body_main", typeof(MeshRenderer));
 		main.GetComponent<Renderer>().materials = Mats(20);

@@ -31,17 +31,13 @@ static partial class Levels
 		People();
 		StationWorld();
 		AirportWorld();
-		// AufzugControl starts its copies with Play(): these templates stay switched on, silent until played
+		// AufzugControl starts its copies with Play() and does not switch them on: these templates stay on, silent until played
 		foreach (var n in new[] { "aufzug_tuere", "aufzug_ding", "aufzug_start", "aufzug_stop" })
 		{
 			var a = Scene.Add<AudioSource>("DynamicSoundEffects/sfx_" + n);
 			a.playOnAwake = false;
 			a.gameObject.SetActive(true);
 		}
-		// the sound copies these scripts make end themselves (see SfxDone)
-		foreach (var n in new[] { "vocal", "vocalTalk", "besenWesenTuereAuf", "besenWesenOffen", "besenWesenTuereZu", "door_open", "door_close", "gate",
-			"aufzug_tuere", "aufzug_ding", "aufzug_start", "aufzug_stop", "terminal_bingbong", "terminal_durchsage" })
-			Scene.Add<SfxDone>("DynamicSoundEffects/sfx_" + n);
 	}
 
 	// ---- helpers ----
@@ -75,6 +71,13 @@ static partial class Levels
 		a.playAutomatically = false;
 		foreach (var n in loops) a.AddState(n, length).wrapMode = WrapMode.Loop;
 		return a;
+	}
+	// A looping clip that plays by itself whenever the object is active.
+	static void WLoop(GameObject go, string clip, float length)
+	{
+		var a = go.AddComponent<Animation>();
+		a.clip = new AnimationClip(clip, length) { wrapMode = WrapMode.Loop };
+		a.AddClip(a.clip, clip);
 	}
 	static Texture[] WTex(string name, int n) { var t = new Texture[n]; for (int i = 0; i < n; i++) t[i] = Scene.Tex(name + i); return t; }
 	// Transforms at the given points (a route); they stay where they are built.
@@ -143,9 +146,7 @@ static partial class Levels
 		{
 			string h = "HelicoptersAnimated/Hubschrauber_0" + i;
 			var heli = WAt(h, -100f + 600f * i, 80f, 350f);
-			var anim = heli.AddComponent<Animation>();
-			anim.clip = new AnimationClip("rundflug", 90f) { wrapMode = WrapMode.Loop };
-			anim.AddClip(anim.clip, "rundflug");
+			WLoop(heli, "rundflug", 90f);
 			WLook(h + "/body_main");
 			heli.SetActive(false);
 		}
@@ -232,7 +233,7 @@ static partial class Levels
 		}
 
 		// 11 drivers, 7 co-drivers, 5 who only walk about; they start at the first 23 spots (on the ground)
-		var crew = Scene.Obj("CharactersFeuerwehr").AddComponent<FeuerwehrmaennerController>();
+		Scene.Obj("CharactersFeuerwehr", typeof(FeuerwehrmaennerController));
 		var talk = Scene.Clips("feuerwehrmann_vocal_", 62, 2f);
 		var skins = WTex("feuerwehrmann_skin_", 4);
 		for (int i = 0; i < 23; i++)
@@ -253,7 +254,7 @@ static partial class Levels
 			var v = s.Split(' ');
 			string path = "CharactersFeuerwehrSitzend/" + v[0];
 			var go = WAt(path, WF(v[1]), WF(v[2]), WF(v[3]), WF(v[4]));
-			WAnim(go, 4f, "sitzen_idle").Play("sitzen_idle");
+			WLoop(go, "sitzen_idle", 4f);
 			WLook(path + "/body", true);
 			var t = go.AddComponent<CharactersFeuerwehrTalk>();
 			t.vocalSamples = talk; t.zumWagenLaufen = false; t.sitzend = v[5] == "s"; t.kuecheSitzend = v[5] == "k";
@@ -434,7 +435,7 @@ static partial class Levels
 		{
 			var a = Scene.Sound("Weather/sfx_donner_0" + (i + 1), 6f);
 			a.playOnAwake = true;
-			a.gameObject.AddComponent<SfxVolumeSet>(); a.gameObject.AddComponent<SfxDone>();
+			a.gameObject.AddComponent<SfxVolumeSet>(); a.gameObject.AddComponent<SfxAutoDestroy>();
 			a.gameObject.SetActive(false);
 			thunder[i] = a.gameObject;
 		}
@@ -460,20 +461,6 @@ static partial class Levels
 		for (int i = 0; i < 4; i++)	// the owl counts the marks under eulenPos but takes the places of its own children: both hold the same four
 			foreach (var parent in new[] { "SoundFXBG/eulenPos", "SoundFXBG/eule" })
 				Scene.At(parent + "/pos_0" + (i + 1), new Vector3(owls[2 * i], 10f, owls[2 * i + 1]));
-	}
-}
-
-// A sound copy ends itself once its clip has played, as the game's sound templates did (their script is not among the sources):
-// BesenWesen, Zaunkontrolle and CharactersFeuerwehrTalk wait for the copy to be gone before the next sound.
-class SfxDone : MonoBehaviour
-{
-	bool started;
-	void Update()
-	{
-		var a = GetComponent<AudioSource>();
-		if (a == null || a.loop) return;
-		if (a.isPlaying) started = true;
-		else if (started) Destroy(gameObject);
 	}
 }
 

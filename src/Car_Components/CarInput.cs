@@ -42,8 +42,8 @@ public class CarInput : MonoBehaviour {
 			// Set mission fail if the car has stopped
 			if (forward_speed < HALT_THRESHOLD) {
 				GameGlobals.missionFailTankLeer = true;
-				return;
 			}
+			return;
 		}
 
 		// Calculate whether the car has stopped

@@ -412,7 +412,7 @@ public class GameControlAirport : MonoBehaviour
 
             if (!go.notlandung)
             {
-                go.anflugHour = UnityEngine.Random.Range(0, 25);
+                go.abflugHour = go.anflugHour = UnityEngine.Random.Range(0, 25);
                 go.anflugMinute = UnityEngine.Random.Range(0, 60);
                 go.abflugMinute = go.anflugMinute + UnityEngine.Random.Range(30, 60);
                 while (go.abflugMinute >= 60)

@@ -514,7 +514,7 @@ public class VehicleControllerTlfDachwerfer : VehicleController
 		rollklappenControll();
 		
 		//Klappen LINKS
-		if(GameGlobals.player_mode == GameGlobals.PLAYER_MODE.FAHREN && GameGlobals.playerInteractionEnabled)
+		if(GameGlobals.player_mode == GameGlobals.PLAYER_MODE.LAUFEN && GameGlobals.playerInteractionEnabled)
 		{
 			if(Distance(this.position_klappe_links.transform.position, player.transform.position, 1.5f))
 			{
