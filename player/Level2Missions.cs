@@ -335,9 +335,9 @@ static partial class Levels
 		for (int i = 1; i <= 2; i++)
 		{
 			var gate = MLook(Scene.At("Terminal/Sicherheitskontrolle/metaldetector_0" + i, new Vector3(470f, 0f, 222f + 4f * i), typeof(MetalDetector)));
-			MKid(gate, "light", new Vector3(0f, 2.2f, 0f), typeof(Light)).GetComponent<Light>().range = 3f;
+			MKid(gate, "light", new Vector3(0f, 1.4f, 0f), typeof(Light)).GetComponent<Light>().range = 3f;
 		}
-		MLook(MKid(FZ + "Florian1_Einsatzleitung/body_main/cockpit/funkgeraet", 0.3f, 1.2f, 1.5f, typeof(BOSFunkgeraet)), 2);
+		MLook(MKid(FZ + "Florian1_Einsatzleitung/funkgeraet", 0.3f, 1.2f, 1.5f, typeof(BOSFunkgeraet)), 2);
 
 		// The ABC robot (the EMF carries it and sets it down): tracks, four wheels, the turning axle with two arms, the hand that takes samples.
 		string R = FZ + "ABC_Roboter";

@@ -128,7 +128,7 @@ static partial class Levels
 			Vector3 gate = stand - new Vector3(0f, 0f, 50f), exit = Vector3.Lerp(a, b, 0.7f);
 			// arrival: the landing animation ends on the runway, 60% down; then the plane taxis to its stand (20 m/s: the clock runs 96 times faster)
 			string an = A + "AI_Flugzeuge_Anflug/" + n + "_anflug";
-			var park = Scene.Obj(an + "/MasterNull/" + (e < 2 || n.StartsWith("notlandung") ? "rotation_null/" : "") + "ref_cube/flugzeug").AddComponent<FlugzeugPlayer>();
+			var park = Scene.Obj(an + "/MasterNull/" + (e < 2 ? "rotation_null/" : "") + "ref_cube/flugzeug").AddComponent<FlugzeugPlayer>();
 			var arr = Scene.At(an, Vector3.Lerp(a, b, 0.6f));	// placed after its children are made, so they go with it
 			arr.transform.rotation = Quaternion.LookRotation(dir);
 			WAnim(arr, 0f).AddState("landung", 30f);
@@ -406,11 +406,11 @@ static partial class Levels
 		hum.loop = true; hum.playOnAwake = true;
 		belt.AddComponent<SfxVolumeSet>().sfxVolume = 0.5f;
 
-		// the tower: a low model near the camera swaps for the detailed one, which the LOD manager shows within 400 m; the radar turns
+		// the tower: the LOD manager shows the detailed model within 250 m, the low one stands in for it out to 400 m; the radar turns
 		var tower = WLook("Tower");
 		tower.transform.position = new Vector3(350f, 0f, 120f);
 		var hi = Scene.Prefab("tower_detail", typeof(MeshRenderer), typeof(LodStatic));
-		hi.GetComponent<LodStatic>().distance = 400f;
+		hi.GetComponent<LodStatic>().distance = 250f;
 		tower.AddComponent<LODSpecialCase>().highDetailObject = hi;
 		WLook("Tower/radar").transform.localPosition = new Vector3(0f, 42f, 0f);
 		Scene.Add<TowerRadar>("Tower/radar");

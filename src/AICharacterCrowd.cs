@@ -221,7 +221,7 @@ public class AICharacterCrowd : AICharacter {
 		if (m_state == State.WalkToTarget) {
 			if (IsInDanger(ref threatPosition, ref threatDistance)) {
 				CreateFleePath(threatPosition);
-			
+				m_threatPosition = threatPosition;
 				m_state = State.PanicRunWaitForPath;
 
 			} else {

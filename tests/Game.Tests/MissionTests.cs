@@ -1,0 +1,355 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+using Alarm = GameGlobals.AlarmState;
+using Held = GameGlobals.PLAYER_OBJECT;
+using FT = FireObject.FIRETYP;
+
+// J13 missions, J14 fire and water, J20 the player's equipment, in level 2 as the Player builds it.
+public class MissionTests : IDisposable
+{
+	public void Dispose() { Input.SetKey(KeyCode.Mouse0, false); Input.SetKey(KeyCode.W, false); Harness.Reset(); }
+
+	// A day at this rank whose alarm control has picked this alarm (its create call runs the mission's initMission), as alarmUpdate does.
+	static AlarmControl Raise(string create, int rank, int seed = 1)
+	{
+		Day.Start(rank);
+		var alarm = Day.Get<AlarmControl>("Main");
+		UnityEngine.Random.seed = seed;
+		typeof(AlarmControl).GetMethod(create, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(alarm, null);
+		GameGlobals.alarmState = Alarm.ALARM_WAIT_FOR_EVENT;
+		return alarm;
+	}
+	static bool Flag(string names) { return names.Split('|').Any(n => (bool)typeof(GameGlobals).GetField(n).GetValue(null)); }
+	static FireWaterSystem Fire { get { return Day.Get<FireWaterSystem>("FireSystem"); } }
+	// The player on foot looking at a point from `from`.
+	static void LookAt(Vector3 from, Vector3 at)
+	{
+		Day.Put(from);
+		var cam = GameObject.Find("MainCamera").transform;
+		cam.position = from + 0.7f * Vector3.up;
+		cam.LookAt(at);
+	}
+
+	// ---- J13: each mission from its alarm; a few seconds of it ----
+
+	// active: the mission's flag (the airport's missions: asked for, or given a plane); readyFrames: within how many frames the alarm
+	// turns out (0: when the airport's traffic brings a plane or frees a runway, or the wreck is placed)
+	[Theory]
+	[InlineData("createOelfleckStrasseAlarm", 0, "missionOelfleckActive", 5)]
+	[InlineData("createOelfleckStrasseBrandAlarm", 0, "missionOelfleckActive", 5)]
+	[InlineData("createBMAAlarm", 0, "missionBMAActive", 5)]
+	[InlineData("createTanksicherungAlarm", 0, "missionTanksicherungActive", 5)]
+	[InlineData("createFlugzeugTriebwerkbrandAlarm", 0, "burning_mission_wanted|burning_mission_active", 0)]
+	[InlineData("createFlugzeugFahrwerkueberhitzung", 0, "fahrwerk_mission_wanted|fahrwerk_mission_active", 0)]
+	[InlineData("createFlugzeugNotlandungAlarm", 0, "notlandung_mission_wanted|notlandung_mission_active", 30)]
+	[InlineData("createKabinenbrandA320Alarm", 0, "missionKabinenbrandA320Active", 0)]
+	[InlineData("createCrashHeliAlarm", 0, "missionCrashHeliActive", 0)]
+	[InlineData("createCrashPassagiermaschineAlarm", 0, "missionCrashPassagiermaschineActive", 0)]
+	[InlineData("createCrashSportmaschineAlarm", 0, "missionCrashSportmaschineActive", 0)]
+	[InlineData("createCrashFrachtmaschineAlarm", 0, "missionCrashFrachtmaschineActive", 0)]
+	[InlineData("createEMFAuslaufendeFaesserAlarm", 3, "missionAuslaufendeFaesserActive", 5)]
+	[InlineData("createEMFAuslaufendeContainerAlarm", 3, "missionAuslaufendeContainerActive", 5)]
+	[InlineData("createEMFAuslaufendeKofferAlarm", 3, "missionAuslaufendeKofferActive", 5)]
+	[InlineData("createTLFBergungsAlarm", 1, "bergungActive", 5)]
+	[InlineData("createDLKBergungsAlarm", 5, "bergungActive", 5)]
+	public void EachMissionStartsFromItsAlarmAndRuns(string create, int rank, string active, int readyFrames)
+	{
+		var before = GameGlobals.einsatzPositionInSzene;
+		Raise(create, rank);
+		int f = 0;
+		for (; f < 300 && GameGlobals.alarmState == Alarm.ALARM_WAIT_FOR_EVENT; f++) Harness.Frames(1);
+		Assert.True(Flag(active), active);
+		if (readyFrames > 0 || !active.Contains("_mission_")) Assert.NotEqual(before, GameGlobals.einsatzPositionInSzene);	// the mission's place
+		if (readyFrames > 0)
+		{
+			Assert.InRange(f, 0, readyFrames);
+			Assert.Equal(Alarm.ALARM_AUSRUECKEN, GameGlobals.alarmState);
+			Assert.True(Harness.Drawn("bitte kommen!"));
+		}
+		Harness.Frames(300 - f);
+		Harness.NoExceptions();
+	}
+
+	// MissionRadioaktiveObjete has no alarm: its public call lights a hangar and shows the barrels inside.
+	[Fact]
+	public void TheRadioactiveBarrelsMissionLightsAHangarWithItsBarrels()
+	{
+		Day.Start();
+		Day.Get<MissionRadioaktiveObjete>("Missionen").initMission();
+		Assert.True(GameGlobals.missionRadioaktiveObjekteActive);
+		Assert.True(GameGlobals.fireActive);
+		var hangar = GameGlobals.fireObject;
+		Assert.StartsWith("HANGAR_", hangar.name);
+		Assert.True(hangar.transform.Find("faesser_radioaktiv").gameObject.activeSelf);
+		Harness.Frames(300);
+		Harness.NoExceptions();
+	}
+
+	// The oil spill (MissionOelfleck + Oelfleck): the broom does nothing on fresh oil; the binding agent, spread over the spill with the
+	// left button (HUDArmsObjects), binds it; after the message the broom sweeps it up; the spill goes and the alarm ends with its score.
+	[Fact]
+	public void TheOilSpillIsBoundThenSweptUpAndTheAlarmEnds()
+	{
+		Raise("createOelfleckStrasseAlarm", 0);
+		Harness.Frames(3);
+		Harness.Command("key F");	// the order read
+		var spill = GameGlobals.oelfleck;
+		var hud = Day.Get<HUDDisplay>("HUD");
+		Day.Put(spill.transform.position + new Vector3(0f, 1f, -3.2f));
+		Day.Player.transform.rotation = Quaternion.identity;
+		Assert.Equal(Alarm.ALARM_EINSATZ, GameGlobals.alarmState);
+		GameGlobals.playerHoldsObject = Held.BESEN;	// (as the TLF's shutter hands them out)
+		Input.SetKey(KeyCode.Mouse0, true);
+		Harness.Frames(30);
+		Assert.Equal(Oelfleck.State.Verteilen, spill.state);
+		Assert.Equal(0f, hud.progressValue);
+		GameGlobals.playerHoldsObject = Held.BINDEMITTEL;
+		Sweep(spill);
+		Assert.Equal(Oelfleck.State.Aufkehren, spill.state);
+		Input.SetKey(KeyCode.Mouse0, false);
+		Harness.Frames(2);
+		Assert.True(hud.showMessageBox);
+		Assert.False(GameGlobals.oelfleckPaintActive);
+		Harness.Command("key F");
+		Assert.False(hud.showMessageBox);
+		GameGlobals.playerHoldsObject = Held.BESEN;
+		Input.SetKey(KeyCode.Mouse0, true);
+		Sweep(spill);
+		Input.SetKey(KeyCode.Mouse0, false);
+		Assert.Equal(Oelfleck.State.Finished, spill.state);
+		Harness.Frames(3);
+		Assert.False(GameGlobals.missionOelfleckActive);
+		Assert.True(spill == null);
+		Assert.Equal(Alarm.ALARM_BEENDET, GameGlobals.alarmState);
+		int score = GameGlobals.score;
+		Harness.Command("key F");
+		Assert.Equal(Alarm.KEIN_ALARM, GameGlobals.alarmState);
+		Assert.True(GameGlobals.score > score);
+		Harness.NoExceptions();
+	}
+	// The player walks the spill (5 m across) in rows as wide as the brush, half a second on each spot.
+	static void Sweep(Oelfleck spill)
+	{
+		var c = spill.transform.position;
+		for (float x = -1.8f; x < 2f; x += 1.2f)
+			for (float z = -2.5f; z < 2.5f; z += 1f)
+			{
+				Day.Player.transform.position = c + new Vector3(x, 1f, z);
+				Harness.Frames(26);
+			}
+	}
+
+	// A crash (MissionCrashHeli at a place that closes no runway): the wreck shows and burns once the camera is far, the alarm comes;
+	// the fire out, the mission and the alarm end.
+	[Fact]
+	public void AHelicopterCrashBurnsUntilTheFireIsOut()
+	{
+		for (int seed = 1; seed < 20; seed++)
+		{
+			Raise("createCrashHeliAlarm", 0, seed);
+			if (!GameGlobals.sperreLandbahn06_24 && !GameGlobals.sperreLandbahn32R_14L && !GameGlobals.sperreLandbahn32L_14R) break;
+		}
+		var mission = Day.Get<MissionCrashHeli>("Missionen");
+		Assert.Equal(2, mission.missionMode);
+		bool wave = false, flash = false;
+		for (int i = 0; i < 600 && GameGlobals.alarmState == Alarm.ALARM_WAIT_FOR_EVENT; i++)
+		{
+			Harness.Frames(1);
+			wave |= GameObject.Find("explosionShockwave(Clone)") != null;
+			flash |= GameObject.Find("explosion2(Clone)") != null;
+		}
+		Assert.True(wave && flash);	// the charge among the parts went off as the first part caught fire
+		Assert.Equal(Alarm.ALARM_AUSRUECKEN, GameGlobals.alarmState);
+		Assert.True(GameGlobals.fireActive);
+		var wreck = GameObject.Find("Missionen/MissionenCrashHeli/runningMission");
+		Assert.True(wreck.activeInHierarchy);
+		Assert.True(wreck.GetComponentsInChildren<FireObject>()[0].status);
+		Assert.Null(wreck.transform.Find("explosion(Clone)"));
+		Day.Put(GameGlobals.einsatzPositionInSzene + Vector3.up);
+		Assert.Equal(Alarm.ALARM_EINSATZ, GameGlobals.alarmState);
+		Harness.Frames(100);
+		Assert.True(GameGlobals.missionCrashHeliActive);
+		Fire.FireSystemDeleteFire();
+		Harness.Frames(3);
+		Assert.False(GameGlobals.missionCrashHeliActive);
+		Assert.Equal(Alarm.ALARM_BEENDET, GameGlobals.alarmState);
+		Harness.NoExceptions();
+	}
+
+	// ---- J14: fire and water ----
+
+	// The extinguisher from the station's rack, aimed at the burning pallet: its powder cools the fire out.
+	[Fact]
+	public void TheExtinguisherPutsOutTheBurningPallet()
+	{
+		Day.Start();
+		Fire.createFire(FT.TRAINING_PALETTENBRAND);
+		var pallet = GameGlobals.fireObject.GetComponent<FireObject>();
+		Harness.Frames(100);
+		Assert.True(pallet.status && pallet.averageTemperature > 0f);
+		Day.Put(Day.Get<HUDArmsObjects>("HUD_objects").sceneObjectLagerFeuerloescher.transform.position);
+		Harness.Command("key F");
+		Assert.Equal(Held.FEUERLOESCHER, GameGlobals.playerHoldsObject);
+		var at = pallet.transform.position;
+		float full = GameGlobals.feuerloescherFuellstandHolding;
+		LookAt(at + new Vector3(0f, 1f, -3f), at + new Vector3(0f, 0f, -8f));	// aimed at the ground before it: the fire burns on
+		Input.SetKey(KeyCode.Mouse0, true);
+		Harness.Frames(50);
+		Assert.True(Fire.feuerloescherActive);
+		Assert.True(GameGlobals.fireActive && pallet.status);
+		Assert.InRange(full - GameGlobals.feuerloescherFuellstandHolding, 2f * 48 * Time.deltaTime, 2f * 50 * Time.deltaTime);	// 2 a second
+		LookAt(at + new Vector3(0f, 1f, -3f), at);
+		for (int i = 0; i < 500 && GameGlobals.fireActive; i++) Harness.Frames(1);
+		Assert.False(GameGlobals.fireActive);
+		Assert.False(pallet.status);
+		Input.SetKey(KeyCode.Mouse0, false);
+		Harness.Frames(1);
+		Assert.False(Fire.feuerloescherActive);
+		Harness.NoExceptions();
+	}
+
+	// A burning waste container heats the bin bags 1.5 m beside it (by its heat over the fourth power of the distance), not the
+	// objects 40 m away; the bags wait for their ignition temperature.
+	[Fact]
+	public void AFireHeatsItsNeighbourButNotTheObjectsFarAway()
+	{
+		Day.Start();
+		var bags = GameObject.Find("Brandobjekte/MUELLCONTAINER/muellsack").GetComponent<FireObject>();
+		var far = GameObject.Find("Brandobjekte/MUELLEIMER").GetComponent<FireObject>();
+		Fire.createFire(FT.MUELLCONTAINER);
+		Assert.True(GameGlobals.fireActive);
+		Harness.Frames(150);
+		float warm = bags.heatingTemperature;
+		Harness.Frames(150);
+		Assert.True(warm > 0f && bags.heatingTemperature > warm);
+		Assert.Equal(FireObject.ObjectMode.WAIT_FOR_HEATING, bags.objectMode);
+		Assert.False(bags.status);
+		Assert.Equal(0f, far.heatingTemperature);
+		Harness.NoExceptions();
+	}
+
+	// GasPreset (a vehicle's gas tank preset; nothing in the game uses it yet): it keeps the world places of its explosionStartPos children and drops them.
+	[Fact]
+	public void AGasPresetKeepsItsExplosionStartPositions()
+	{
+		Day.Start();
+		var car = new GameObject("gas_car");
+		car.transform.position = new Vector3(10f, 0f, 20f);
+		foreach (var x in new[] { -1f, 1f }) MKid(car, "explosionStartPos", new Vector3(x, 1f, 0f));
+		MKid(car, "body", Vector3.zero);
+		var gas = car.AddComponent<GasPreset>();
+		Harness.Frames(1);
+		Assert.Equal(new[] { new Vector3(9f, 1f, 20f), new Vector3(11f, 1f, 20f) }, gas.explosionStartPositions);
+		Assert.Equal(new[] { "body" }, car.transform.Cast<Transform>().Select(t => t.name).ToArray());
+	}
+	static GameObject MKid(GameObject parent, string name, Vector3 local)
+	{
+		var go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		go.transform.localPosition = local;
+		return go;
+	}
+
+	// ---- J20: the player's equipment ----
+
+	// Cones (HUDArmsObjects, Absperrhut): taken from the TLF's shutter with H, set down with the left button a metre ahead on the ground,
+	// taken up again with H; no more than ten.
+	[Fact]
+	public void ConesAreSetDownAndTakenUpAgain()
+	{
+		var car = Fleet.Start(3);
+		GameGlobals.countAbsperrhuete = 0;
+		Day.Put(car.transform.Find("position_klappe_links_absperrhut").position);
+		Harness.Command("key E");
+		Harness.Frames(60);
+		Harness.Command("key H");
+		Assert.Equal(Held.ABSPERRHUT, GameGlobals.playerHoldsObject);
+		var player = Day.Player.transform;
+		Day.Put(player.position - 4f * car.transform.right);
+		Harness.Command("key Mouse0");
+		Assert.Equal(Held.NICHTS, GameGlobals.playerHoldsObject);
+		Assert.Equal(1, GameGlobals.countAbsperrhuete);
+		var cone = GameGlobals.absperrhuetePlaced[0];
+		Assert.True(cone.activeSelf && cone.GetComponent<Absperrhut>());
+		var ahead = player.position + player.forward;
+		Assert.Equal(new Vector3(ahead.x, 0f, ahead.z), cone.transform.position);
+		Harness.Command("key H");
+		Assert.Equal(Held.ABSPERRHUT, GameGlobals.playerHoldsObject);
+		Assert.Equal(0, GameGlobals.countAbsperrhuete);
+		Assert.True(cone == null);
+		GameGlobals.countAbsperrhuete = 10;	// ten are out
+		Harness.Command("key Mouse0");
+		Assert.Equal(Held.ABSPERRHUT, GameGlobals.playerHoldsObject);
+		GameGlobals.countAbsperrhuete = 0;
+		Harness.NoExceptions();
+	}
+
+	// The metal detector gate at the security check blinks and sounds for 4 s when the player walks through it.
+	[Fact]
+	public void TheMetalDetectorRingsWhenThePlayerWalksThrough()
+	{
+		Day.Start();
+		var gate = GameObject.Find("Terminal/Sicherheitskontrolle/metaldetector_01");
+		var light = gate.transform.Find("light").light;
+		Day.Put(gate.transform.position + new Vector3(0f, 1f, -3f));
+		Assert.False(light.enabled);
+		Day.Put(gate.transform.position + new Vector3(0f, 1f, 0f));
+		bool on = false, off = false;
+		for (int i = 0; i < 100; i++) { Harness.Frames(1); on |= light.enabled; off |= on && !light.enabled; }
+		Assert.True(on && off);	// blinking
+		Day.Put(gate.transform.position + new Vector3(0f, 1f, 3f));
+		Harness.Frames(200);
+		Assert.False(light.enabled);
+		Harness.NoExceptions();
+	}
+
+	// The command car's radio chatters every 3-9 s while the player sits in the cab with the inside camera; with the follow camera it stays silent.
+	[Fact]
+	public void TheCockpitRadioChattersOnlyWithTheInsideCamera()
+	{
+		Day.Start();
+		var sounds = GameObject.Find("DynamicSoundEffects").transform;
+		Func<int> chatter = () => sounds.Cast<Transform>().Count(t => t.name.StartsWith("sfx_funk") && t.name.EndsWith("(Clone)"));
+		Day.Put(GameGlobals.player_fahrzeug_list[0].transform.Find("enter_position1").position);
+		Harness.Command("key E");
+		for (int i = 0; i < 500 && chatter() == 0; i++) Harness.Frames(1);
+		Assert.Equal(1, chatter());
+		Harness.Command("key F6");
+		int heard = 0;
+		for (int i = 0; i < 460; i++) { Harness.Frames(1); heard = Math.Max(heard, chatter()); }
+		Assert.True(heard <= 1);
+		Harness.NoExceptions();
+	}
+
+	// The EMF's rear door gives out the ABC robot (H): the player steers it, its tracks run, its axle turns (X), its light switches (Q).
+	[Fact]
+	public void TheRobotLeavesTheEmfAndDrives()
+	{
+		var car = Fleet.Start(6);
+		Day.Put(car.transform.Find("position_hecktuere").position);
+		Harness.Command("key E");
+		Harness.Frames(60);
+		Harness.Command("key H");
+		Assert.Equal(GameGlobals.PLAYER_MODE.ROBOTER, GameGlobals.player_mode);
+		var robot = GameObject.Find("Fahrzeuge_Spieler/ABC_Roboter");
+		Assert.True(robot.activeSelf);
+		var control = robot.GetComponent<RoboterControl>();
+		var ketten = robot.GetComponent<RoboterKetten>();
+		var start = robot.transform.position;
+		var tex = ketten.material.GetTexture("_MainTex");
+		Harness.Command("key W 100");
+		Assert.True(Vector3.Dot(robot.transform.position - start, robot.transform.forward) > 0.5f);
+		Assert.NotSame(tex, ketten.material.GetTexture("_MainTex"));
+		Assert.True(robot.rigidbody.velocity.magnitude <= control.maxSpeed + 0.01f);
+		var axle = robot.transform.Find("body_main/hauptachse");
+		float turn = axle.localEulerAngles.y;
+		Harness.Command("key X 30");
+		Assert.NotEqual(turn, axle.localEulerAngles.y, 1);
+		Harness.Command("key Q");
+		Assert.True(control.scheinwerferStatus);
+		Harness.NoExceptions();
+	}
+}
