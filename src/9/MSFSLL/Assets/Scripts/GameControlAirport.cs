@@ -614,7 +614,7 @@ public class GameControlAirport : MonoBehaviour
 
                         if (GameGlobals.fahrwerk_mission_wanted && !GameGlobals.fahrwerk_mission_active)
                         {
-                            GameGlobals.fahrwerk_flugzeug_typ = f.typ;
+                            GameGlobals.fahrwerk_mission_flugzeug_typ = f.typ;
                             GameGlobals.fahrwerk_flugzeug_transform = FindRecursively(f.anflugGO.transform, "flugzeug");
                             GameGlobals.fahrwerk_mission_rollfeld = f.anflugUnfallort;
                             GameGlobals.fahrwerk_mission_active = true;
