@@ -57,7 +57,7 @@ public class MissionTests : IDisposable
 	[InlineData("createDLKBergungsAlarm", 5, "bergungActive", 5)]
 	public void EachMissionStartsFromItsAlarmAndRuns(string create, int rank, string active, int readyFrames)
 	{
-		var before = GameGlobals.einsatzPositionInSzene;
+		var before = GameGlobals.einsatzPositionInSzene = Vector3.zero;	// no place yet (a test before may have left the same one)
 		Raise(create, rank);
 		int f = 0;
 		for (; f < 300 && GameGlobals.alarmState == Alarm.ALARM_WAIT_FOR_EVENT; f++) Harness.Frames(1);
