@@ -18,6 +18,7 @@ static class Harness
 	public static void Reset()
 	{
 		if (!registered) { Engine.Log += Log.Add; Levels.Register(); registered = true; }
+		if (Engine.DataPath.Contains("ffs-tests-") && Directory.Exists(Engine.DataPath)) Directory.Delete(Engine.DataPath, true);
 		Engine.DataPath = Path.Combine(Path.GetTempPath(), "ffs-tests-" + Guid.NewGuid().ToString("N"));
 		foreach (Transform t in UnityEngine.Object.FindObjectsOfType(typeof(Transform))) if (t && t.parent == null) UnityEngine.Object.DestroyImmediate(t.gameObject);
 		GameGlobals.ingameExitCondition = GameGlobals.INGAME_EXIT_CONDITION.NONE;

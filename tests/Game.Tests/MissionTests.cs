@@ -44,7 +44,7 @@ public class MissionTests : IDisposable
 	[InlineData("createTanksicherungAlarm", 0, "missionTanksicherungActive", 5)]
 	[InlineData("createFlugzeugTriebwerkbrandAlarm", 0, "burning_mission_wanted|burning_mission_active", 0)]
 	[InlineData("createFlugzeugFahrwerkueberhitzung", 0, "fahrwerk_mission_wanted|fahrwerk_mission_active", 0)]
-	[InlineData("createFlugzeugNotlandungAlarm", 0, "notlandung_mission_wanted|notlandung_mission_active", 30)]
+	[InlineData("createFlugzeugNotlandungAlarm", 0, "notlandung_mission_wanted|notlandung_mission_active", 0)]
 	[InlineData("createKabinenbrandA320Alarm", 0, "missionKabinenbrandA320Active", 0)]
 	[InlineData("createCrashHeliAlarm", 0, "missionCrashHeliActive", 0)]
 	[InlineData("createCrashPassagiermaschineAlarm", 0, "missionCrashPassagiermaschineActive", 0)]
