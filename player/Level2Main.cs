@@ -92,8 +92,16 @@ static partial class Levels
 	static GameObject GymDevice(string name, Vector3 pos, params string[] parts)
 	{
 		var go = Scene.At("Feuerwache/Fitnessraum/" + name, pos);
-		Scene.Obj("Feuerwache/Fitnessraum/" + name + "/CameraRefPos").transform.localPosition = new Vector3(0, 1.7f, 0);	// eye height over the device
-		foreach (var p in parts) Scene.Obj("Feuerwache/Fitnessraum/" + name + "/" + p, typeof(MeshRenderer));
+		Local("Feuerwache/Fitnessraum/" + name + "/CameraRefPos").transform.localPosition = new Vector3(0, 1.7f, 0);	// eye height over the device
+		foreach (var p in parts) Local("Feuerwache/Fitnessraum/" + name + "/" + p, typeof(MeshRenderer));
+		return go;
+	}
+
+	// A part made under an object already placed: at the object, not at the world origin.
+	static GameObject Local(string path, params System.Type[] types)
+	{
+		var go = Scene.Obj(path, types);
+		go.transform.localPosition = Vector3.zero;
 		return go;
 	}
 
@@ -208,12 +216,12 @@ static partial class Levels
 	{
 		var player = Scene.At("Player", new Vector3(202.2f, 4.25f, 118.8f), typeof(CharacterController), typeof(CharacterMotor), typeof(FPSInputController));
 		player.AddComponent<MouseLook>().axes = MouseLook.RotationAxes.MouseX;
-		var eye = Scene.Obj("Player/FirstPersonCamPos");
+		var eye = Local("Player/FirstPersonCamPos");
 		eye.transform.localPosition = new Vector3(0, 0.8f, 0);
 		eye.AddComponent<MouseLook>().axes = MouseLook.RotationAxes.MouseY;
 		foreach (var s in new[] { "SpielerSchatten", "SpielerSchattenSchutzanzug" })
 		{
-			var anim = Scene.Obj("Player/" + s, typeof(SkinnedMeshRenderer)).AddComponent<Animation>();
+			var anim = Local("Player/" + s, typeof(SkinnedMeshRenderer)).AddComponent<Animation>();
 			foreach (var a in new[] { "arbeitsanzug_idle_stand", "arbeitsanzug_walk1", "arbeitsanzug_run" }) anim.AddClip(new AnimationClip(a, 1.2f), a);
 		}
 		player.AddComponent<PlayerShadow>();
@@ -276,19 +284,19 @@ static partial class Levels
 		var chef = Scene.At("Tutorial/Chef", new Vector3(184, 1, 131.5f), typeof(CharacterController), typeof(Seeker), typeof(LocalAvoidance));
 		var anim = chef.AddComponent<Animation>();
 		foreach (var a in new[] { "arbeitsanzug_idle_stand", "normal_work", "arbeitsanzug_walk1", "arbeitsanzug_run" }) anim.AddClip(new AnimationClip(a, 1.2f), a);
-		Scene.Obj("Tutorial/Chef/body", typeof(SkinnedMeshRenderer));
+		Local("Tutorial/Chef/body", typeof(SkinnedMeshRenderer));
 		chef.AddComponent<AICharacterFeuerwache>().type = AICharacterFeuerwacheType.Chef;
 
 		// training ground west of the station
 		Scene.At("Training", new Vector3(150, 0, 50)).AddComponent<Training>();
-		Scene.Obj("Training/uebungsbereich");
+		Local("Training/uebungsbereich");
 
 		// fuel pump and water filling point by the station, and a hydrant on the apron
 		var fuel = Scene.At("Tankstellen/Tankstelle_Wache", new Vector3(236, 0, 70));
 		for (int z = 1; z <= 2; z++)
 		{
-			Scene.Obj("Tankstellen/Tankstelle_Wache/zaehlwerk" + z);
-			for (int r = 1; r <= 5; r++) Scene.Obj("Tankstellen/Tankstelle_Wache/zaehlwerk" + z + "/ring" + r, typeof(MeshRenderer));
+			Local("Tankstellen/Tankstelle_Wache/zaehlwerk" + z);
+			for (int r = 1; r <= 5; r++) Local("Tankstellen/Tankstelle_Wache/zaehlwerk" + z + "/ring" + r, typeof(MeshRenderer));
 		}
 		fuel.AddComponent<Tankstelle>().tankstellentyp = Tankstelle.TANKSTELLENTYP.TANKSTELLE;
 		Scene.At("Tankstellen/Wassertankstelle_Wache", new Vector3(236, 0, 80)).AddComponent<Tankstelle>().tankstellentyp = Tankstelle.TANKSTELLENTYP.WASSERTANKSTELLE;
