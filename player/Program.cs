@@ -1,7 +1,8 @@
 // The Player: the engine's part of the game. It loads the menu, builds the levels the game asks for, steps the frames
-// and takes typed commands: key KEY [FRAMES], click TEXT, type TEXT, frames N, quit.
+// and takes typed commands: key KEY [FRAMES], click TEXT, type TEXT, mouse DX DY [FRAMES], slide N VALUE, frames N, quit.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
@@ -49,6 +50,24 @@ static class Program
 				GUIDriver.Type(arg);
 				Frames(1);
 				return true;
+			case "mouse":
+				var move = arg.Split(' ');
+				var step = new Vector3(Number(move[0]), Number(move[1]), 0f);
+				int count = move.Length > 2 ? int.Parse(move[2]) : 1;
+				for (int i = 0; i < count; i++)
+				{
+					Input.SetMousePosition(Input.mousePosition + step / count);
+					Frames(1);
+				}
+				return true;
+			case "slide":
+				var slide = arg.Split(' ');
+				int nth = int.Parse(slide[0]), index = -1;
+				for (int i = 0; i < GUIDriver.LastPass.Count && nth > 0; i++)
+					if (GUIDriver.LastPass[i].Kind.EndsWith("Slider") && --nth == 0) index = i;
+				if (!GUIDriver.Slide(index, Number(slide[1]))) { Console.WriteLine("no slider: " + slide[0]); return true; }
+				Frames(1);
+				return true;
 			case "frames":
 				Frames(int.Parse(arg));
 				return true;
@@ -58,6 +77,8 @@ static class Program
 		}
 		return false;
 	}
+
+	static float Number(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }
 
 	public static void Frames(int n)
 	{

@@ -43,7 +43,7 @@ public class MenuTests : IDisposable
 		Menus.Click("Optionen");
 		Menus.Press("Umgebungsverdeckung", "Toggle");
 		Menus.Click("Audio");
-		Menus.Slide("Musik:", 0.25f);
+		Harness.Command("slide 1 0.25");	// the first slider drawn: Musik
 		Menus.Click("Steuerung");
 		Menus.Press("Mausachse umkehren:", "Toggle");
 		Menus.Click("Spiel");
