@@ -219,6 +219,7 @@ static partial class Levels
 		var eye = Local("Player/FirstPersonCamPos");
 		eye.transform.localPosition = new Vector3(0, 0.8f, 0);
 		eye.AddComponent<MouseLook>().axes = MouseLook.RotationAxes.MouseY;
+		eye.AddComponent<FirstPersonCamera>();
 		foreach (var s in new[] { "SpielerSchatten", "SpielerSchattenSchutzanzug" })
 		{
 			var anim = Local("Player/" + s, typeof(SkinnedMeshRenderer)).AddComponent<Animation>();

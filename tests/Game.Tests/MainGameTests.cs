@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -304,6 +305,8 @@ public class MainGameTests : IDisposable
 		Assert.Empty(Day.Cameras(cam));
 		Assert.True(Day.Player.activeSelf);
 		Assert.InRange(Vector3.Distance(Day.Player.transform.position, elf.position), 0.5f, 6f);
+		Harness.Command("key W 30");	// on foot the camera is at the player's eye again
+		Assert.Equal(0f, Vector3.Distance(cam.transform.position, Day.Player.transform.Find("FirstPersonCamPos").position), 2);
 		Harness.NoExceptions();
 	}
 
@@ -363,6 +366,21 @@ static class Day
 	public static int Minutes() { return Sky.time_hour * 60 + Sky.time_minutes; }
 	public static void SetClock(int hour, int minutes) { Sky.time_hour = hour; Sky.time_minutes = minutes; }
 	public static void Put(Vector3 at) { Player.transform.position = at; Harness.Frames(2); }
+	// The player on foot stands so that his eye, where the camera follows him, is at this point.
+	public static void Eye(Vector3 at)
+	{
+		Player.transform.position = at - Player.transform.Find("FirstPersonCamPos").localPosition;
+		GameObject.Find("MainCamera").transform.position = at;
+	}
+	// The player on foot turns with the mouse (1.5 degrees a pixel) until he looks at a point.
+	public static void LookAt(Vector3 at)
+	{
+		var eye = Player.transform.Find("FirstPersonCamPos");
+		var d = at - eye.position;
+		float yaw = Mathf.DeltaAngle(eye.eulerAngles.y, Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg);
+		float pitch = Mathf.DeltaAngle(eye.eulerAngles.x, -Mathf.Atan2(d.y, new Vector2(d.x, d.z).magnitude) * Mathf.Rad2Deg);
+		Harness.Command(string.Format(CultureInfo.InvariantCulture, "mouse {0} {1} 5", yaw / 1.5f, -pitch / 1.5f));
+	}
 	public static bool Playing(string clip) { return UnityEngine.Object.FindObjectsOfType<AudioSource>().Any(a => a.clip != null && a.clip.name == clip && a.isPlaying); }
 	public static Type[] Cameras(GameObject cam)
 	{

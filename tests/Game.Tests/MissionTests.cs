@@ -24,15 +24,6 @@ public class MissionTests : IDisposable
 	}
 	static bool Flag(string names) { return names.Split('|').Any(n => (bool)typeof(GameGlobals).GetField(n).GetValue(null)); }
 	static FireWaterSystem Fire { get { return Day.Get<FireWaterSystem>("FireSystem"); } }
-	// The player on foot looking at a point from `from`.
-	static void LookAt(Vector3 from, Vector3 at)
-	{
-		Day.Put(from);
-		var cam = GameObject.Find("MainCamera").transform;
-		cam.position = from + 0.7f * Vector3.up;
-		cam.LookAt(at);
-	}
-
 	// ---- J13: each mission from its alarm; a few seconds of it ----
 
 	// active: the mission's flag (the airport's missions: asked for, or given a plane); readyFrames: within how many frames the alarm
@@ -181,7 +172,7 @@ public class MissionTests : IDisposable
 
 	// ---- J14: fire and water ----
 
-	// The extinguisher from the station's rack, aimed at the burning pallet: its powder cools the fire out.
+	// The extinguisher from the station's rack; the player walks to the burning pallet, aims with the mouse, and its powder cools the fire out.
 	[Fact]
 	public void TheExtinguisherPutsOutTheBurningPallet()
 	{
@@ -194,14 +185,23 @@ public class MissionTests : IDisposable
 		Harness.Command("key F");
 		Assert.Equal(Held.FEUERLOESCHER, GameGlobals.playerHoldsObject);
 		var at = pallet.transform.position;
+		var player = Day.Player.transform;
+		Day.Put(at + new Vector3(12f, 1f, -5f));
+		Day.LookAt(at);
+		Input.SetKey(KeyCode.W, true);
+		for (int i = 0; i < 300 && Vector3.Distance(player.position, at) > 3.5f; i++) Harness.Frames(1);
+		Input.SetKey(KeyCode.W, false);
+		Assert.InRange(Vector3.Distance(player.position, at), 2.5f, 3.5f);
+		var cam = GameObject.Find("MainCamera").transform;
+		Assert.Equal(0f, Vector3.Distance(cam.position, player.Find("FirstPersonCamPos").position), 2);
 		float full = GameGlobals.feuerloescherFuellstandHolding;
-		LookAt(at + new Vector3(0f, 1f, -3f), at + new Vector3(0f, 0f, -8f));	// aimed at the ground before it: the fire burns on
+		Day.LookAt(at + (player.position - at).normalized * 5f);	// aimed away from it, at the ground behind the player: the fire burns on
 		Input.SetKey(KeyCode.Mouse0, true);
 		Harness.Frames(50);
 		Assert.True(Fire.feuerloescherActive);
 		Assert.True(GameGlobals.fireActive && pallet.status);
 		Assert.InRange(full - GameGlobals.feuerloescherFuellstandHolding, 2f * 48 * Time.deltaTime, 2f * 50 * Time.deltaTime);	// 2 a second
-		LookAt(at + new Vector3(0f, 1f, -3f), at);
+		Day.LookAt(at);
 		for (int i = 0; i < 500 && GameGlobals.fireActive; i++) Harness.Frames(1);
 		Assert.False(GameGlobals.fireActive);
 		Assert.False(pallet.status);

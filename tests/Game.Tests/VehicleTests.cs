@@ -297,14 +297,13 @@ public class VehicleTests : IDisposable
 	{
 		Day.Start();
 		var spot = GameObject.Find("Feuerwache_Beleuchtung/Scheinwerfer_01").light;
-		var cam = GameObject.Find("MainCamera").transform;
-		cam.position = spot.transform.position + new Vector3(0f, -6f, 30f);
+		Day.Eye(spot.transform.position + new Vector3(0f, -6f, 30f));
 		Harness.Frames(2);
 		Assert.False(spot.enabled);
 		Day.SetClock(21, 0);
 		Harness.Frames(2);
 		Assert.True(spot.enabled);
-		cam.position = spot.transform.position + new Vector3(410f, -6f, 0f);
+		Day.Eye(spot.transform.position + new Vector3(410f, -6f, 0f));
 		Harness.Frames(2);
 		Assert.False(spot.enabled);
 	}
@@ -345,10 +344,9 @@ public class VehicleTests : IDisposable
 		Day.Put(GameObject.Find("Geraetschaften/hochdruckreiniger_01").transform.position);
 		Harness.Command("key F");
 		Assert.Equal(Held.HOCHDRUCKREINIGER, GameGlobals.playerHoldsObject);
-		var look = GameObject.Find("MainCamera").transform;	// the player looks at the car's front from 8 m
-		var t = car.transform;
-		look.position = t.position + 8f * t.forward + 1.2f * Vector3.up;
-		look.LookAt(t.position + 1.2f * Vector3.up);
+		var t = car.transform;	// the player looks at the car's front from 8 m
+		Day.Put(t.position + 8f * t.forward + 0.4f * Vector3.up);
+		Day.LookAt(t.position + 1.2f * Vector3.up);
 		Input.SetKey(KeyCode.Mouse0, true);
 		Harness.Frames(60);
 		Input.SetKey(KeyCode.Mouse0, false);

@@ -97,10 +97,10 @@ public class WorldTests : IDisposable
 		var car = Day.Get<AIDriverZone>("AI_Fahrzeuge/Tankwagen");
 		var yard = Day.Get<AIDriverZone>("AI_Fahrzeuge/Vorfeldaufsicht");
 		Assert.True(Sound(yard) && !Sound(car));	// the camera is in the station, by the yard
-		Cam.position = car.transform.position + Vector3.up * 5f;
+		Day.Eye(car.transform.position + Vector3.up * 5f);
 		Harness.Frames(1);
 		Assert.True(Sound(car) && !Sound(yard));
-		Cam.position = new Vector3(-1500f, 50f, -1500f);	// far off: the apron's traffic goes on as the player does not see it
+		Day.Eye(new Vector3(-1500f, 50f, -1500f));	// far off: the apron's traffic goes on as the player does not see it
 		var points = car.zone.GetComponent<PointArray>().points;
 		int at = car.nextWaypointIndex;
 		Until(() => car.nextWaypointIndex != at, 1000);
@@ -169,7 +169,7 @@ public class WorldTests : IDisposable
 		for (int seed = 1; seed < 20; seed++)
 		{
 			Day.Start();
-			Cam.position = camera;
+			Day.Eye(camera);
 			var alarm = Day.Get<AlarmControl>("Main");
 			UnityEngine.Random.seed = seed;
 			alarm.alarmCreateTimer = 0.01f;
@@ -223,7 +223,7 @@ public class WorldTests : IDisposable
 		var fire = GameObject.Find("Brandobjekte/MUELLCONTAINER").transform;
 		var man = GameObject.Find("CharactersCrowd/Passant_13").transform;
 		man.position = fire.position + new Vector3(8f, 0f, 0f);
-		Cam.position = fire.position + new Vector3(0f, 3f, 25f);
+		Day.Eye(fire.position + new Vector3(0f, 3f, 25f));
 		var fs = Day.Get<FireWaterSystem>("FireSystem");
 		fs.createFireAtTransform(fire, true);
 		Harness.Frames(6);	// it lights
@@ -275,7 +275,7 @@ public class WorldTests : IDisposable
 		Day.Start();
 		var tore = Day.Get<TorMotion>("Feuerwache/Tore");
 		var gate = GameObject.Find("Feuerwache/Tore/tor_04");
-		Cam.position = gate.transform.position + new Vector3(0f, 1.7f, -1f);	// where the player looks from in front of it
+		Day.Eye(gate.transform.position + new Vector3(0f, 1.7f, -1f));	// where the player looks from in front of it
 		Harness.Frames(1);
 		Harness.Command("key E");
 		Assert.Equal(TorMotion.TOR_OPENING, tore.tor_status[3]);
@@ -295,11 +295,11 @@ public class WorldTests : IDisposable
 		Assert.All(tore.tor_status, s => Assert.Equal(TorMotion.TOR_CLOSED, s));
 
 		var door = GameObject.Find("Feuerwache/Tueren/tuer_01").transform;
-		Cam.position = door.position + new Vector3(1f, 0.7f, 0.5f);
+		Day.Eye(door.position + new Vector3(1f, 0.7f, 0.5f));
 		Harness.Frames(40);
 		Assert.Equal(240f, door.localEulerAngles.y, 1);	// wide open: 120 degrees
 		Assert.True(Day.Playing("sfx_door_open"));
-		Cam.position = door.position + new Vector3(8f, 0.7f, 0f);
+		Day.Eye(door.position + new Vector3(8f, 0.7f, 0f));
 		Harness.Frames(40);
 		Assert.Equal(0f, door.localEulerAngles.y, 1);
 		Assert.True(Day.Playing("sfx_door_close"));
@@ -423,7 +423,7 @@ public class WorldTests : IDisposable
 	public void TheTerminalGongsThenAnnouncesFromTheSpeakersNearby(bool alarm)
 	{
 		var at = new Vector3(100f, 6f, 240f);	// 300 to 505 m from the six speakers
-		if (alarm) FireAlarm(at); else { Day.Start(); Cam.position = at; }
+		if (alarm) FireAlarm(at); else { Day.Start(); Day.Eye(at); }
 		var pa = GameObject.Find("Terminal/Durchsagen").transform;
 		Func<string, string[]> playing = n => pa.Cast<Transform>().Where(t => t.name.StartsWith(n) && t.audio.isPlaying).Select(t => t.audio.clip.name).ToArray();
 		Until(() => playing("sfx_terminal_bingbong").Length > 0, 950);
@@ -466,10 +466,10 @@ public class WorldTests : IDisposable
 		var sky = Day.Sky;
 		sky.windIntensity = 0.8f; sky.rainIntensity = 0.5f;
 		var weather = GameObject.Find("SoundFXBG/wetter").GetComponents<AudioSource>();
-		Cam.position = new Vector3(200f, 6f, 115f);	// in the station
+		Day.Eye(new Vector3(200f, 6f, 115f));	// in the station
 		Harness.Frames(1);
 		Assert.Equal(new[] { 0f, 0f }, weather.Select(a => a.volume));
-		Cam.position = new Vector3(300f, 2f, 300f);
+		Day.Eye(new Vector3(300f, 2f, 300f));
 		Harness.Frames(1);
 		Assert.Equal(0.4f, weather[0].volume, 3);
 		Assert.Equal(0.5f, weather[1].volume, 3);
@@ -485,15 +485,15 @@ public class WorldTests : IDisposable
 		var hi = tower.transform.Find("hiPoly").renderer;
 		foreach (var (d, near, low) in new[] { (100f, true, false), (270f, false, true), (450f, false, false), (150f, true, false) })
 		{
-			Cam.position = tower.transform.position + new Vector3(0f, 2f, d);
+			Day.Eye(tower.transform.position + new Vector3(0f, 2f, d));
 			Harness.Frames(1);
 			Assert.Equal((near, low), (hi.enabled, tower.renderer.enabled));
 		}
 		var hangar = GameObject.Find("SzeneMain/Hangar_01");
-		Cam.position = hangar.transform.position + new Vector3(0f, 2f, 400f);
+		Day.Eye(hangar.transform.position + new Vector3(0f, 2f, 400f));
 		Harness.Frames(1);
 		Assert.True(hangar.renderer.enabled);
-		Cam.position = hangar.transform.position + new Vector3(0f, 2f, 430f);	// 500 m / 1.2
+		Day.Eye(hangar.transform.position + new Vector3(0f, 2f, 430f));	// 500 m / 1.2
 		Harness.Frames(1);
 		Assert.False(hangar.renderer.enabled);
 		Harness.NoExceptions();
