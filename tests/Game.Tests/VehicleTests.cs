@@ -260,6 +260,7 @@ public class VehicleTests : IDisposable
 		Harness.Command("key B");
 		Assert.Equal(1, t.Find("soundPosMartinshorn").childCount);
 		Harness.Command("key X");	// hazard lights: the indicator keys do nothing
+		Harness.Frames(60);	// (past the end of the blinker sound's clip: it loops on)
 		Harness.Command("key Y");
 		Assert.True(lights.warnblinklichtActive);
 		Assert.False(lights.blinkerLinksActive);
@@ -272,6 +273,8 @@ public class VehicleTests : IDisposable
 		Harness.Frames(1);
 		Assert.False(head.enabled || blueL.enabled || blueR.enabled);
 		Assert.Equal(0, t.Find("soundPosMartinshorn").childCount);
+		Harness.Command("key E");
+		Assert.Equal(Mode.LAUFEN, GameGlobals.player_mode);
 		Harness.NoExceptions();
 	}
 
