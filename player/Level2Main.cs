@@ -110,7 +110,7 @@ static partial class Levels
 	{
 		foreach (var n in sfxNames)
 		{
-			bool loop = n.EndsWith("Run") || n.StartsWith("fire_") || n.StartsWith("alarm_") || n.StartsWith("martinshorn") || n.StartsWith("wasserwerfer") || n.EndsWith("_tanken") || n == "blinker";
+			bool loop = n.EndsWith("Run") || n.StartsWith("fire_") || n.StartsWith("alarm_") || n.StartsWith("martinshorn") || n.StartsWith("wasserwerfer") || n.EndsWith("_tanken") || n == "blinker" || n == "flugzeug_rutscht";
 			var a = Scene.Sound("DynamicSoundEffects/sfx_" + n, n.StartsWith("vocal") ? 3f : loop ? 10f : 1.5f);
 			a.playOnAwake = true;
 			a.loop = loop;

@@ -73,6 +73,34 @@ public class MissionTests : IDisposable
 		Harness.NoExceptions();
 	}
 
+	// The emergency landing: 26 s after its alarm the plane slides to a stop (its sound) and burns; 30 s on, the sound fades out.
+	// The player at the place and the fire out, the alarm ends with its text; the mission done, the plane leaves once he is away.
+	[Fact]
+	public void TheEmergencyLandingEndsAndThePlaneLeaves()
+	{
+		Raise("createFlugzeugNotlandungAlarm", 0);
+		var mission = Day.Get<MissionNotlandung>("Missionen");
+		Time.timeScale = 10f;	// the mission's minute in a few hundred frames
+		for (int i = 0; i < 300 && mission.missionMode != 6; i++) Harness.Frames(1);
+		Time.timeScale = 1f;
+		Assert.Equal(6, mission.missionMode);
+		var air = Day.Get<GameControlAirport>("AI_Flugzeuge");
+		var plane = air.flugzeuge.Single(p => p.notlandung && p.mode == 301);	// landed
+		var at = GameGlobals.einsatzPositionInSzene;
+		LookAt(at + Vector3.up, at + 10f * Vector3.forward);
+		Fire.FireSystemDeleteFire();
+		Harness.Frames(3);
+		Assert.True(Harness.Drawn("Die notgelandete Maschine ist gesichert."));
+		Assert.True(GameGlobals.notlandung_mission_done);
+		Assert.Equal(301, plane.mode);	// it stays while he is near
+		Harness.Command("key F");
+		LookAt(new Vector3(196f, 1f, 100f), at);	// back at the station
+		Harness.Frames(2);
+		Assert.Equal(999, plane.mode);	// gone, its runway freed
+		Assert.False(plane.anflugGO.activeSelf);
+		Harness.NoExceptions();
+	}
+
 	// MissionRadioaktiveObjete has no alarm: its public call lights a hangar and shows the barrels inside.
 	[Fact]
 	public void TheRadioactiveBarrelsMissionLightsAHangarWithItsBarrels()
