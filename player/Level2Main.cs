@@ -202,7 +202,6 @@ static partial class Levels
 		cam.GetComponent<BlurEffect>().enabled = false;	// the pause dialog blurs the picture
 
 		var clouds = Scene.Obj("VisSky/CloudCam", typeof(Camera)).AddComponent<CloudCam>();
-		clouds.camera.enabled = false;
 		clouds.cloud_render_texture = new RenderTexture(16, 16, 0);
 		clouds.cloud_texture2d = Scene.Tex("cloud_sample", 16, 16);
 		clouds.cloudMaterial = Scene.Mat("clouds");

@@ -44,6 +44,7 @@ public class MainGameTests : IDisposable
 		Assert.InRange(Day.Minutes() - start, 9, 11);
 		var music = Day.Get<AudioSource>("MusicManager");
 		Assert.True(music.isPlaying && music.clip == Day.Get<MusicManager>("MusicManager").trackIdle);
+		Assert.Equal(sky.cloudColor, Day.Get<CloudCam>("VisSky/CloudCam").cloudMaterial.GetColor("_TintColor"));	// the clouds take the sky's tint
 		Harness.NoExceptions();
 	}
 
