@@ -214,6 +214,7 @@ static partial class Levels
 	static void PlayerObject()
 	{
 		var player = Scene.At("Player", new Vector3(202.2f, 4.25f, 118.8f), typeof(CharacterController), typeof(CharacterMotor), typeof(FPSInputController));
+		player.tag = "Player";	// the colleagues' head-look prefers him
 		player.AddComponent<MouseLook>().axes = MouseLook.RotationAxes.MouseX;
 		var eye = Local("Player/FirstPersonCamPos");
 		eye.transform.localPosition = new Vector3(0, 0.8f, 0);

@@ -243,7 +243,7 @@ static partial class Levels
 			string path = "CharactersFeuerwehr/" + n;
 			var go = WPerson(path, new Vector3(WF(v[1]), 0f, WF(v[3])), "fmanMask_compl_final_only_nothing/jrig00", "normal_idle_stand", "normal_work", "normal_walk",
 				"normal_run", "arbeitsanzug_idle_stand", "arbeitsanzug_walk1", "arbeitsanzug_run");
-			go.AddComponent<HeadLookController>(); go.AddComponent<AIHeadLook>();
+			go.AddComponent<HeadLookController>(); go.AddComponent<AIHeadLook>().maxHeightDiff = 1.5f;	// the player's pivot is 1 m above their feet
 			go.AddComponent<AICharacterFeuerwache>().type = AICharacterFeuerwacheType.Normal;
 			go.AddComponent<CharactersFeuerwehrTalk>().vocalSamples = talk;
 			Scene.Add<CharactersRandomize>(path + "/fmanMask_compl_final_only_nothing/jrig00").textures = skins;
@@ -268,7 +268,7 @@ static partial class Levels
 			string path = "CharactersEinsatz/AI_Einsatzkraft_" + t;
 			var go = WPerson(path, Vector3.zero, "body", "arbeitsanzug_helm_idle_stand", "arbeitsanzug_helm_walk1", "arbeitsanzug_helm_run", "arbeitsanzug_atemschutz_idle_stand",
 				"arbeitsanzug_atemschutz_walk1", "arbeitsanzug_atemschutz_run", "idle", "walk", "arbeitsanzug_idle_stand", "arbeitsanzug_walk1", "arbeitsanzug_run");
-			go.AddComponent<HeadLookController>(); go.AddComponent<AIHeadLook>();
+			go.AddComponent<HeadLookController>(); go.AddComponent<AIHeadLook>().maxHeightDiff = 1.5f;
 			go.AddComponent<AICharacterEinsatz>().type = t;
 			var talker = go.AddComponent<CharactersFeuerwehrTalk>();
 			talker.vocalSamples = talk; talker.zumWagenLaufen = false;

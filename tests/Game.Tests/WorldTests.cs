@@ -243,13 +243,18 @@ public class WorldTests : IDisposable
 		Harness.NoExceptions();
 	}
 
-	// Responders set down at an incident follow the player on foot (running while far), stop near him, and walk back to their vehicle when he drives off.
+	// Colleagues look at the player beside them. Responders set down at an incident follow the player on foot (running while far),
+	// stop near him looking at him, and walk back to their vehicle when he drives off.
 	[Fact]
 	public void RespondersFollowThePlayerAndGoBackWhenHeDrives()
 	{
 		Day.Start();
+		var colleague = Crew("AufWacheLaufen_01").transform;
+		Day.Put(colleague.position + 2f * colleague.forward + Vector3.up);
+		Assert.True(colleague.GetComponent<AIHeadLook>().IsLookingAtPlayer());
 		Day.Put(GameGlobals.player_fahrzeug_list[0].transform.Find("enter_position1").position);
 		var player = Day.Player.transform;
+		Cam.position = player.position + 0.8f * Vector3.up;	// (the head-look works near the camera)
 		var start = player.position + new Vector3(-15f, -1f, -10f);
 		var man = Day.Get<EinsatzkraefteController>("CharactersEinsatz").CreateCharacter(AICharacterEinsatzType.Normal, AICharacterEinsatzBehaviour.Follow, start, Quaternion.identity);
 		var anim = man.animation;
@@ -259,6 +264,7 @@ public class WorldTests : IDisposable
 		Harness.Frames(30);
 		Assert.InRange(xz(player.position), 2.5f, 3.5f);
 		Assert.True(anim.IsPlaying("arbeitsanzug_helm_idle_stand") && !anim.IsPlaying("arbeitsanzug_helm_walk1"));
+		Assert.True(man.GetComponent<AIHeadLook>().IsLookingAtPlayer());
 		Harness.Command("key E");
 		Assert.Equal(GameGlobals.PLAYER_MODE.FAHREN, GameGlobals.player_mode);
 		Until(() => anim.IsPlaying("arbeitsanzug_helm_walk1"), 10);
