@@ -287,8 +287,8 @@ static partial class Levels
 		Local("Tutorial/Chef/body", typeof(SkinnedMeshRenderer));
 		chef.AddComponent<AICharacterFeuerwache>().type = AICharacterFeuerwacheType.Chef;
 
-		// training ground west of the station
-		Scene.At("Training", new Vector3(150, 0, 50)).AddComponent<Training>();
+		// training ground south-west of the station, farther than the 70 m Training allows from the parked vehicles
+		Scene.At("Training", new Vector3(150, 0, 5)).AddComponent<Training>();
 		Local("Training/uebungsbereich");
 
 		// fuel pump and water filling point by the station, and a hydrant on the apron

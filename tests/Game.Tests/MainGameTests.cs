@@ -155,6 +155,7 @@ public class MainGameTests : IDisposable
 	public void TrainingStartsTheFireAndFailsWhenTheTimeRunsOut()
 	{
 		Day.Start();
+		GameGlobals.player_fahrzeug_list[0].transform.position = GameObject.Find("Training").transform.position + new Vector3(0f, 0.05f, 0f);	// the ELF on the ground
 		Day.Put(new Vector3(187f, 4.25f, 107f));	// at the training starter
 		Harness.Command("key F");
 		Assert.Equal(State.TRAINING, GameGlobals.main_game_state);
@@ -179,12 +180,11 @@ public class MainGameTests : IDisposable
 	}
 
 	[Theory]
-	[InlineData(0, "Dein Fahrzeug muss am Übungsgelände stehen.")]		// the ELF far from the training ground
+	[InlineData(0, "Dein Fahrzeug muss am Übungsgelände stehen.")]		// the ELF parked in the station
 	[InlineData(3, "Mit diesem Fahrzeug ist keine Übung möglich.")]	// rank 3 drives the EMF
 	public void TrainingIsRefusedWithoutAFittingVehicleAtTheGround(int rank, string text)
 	{
 		Day.Start(rank);
-		if (rank == 0) GameGlobals.player_fahrzeug_list[0].transform.position = new Vector3(400f, 0.05f, 84f);
 		Day.Put(new Vector3(187f, 4.25f, 107f));
 		Harness.Command("key F");
 		Assert.True(Harness.Drawn(text));
