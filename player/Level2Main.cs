@@ -30,7 +30,7 @@ static partial class Levels
 		"13_Fahrzeuguebergabe" };
 	static readonly Vector3[] fuehrungPos = { new Vector3(184.5f, 1, 127), new Vector3(190, 4.25f, 124), new Vector3(205, 4.25f, 125),
 		new Vector3(176, 1, 118), new Vector3(222, 0, 92), new Vector3(212, 0, 100), new Vector3(196, 4.25f, 119), new Vector3(188, 4.25f, 110),
-		new Vector3(190, 4.25f, 106), new Vector3(186, 4.25f, 106), new Vector3(207, 4.25f, 113), new Vector3(196.5f, 0, 86), new Vector3(196, 0, 70) };
+		new Vector3(190, 4.25f, 106), new Vector3(186, 4.25f, 106), new Vector3(207, 4.25f, 113), new Vector3(193.5f, 0, 90), new Vector3(193.5f, 0, 70) };	// the last two between F5 and F6
 
 	static void MainScene()
 	{

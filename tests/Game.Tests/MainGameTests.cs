@@ -151,6 +151,25 @@ public class MainGameTests : IDisposable
 		Harness.NoExceptions();
 	}
 
+	// The last two stops of the tour, between the parked vehicles: the vehicle hall, then the handover in front of it; the last box ends the tour.
+	[Fact]
+	public void TheTutorialChiefWalksToTheLastStopsAndTheTourEnds()
+	{
+		Day.FromMenu(true);
+		Scene.Set(Day.Get<Tutorial>("Tutorial"), "m_targetWaypoint", 11);	// (the first eleven stops seen)
+		var chief = GameObject.Find("Tutorial/Chef").transform;
+		chief.position = new Vector3(196f, 1f, 96f);	// on his way from the rest room
+		foreach (var text in new[] { "Das ist dein Fahrzeug.", "Das war der Rundgang." })
+		{
+			Harness.Command("key F");	// he walks on, the player after him
+			for (int i = 0; i < 450 && !Harness.Drawn(text); i++) { Day.Player.transform.position = chief.position - 2f * chief.forward; Harness.Frames(1); }
+			Assert.True(Harness.Drawn(text), text + " " + chief.position);
+		}
+		Harness.Command("key F");
+		Assert.Equal(State.TUTORIAL_TAG, GameGlobals.main_game_state);
+		Harness.NoExceptions();
+	}
+
 	[Fact]
 	public void TrainingStartsTheFireAndFailsWhenTheTimeRunsOut()
 	{
