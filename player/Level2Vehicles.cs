@@ -231,7 +231,7 @@ static partial class Levels
 				float a = (k & 1) == 0 ? -1f : 1f, b = (k & 2) == 0 ? -1f : 1f;
 				var p = axis == 0 ? new Vector3(s, a, b) : axis == 1 ? new Vector3(a, s, b) : new Vector3(a, b, s);
 				v[f * 4 + k] = Vector3.Scale(p, new Vector3(1.25f, 1.5f, 3.5f)) + new Vector3(0f, 1.5f, 0f);
-				uv[f * 4 + k] = new Vector2((f % 2 + (a + 1f) * 0.25f) * 0.5f, (axis + (b + 1f) * 0.5f) / 3f);
+				uv[f * 4 + k] = new Vector2((f % 2 + (a + 1f) * 0.5f) * 0.5f, (axis + (b + 1f) * 0.5f) / 3f);
 			}
 			int[] q = { 0, 1, 2, 2, 1, 3 };
 			for (int k = 0; k < 6; k++) t[f * 6 + k] = f * 4 + q[k];

@@ -338,25 +338,41 @@ public class VehicleTests : IDisposable
 		Harness.NoExceptions();
 	}
 
-	// The high-pressure cleaner (taken at the wash bay) washes the spot of the dirt map its jet hits.
+	// The high-pressure cleaner (taken at the wash bay) washes the dirt map where its jet hits: swept from 3 m over every side of a car
+	// made all dirty, it leaves only the map's seams its code skips (column 0, row 171, column 256 below it: under 0.5 %).
 	[Fact]
 	public void TheCleanerWashesTheDirtOff()
 	{
 		var car = Fleet.Start(0);
 		var dirt = Day.Get<CarDirtManager>("Main");
-		float soiled = Fleet.Soil(car, dirt);
+		dirt.makeAllCarsDirty();
 		Day.Put(GameObject.Find("Geraetschaften/hochdruckreiniger_01").transform.position);
 		Harness.Command("key F");
 		Assert.Equal(Held.HOCHDRUCKREINIGER, GameGlobals.playerHoldsObject);
-		var look = GameObject.Find("MainCamera").transform;	// the player looks at the car's front from 8 m
-		var t = car.transform;
-		look.position = t.position + 8f * t.forward + 1.2f * Vector3.up;
-		look.LookAt(t.position + 1.2f * Vector3.up);
+		var look = GameObject.Find("MainCamera").transform;	// the player's view, the jet's nozzle before it
+		var jet = Day.Get<FireWaterSystem>("FireSystem").hochdruckreinigerDuese.transform;
+		var box = car.transform.Find("dirt_map_collision_mesh").collider.bounds;
 		Input.SetKey(KeyCode.Mouse0, true);
-		Harness.Frames(60);
+		Harness.Frames(10);	// the pump runs up
+		for (int k = 0; k < 6; k++)	// each side in rows and columns closer than the 32 pixels the jet cleans (the mesh's u runs along x, else y)
+		{
+			int axis = k / 2, u = axis == 0 ? 1 : 0, v = axis == 2 ? 1 : 2;
+			var n = Vector3.zero; n[axis] = k % 2 == 0 ? 1f : -1f;
+			look.rotation = Quaternion.LookRotation(-n);
+			for (int i = 0; i < 9; i++)
+				for (int j = 0; j < 6; j++)
+				{
+					var at = box.center + Vector3.Scale(box.extents, n);
+					at[u] += box.extents[u] * ((i + 0.5f) / 4.5f - 1f);
+					at[v] += box.extents[v] * ((j + 0.5f) / 3f - 1f);
+					look.position += at + 3f * n - jet.position;
+					Harness.Frames(1);
+				}
+		}
 		Input.SetKey(KeyCode.Mouse0, false);
 		dirt.getPlayerCarDirtMapStatus();
-		Assert.True(dirt.carDirtStatus[0] < soiled);
+		Assert.InRange(dirt.carDirtStatus[0], 0f, 0.005f);
+		Assert.Equal(0f, car.GetComponent<FahrzeugBeleuchtung>().frontLightLeftDirtStatus);
 		Harness.NoExceptions();
 	}
 
