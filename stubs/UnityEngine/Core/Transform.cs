@@ -75,17 +75,18 @@ namespace UnityEngine
 			yield return this;
 			foreach (var c in children.ToArray()) foreach (var t in c.Tree()) yield return t;
 		}
+		// As Unity's: of several children with the path's first name, the first that holds the rest of the path.
 		public Transform Find(string path)
 		{
-			var t = this;
-			foreach (var part in path.Split('/'))
-			{
-				Transform found = null;
-				foreach (var c in t.children) if (c.gameObject.name == part) { found = c; break; }
-				if (found == null) return null;
-				t = found;
-			}
-			return t;
+			int slash = path.IndexOf('/');
+			string part = slash < 0 ? path : path.Substring(0, slash);
+			foreach (var c in children)
+				if (c.gameObject.name == part)
+				{
+					var found = slash < 0 ? c : c.Find(path.Substring(slash + 1));
+					if (found != null) return found;
+				}
+			return null;
 		}
 		public Transform FindChild(string name) { return Find(name); }
 		public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
