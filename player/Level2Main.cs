@@ -1,6 +1,7 @@
 // Level 2, the core: "Main" (day cycle, alarms, dirt, vitality, gym, pause), "HUD" with its minimap, "MainCamera" and its effects,
 // "VisSky", music, the first-person "Player", "DynamicSoundEffects" (the sfx templates), the alarm places, tutorial, training, fuel stations.
-// Coordinates: metres on the airport ground; the station centre is (196.5, 0, 84) as the scripts have it, its upper floor at y 4.25.
+// Coordinates: metres on the airport ground; the station centre is (196.5, 0, 84) as the scripts have it, its upper floor at y 4
+// where the lift stops (the game's places up there are at y 4.25).
 using UnityEngine;
 
 static partial class Levels
@@ -274,8 +275,11 @@ static partial class Levels
 	static void StationParts()
 	{
 		Scene.Obj("SzeneMain/boden_main_lod_planes", typeof(MeshRenderer));
-		// the upper floor (bed, kitchen, control room, training starter) that the player stands on at y 4.25
-		Scene.At("Feuerwache/Obergeschoss", new Vector3(199.5f, 3f, 118f), typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(32f, 0.5f, 28f);
+		// the upper floor (bed, kitchen, control room, training starter) at the lift's top stop, y 4; open over the lift's shaft (x 198-200, z 120-122)
+		float[] og = { 183.5f, 215.5f, 104f, 120f, 183.5f, 198f, 120f, 132f, 200f, 215.5f, 120f, 132f, 198f, 200f, 122f, 132f };
+		for (int i = 0; i < og.Length; i += 4)
+			Scene.At("Feuerwache/Obergeschoss/platte_" + i / 4, new Vector3((og[i] + og[i + 1]) / 2f, 3.75f, (og[i + 2] + og[i + 3]) / 2f), typeof(BoxCollider))
+				.GetComponent<BoxCollider>().size = new Vector3(og[i + 1] - og[i], 0.5f, og[i + 3] - og[i + 2]);
 
 		// tutorial: the chief walks the station; his tour stops hang under the station's waypoints
 		var tut = Scene.Obj("Tutorial").AddComponent<Tutorial>();

@@ -322,7 +322,7 @@ static partial class Levels
 			for (int k = 0; k < 4; k++) WLocal(t + "/raycastPos" + (k + 1), -2.25f + 1.5f * k, 4.6f, 0f);
 		}
 		// swing doors between the hall and the rooms, and in the corridors
-		float[] doors = { 182, 1, 96, 200, 1, 96, 215, 1, 96, 184, 1, 125, 206, 1, 118, 196, 4.25f, 116, 206, 4.25f, 122 };
+		float[] doors = { 182, 1, 96, 200, 1, 96, 215, 1, 96, 184, 1, 125, 206, 1, 118, 196, 5, 116, 206, 5, 122 };
 		for (int i = 0; i < doors.Length / 3; i++)
 			WLook("Feuerwache/Tueren/tuer_0" + (i + 1)).AddComponent<TuerMotion>().transform.position = new Vector3(doors[3 * i], doors[3 * i + 1], doors[3 * i + 2]);
 		// the fire pole's doors upstairs open when the alarm sounds
@@ -358,7 +358,7 @@ static partial class Levels
 	static void WLift(string p, Vector3 pos, bool gag)
 	{
 		Scene.At(p, pos).AddComponent<AufzugControl>().gagAufzug = gag;
-		WLook(p + "/kabine");
+		WLook(p + "/kabine").AddComponent<BoxCollider>().size = new Vector3(2f, 0.1f, 2f);	// its floor, a little above the floors it stops at
 		foreach (var lr in new[] { "links", "rechts" })
 		{
 			WLook(p + "/kabine/tuere_" + lr + "_part1");
@@ -370,7 +370,7 @@ static partial class Levels
 		for (int s = 0; s < 2; s++)
 		{
 			string stop = char.ToUpper(stops[s][0]) + stops[s].Substring(1);
-			float x = gag && s == 1 ? -4.966599f : 0f, y = !gag && s == 1 ? 4f : 0f, eye = !gag && s == 1 ? 4.25f : 1f;
+			float x = gag && s == 1 ? -4.966599f : 0f, y = !gag && s == 1 ? 4f : 0f, eye = !gag && s == 1 ? 5f : 1f;
 			foreach (var lr in new[] { "links", "rechts" })
 			{
 				string d = p + "/tuere_" + stops[s] + "_" + lr + "_part1";

@@ -331,13 +331,15 @@ public class WorldTests : IDisposable
 		Harness.NoExceptions();
 	}
 
-	// F at the lift's inner button: the doors close, the cabin goes 4 m up, the doors open with a ding; F again takes it down.
+	// F at the lift's inner button: the doors close, the cabin goes 4 m up with the player, the doors open with a ding and he walks out
+	// onto the upper floor; F again takes him down, standing on the cabin's floor all the way.
 	[Fact]
 	public void TheLiftGoesUpAndDownWithF()
 	{
 		Day.Start();
 		var lift = Day.Get<AufzugControl>("Feuerwache/Aufzug");
 		var cabin = lift.transform.Find("kabine");
+		var player = Day.Player.transform;
 		Day.Put(cabin.Find("positionTasteInnen").position);
 		Assert.Equal(AufzugControl.AufzugMode.BottomWait, lift.aufzugMode);
 		Harness.Command("key F");
@@ -349,10 +351,18 @@ public class WorldTests : IDisposable
 		Assert.Equal(new Vector3(0f, 4f, 0f), cabin.localPosition);
 		Assert.True(Day.Playing("sfx_aufzug_ding"));
 		Assert.Equal(0.42f, lift.transform.Find("tuere_oben_links_part1").localPosition.x, 1);	// open upstairs
+		Assert.InRange(player.position.y, 5f, 5.1f);	// up with it
+		player.rotation = Quaternion.Euler(0f, 180f, 0f);
+		Harness.Command("key W 45");	// out of its door
+		Assert.True(player.position.z < 119f);
+		Assert.Equal(5f, player.position.y, 2);	// on the upper floor
 		Day.Put(cabin.Find("positionTasteInnen").position);
 		Harness.Command("key F");
-		Until(() => lift.aufzugMode == AufzugControl.AufzugMode.BottomWait, 300);
+		var motor = player.GetComponent<CharacterMotor>();
+		Until(() => !motor.grounded || lift.aufzugMode == AufzugControl.AufzugMode.BottomWait, 300);
+		Assert.True(motor.grounded);
 		Assert.Equal(Vector3.zero, cabin.localPosition);
+		Assert.InRange(player.position.y, 1f, 1.1f);
 		Harness.NoExceptions();
 	}
 

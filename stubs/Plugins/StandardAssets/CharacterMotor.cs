@@ -1,4 +1,5 @@
-// Stand-in for Unity 4 Standard Assets' CharacterMotor (no Unity here): walks, falls and jumps its CharacterController.
+// Stand-in for Unity 4 Standard Assets' CharacterMotor (no Unity here): walks, falls and jumps its CharacterController
+// and goes with the platform it stands on.
 using UnityEngine;
 
 public class CharacterMotorMovement
@@ -24,6 +25,9 @@ public class CharacterMotor : MonoBehaviour
 	public CharacterMotorJumping jumping = new CharacterMotorJumping();
 	public bool grounded = true;
 	bool lastJump;
+	// The moving platform, as Unity's: what it last stood on and its point on it; when that moves, the character goes with it.
+	Transform platform;
+	Vector3 platformLocal, platformGlobal;
 
 	void FixedUpdate()
 	{
@@ -39,9 +43,18 @@ public class CharacterMotor : MonoBehaviour
 		if (grounded && jump && jumping.enabled && canControl) { vy = Mathf.Sqrt(2f * jumping.baseHeight * movement.gravity); grounded = false; }
 		vy = Mathf.Max(vy - movement.gravity * dt, -movement.maxFallSpeed);
 		vel = h + Vector3.up * vy;
+		var carried = platform != null ? platform.TransformPoint(platformLocal) - platformGlobal : Vector3.zero;
+		if (grounded && carried != Vector3.zero) controller.Move(carried);
+		platform = null;
 		grounded = (controller.Move(vel * dt) & CollisionFlags.Below) != 0;
+		if (platform != null) platformLocal = platform.InverseTransformPoint(platformGlobal = transform.position);
 		if (grounded && vel.y < 0f) vel.y = 0f;
 		movement.velocity = vel;
+	}
+
+	void OnControllerColliderHit(ControllerColliderHit hit)
+	{
+		if (hit.normal.y > 0f && hit.moveDirection.y < 0f) platform = hit.transform;
 	}
 
 	// Input direction scaled to the speed ellipse of forward/backwards/sideways speeds, in world space.
