@@ -106,7 +106,8 @@ static partial class Levels
 		return go;
 	}
 
-	// The sound templates: inactive; the scripts copy one, place it and activate it, and it plays (and goes when it is over).
+	// The sound templates: inactive; the scripts copy one, place it and activate it, and it plays (and goes when it is over;
+	// the sounds a script stops or fades loop and stay: the blinker, whose template VehicleController plays itself, and the sliding plane).
 	static void Sounds()
 	{
 		foreach (var n in sfxNames)
