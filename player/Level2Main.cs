@@ -1,6 +1,7 @@
 // Level 2, the core: "Main" (day cycle, alarms, dirt, vitality, gym, pause), "HUD" with its minimap, "MainCamera" and its effects,
 // "VisSky", music, the first-person "Player", "DynamicSoundEffects" (the sfx templates), the alarm places, tutorial, training, fuel stations.
-// Coordinates: metres on the airport ground; the station centre is (196.5, 0, 84) as the scripts have it, its upper floor at y 4.25.
+// Coordinates: metres on the airport ground; the station centre is (196.5, 0, 84) as the scripts have it, its upper floor at y 4
+// where the lift stops (the game's places up there are at y 4.25).
 using UnityEngine;
 
 static partial class Levels
@@ -30,7 +31,7 @@ static partial class Levels
 		"13_Fahrzeuguebergabe" };
 	static readonly Vector3[] fuehrungPos = { new Vector3(184.5f, 1, 127), new Vector3(190, 4.25f, 124), new Vector3(205, 4.25f, 125),
 		new Vector3(176, 1, 118), new Vector3(222, 0, 92), new Vector3(212, 0, 100), new Vector3(196, 4.25f, 119), new Vector3(188, 4.25f, 110),
-		new Vector3(190, 4.25f, 106), new Vector3(186, 4.25f, 106), new Vector3(207, 4.25f, 113), new Vector3(196.5f, 0, 86), new Vector3(196, 0, 70) };
+		new Vector3(190, 4.25f, 106), new Vector3(186, 4.25f, 106), new Vector3(207, 4.25f, 113), new Vector3(193.5f, 0, 90), new Vector3(193.5f, 0, 70) };	// the last two between F5 and F6
 
 	static void MainScene()
 	{
@@ -105,12 +106,13 @@ static partial class Levels
 		return go;
 	}
 
-	// The sound templates: inactive; the scripts copy one, place it and activate it, and it plays (and goes when it is over).
+	// The sound templates: inactive; the scripts copy one, place it and activate it, and it plays (and goes when it is over;
+	// the sounds a script stops or fades loop and stay: the blinker, whose template VehicleController plays itself, and the sliding plane).
 	static void Sounds()
 	{
 		foreach (var n in sfxNames)
 		{
-			bool loop = n.EndsWith("Run") || n.StartsWith("fire_") || n.StartsWith("alarm_") || n.StartsWith("martinshorn") || n.StartsWith("wasserwerfer") || n.EndsWith("_tanken");
+			bool loop = n.EndsWith("Run") || n.StartsWith("fire_") || n.StartsWith("alarm_") || n.StartsWith("martinshorn") || n.StartsWith("wasserwerfer") || n.EndsWith("_tanken") || n == "blinker" || n == "flugzeug_rutscht";
 			var a = Scene.Sound("DynamicSoundEffects/sfx_" + n, n.StartsWith("vocal") ? 3f : loop ? 10f : 1.5f);
 			a.playOnAwake = true;
 			a.loop = loop;
@@ -202,7 +204,6 @@ static partial class Levels
 		cam.GetComponent<BlurEffect>().enabled = false;	// the pause dialog blurs the picture
 
 		var clouds = Scene.Obj("VisSky/CloudCam", typeof(Camera)).AddComponent<CloudCam>();
-		clouds.camera.enabled = false;
 		clouds.cloud_render_texture = new RenderTexture(16, 16, 0);
 		clouds.cloud_texture2d = Scene.Tex("cloud_sample", 16, 16);
 		clouds.cloudMaterial = Scene.Mat("clouds");
@@ -215,6 +216,7 @@ static partial class Levels
 	static void PlayerObject()
 	{
 		var player = Scene.At("Player", new Vector3(202.2f, 4.25f, 118.8f), typeof(CharacterController), typeof(CharacterMotor), typeof(FPSInputController));
+		player.tag = "Player";	// the colleagues' head-look prefers him
 		player.AddComponent<MouseLook>().axes = MouseLook.RotationAxes.MouseX;
 		var eye = Local("Player/FirstPersonCamPos");
 		eye.transform.localPosition = new Vector3(0, 0.8f, 0);
@@ -275,8 +277,11 @@ static partial class Levels
 	static void StationParts()
 	{
 		Scene.Obj("SzeneMain/boden_main_lod_planes", typeof(MeshRenderer));
-		// the upper floor (bed, kitchen, control room, training starter) that the player stands on at y 4.25
-		Scene.At("Feuerwache/Obergeschoss", new Vector3(199.5f, 3f, 118f), typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(32f, 0.5f, 28f);
+		// the upper floor (bed, kitchen, control room, training starter) at the lift's top stop, y 4; open over the lift's shaft (x 198-200, z 120-122)
+		float[] og = { 183.5f, 215.5f, 104f, 120f, 183.5f, 198f, 120f, 132f, 200f, 215.5f, 120f, 132f, 198f, 200f, 122f, 132f };
+		for (int i = 0; i < og.Length; i += 4)
+			Scene.At("Feuerwache/Obergeschoss/platte_" + i / 4, new Vector3((og[i] + og[i + 1]) / 2f, 3.75f, (og[i + 2] + og[i + 3]) / 2f), typeof(BoxCollider))
+				.GetComponent<BoxCollider>().size = new Vector3(og[i + 1] - og[i], 0.5f, og[i + 3] - og[i + 2]);
 
 		// tutorial: the chief walks the station; his tour stops hang under the station's waypoints
 		var tut = Scene.Obj("Tutorial").AddComponent<Tutorial>();
@@ -288,8 +293,8 @@ static partial class Levels
 		Local("Tutorial/Chef/body", typeof(SkinnedMeshRenderer));
 		chef.AddComponent<AICharacterFeuerwache>().type = AICharacterFeuerwacheType.Chef;
 
-		// training ground west of the station
-		Scene.At("Training", new Vector3(150, 0, 50)).AddComponent<Training>();
+		// training ground south-west of the station, farther than the 70 m Training allows from the parked vehicles
+		Scene.At("Training", new Vector3(150, 0, 5)).AddComponent<Training>();
 		Local("Training/uebungsbereich");
 
 		// fuel pump and water filling point by the station, and a hydrant on the apron

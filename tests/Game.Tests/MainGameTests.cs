@@ -45,6 +45,7 @@ public class MainGameTests : IDisposable
 		Assert.InRange(Day.Minutes() - start, 9, 11);
 		var music = Day.Get<AudioSource>("MusicManager");
 		Assert.True(music.isPlaying && music.clip == Day.Get<MusicManager>("MusicManager").trackIdle);
+		Assert.Equal(sky.cloudColor, Day.Get<CloudCam>("VisSky/CloudCam").cloudMaterial.GetColor("_TintColor"));	// the clouds take the sky's tint
 		Harness.NoExceptions();
 	}
 
@@ -151,10 +152,30 @@ public class MainGameTests : IDisposable
 		Harness.NoExceptions();
 	}
 
+	// The last two stops of the tour, between the parked vehicles: the vehicle hall, then the handover in front of it; the last box ends the tour.
+	[Fact]
+	public void TheTutorialChiefWalksToTheLastStopsAndTheTourEnds()
+	{
+		Day.FromMenu(true);
+		Scene.Set(Day.Get<Tutorial>("Tutorial"), "m_targetWaypoint", 11);	// (the first eleven stops seen)
+		var chief = GameObject.Find("Tutorial/Chef").transform;
+		chief.position = new Vector3(196f, 1f, 96f);	// on his way from the rest room
+		foreach (var text in new[] { "Das ist dein Fahrzeug.", "Das war der Rundgang." })
+		{
+			Harness.Command("key F");	// he walks on, the player after him
+			for (int i = 0; i < 450 && !Harness.Drawn(text); i++) { Day.Player.transform.position = chief.position - 2f * chief.forward; Harness.Frames(1); }
+			Assert.True(Harness.Drawn(text), text + " " + chief.position);
+		}
+		Harness.Command("key F");
+		Assert.Equal(State.TUTORIAL_TAG, GameGlobals.main_game_state);
+		Harness.NoExceptions();
+	}
+
 	[Fact]
 	public void TrainingStartsTheFireAndFailsWhenTheTimeRunsOut()
 	{
 		Day.Start();
+		GameGlobals.player_fahrzeug_list[0].transform.position = GameObject.Find("Training").transform.position + new Vector3(0f, 0.05f, 0f);	// the ELF on the ground
 		Day.Put(new Vector3(187f, 4.25f, 107f));	// at the training starter
 		Harness.Command("key F");
 		Assert.Equal(State.TRAINING, GameGlobals.main_game_state);
@@ -179,12 +200,11 @@ public class MainGameTests : IDisposable
 	}
 
 	[Theory]
-	[InlineData(0, "Dein Fahrzeug muss am Übungsgelände stehen.")]		// the ELF far from the training ground
+	[InlineData(0, "Dein Fahrzeug muss am Übungsgelände stehen.")]		// the ELF parked in the station
 	[InlineData(3, "Mit diesem Fahrzeug ist keine Übung möglich.")]	// rank 3 drives the EMF
 	public void TrainingIsRefusedWithoutAFittingVehicleAtTheGround(int rank, string text)
 	{
 		Day.Start(rank);
-		if (rank == 0) GameGlobals.player_fahrzeug_list[0].transform.position = new Vector3(400f, 0.05f, 84f);
 		Day.Put(new Vector3(187f, 4.25f, 107f));
 		Harness.Command("key F");
 		Assert.True(Harness.Drawn(text));

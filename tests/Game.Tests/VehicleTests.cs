@@ -25,6 +25,9 @@ public class VehicleTests : IDisposable
 		Fleet.Enter(car);
 		Assert.Equal(Mode.FAHREN, GameGlobals.player_mode);
 		Assert.True(input.enabled);
+		var cockpit = t.Find("body_main/cockpit");	// the inside view hides the body, not the cockpit or the collider beside it
+		Assert.False(t.Find("body_main").gameObject.activeSelf);
+		Assert.True(cockpit.gameObject.activeInHierarchy && cockpit.renderer.enabled && GameGlobals.player_fahrzeug_colmesh_list[v].activeInHierarchy);
 		Vector3 from = t.position, ahead = t.forward;
 		float fuel = GameGlobals.fahrzeugTankstand[v];
 		Input.SetKey(KeyCode.W, true);
@@ -260,6 +263,7 @@ public class VehicleTests : IDisposable
 		Harness.Command("key B");
 		Assert.Equal(1, t.Find("soundPosMartinshorn").childCount);
 		Harness.Command("key X");	// hazard lights: the indicator keys do nothing
+		Harness.Frames(60);	// (past the end of the blinker sound's clip: it loops on)
 		Harness.Command("key Y");
 		Assert.True(lights.warnblinklichtActive);
 		Assert.False(lights.blinkerLinksActive);
@@ -272,6 +276,8 @@ public class VehicleTests : IDisposable
 		Harness.Frames(1);
 		Assert.False(head.enabled || blueL.enabled || blueR.enabled);
 		Assert.Equal(0, t.Find("soundPosMartinshorn").childCount);
+		Harness.Command("key E");
+		Assert.Equal(Mode.LAUFEN, GameGlobals.player_mode);
 		Harness.NoExceptions();
 	}
 
@@ -334,24 +340,42 @@ public class VehicleTests : IDisposable
 		Harness.NoExceptions();
 	}
 
-	// The high-pressure cleaner (taken at the wash bay) washes the spot of the dirt map its jet hits.
+	// The high-pressure cleaner (taken at the wash bay) washes the dirt map where its jet hits: swept from 3 m over every side of a car
+	// made all dirty, it leaves only the map's seams its code skips (column 0, row 171, column 256 below it: under 0.5 %).
 	[Fact]
 	public void TheCleanerWashesTheDirtOff()
 	{
 		var car = Fleet.Start(0);
 		var dirt = Day.Get<CarDirtManager>("Main");
-		float soiled = Fleet.Soil(car, dirt);
+		dirt.makeAllCarsDirty();
 		Day.Put(GameObject.Find("Geraetschaften/hochdruckreiniger_01").transform.position);
 		Harness.Command("key F");
 		Assert.Equal(Held.HOCHDRUCKREINIGER, GameGlobals.playerHoldsObject);
-		var t = car.transform;	// the player looks at the car's front from 8 m
-		Day.Put(t.position + 8f * t.forward + 0.4f * Vector3.up);
-		Day.LookAt(t.position + 1.2f * Vector3.up);
+		var look = GameObject.Find("MainCamera").transform;	// the player's view, the jet's nozzle before it, held here (not at his eye)
+		Day.Player.transform.Find("FirstPersonCamPos").GetComponent<FirstPersonCamera>().enabled = false;
+		var jet = Day.Get<FireWaterSystem>("FireSystem").hochdruckreinigerDuese.transform;
+		var box = car.transform.Find("dirt_map_collision_mesh").collider.bounds;
 		Input.SetKey(KeyCode.Mouse0, true);
-		Harness.Frames(60);
+		Harness.Frames(10);	// the pump runs up
+		for (int k = 0; k < 6; k++)	// each side in rows and columns closer than the 32 pixels the jet cleans (the mesh's u runs along x, else y)
+		{
+			int axis = k / 2, u = axis == 0 ? 1 : 0, v = axis == 2 ? 1 : 2;
+			var n = Vector3.zero; n[axis] = k % 2 == 0 ? 1f : -1f;
+			look.rotation = Quaternion.LookRotation(-n);
+			for (int i = 0; i < 9; i++)
+				for (int j = 0; j < 6; j++)
+				{
+					var at = box.center + Vector3.Scale(box.extents, n);
+					at[u] += box.extents[u] * ((i + 0.5f) / 4.5f - 1f);
+					at[v] += box.extents[v] * ((j + 0.5f) / 3f - 1f);
+					look.position += at + 3f * n - jet.position;
+					Harness.Frames(1);
+				}
+		}
 		Input.SetKey(KeyCode.Mouse0, false);
 		dirt.getPlayerCarDirtMapStatus();
-		Assert.True(dirt.carDirtStatus[0] < soiled);
+		Assert.InRange(dirt.carDirtStatus[0], 0f, 0.005f);
+		Assert.Equal(0f, car.GetComponent<FahrzeugBeleuchtung>().frontLightLeftDirtStatus);
 		Harness.NoExceptions();
 	}
 

@@ -243,11 +243,15 @@ public class WorldTests : IDisposable
 		Harness.NoExceptions();
 	}
 
-	// Responders set down at an incident follow the player on foot (running while far), stop near him, and walk back to their vehicle when he drives off.
+	// Colleagues look at the player beside them. Responders set down at an incident follow the player on foot (running while far),
+	// stop near him looking at him, and walk back to their vehicle when he drives off.
 	[Fact]
 	public void RespondersFollowThePlayerAndGoBackWhenHeDrives()
 	{
 		Day.Start();
+		var colleague = Crew("AufWacheLaufen_01").transform;
+		Day.Put(colleague.position + 2f * colleague.forward + Vector3.up);
+		Assert.True(colleague.GetComponent<AIHeadLook>().IsLookingAtPlayer());
 		Day.Put(GameGlobals.player_fahrzeug_list[0].transform.Find("enter_position1").position);
 		var player = Day.Player.transform;
 		var start = player.position + new Vector3(-15f, -1f, -10f);
@@ -259,6 +263,7 @@ public class WorldTests : IDisposable
 		Harness.Frames(30);
 		Assert.InRange(xz(player.position), 2.5f, 3.5f);
 		Assert.True(anim.IsPlaying("arbeitsanzug_helm_idle_stand") && !anim.IsPlaying("arbeitsanzug_helm_walk1"));
+		Assert.True(man.GetComponent<AIHeadLook>().IsLookingAtPlayer());
 		Harness.Command("key E");
 		Assert.Equal(GameGlobals.PLAYER_MODE.FAHREN, GameGlobals.player_mode);
 		Until(() => anim.IsPlaying("arbeitsanzug_helm_walk1"), 10);
@@ -325,13 +330,15 @@ public class WorldTests : IDisposable
 		Harness.NoExceptions();
 	}
 
-	// F at the lift's inner button: the doors close, the cabin goes 4 m up, the doors open with a ding; F again takes it down.
+	// F at the lift's inner button: the doors close, the cabin goes 4 m up with the player, the doors open with a ding and he walks out
+	// onto the upper floor; F again takes him down, standing on the cabin's floor all the way.
 	[Fact]
 	public void TheLiftGoesUpAndDownWithF()
 	{
 		Day.Start();
 		var lift = Day.Get<AufzugControl>("Feuerwache/Aufzug");
 		var cabin = lift.transform.Find("kabine");
+		var player = Day.Player.transform;
 		Day.Put(cabin.Find("positionTasteInnen").position);
 		Assert.Equal(AufzugControl.AufzugMode.BottomWait, lift.aufzugMode);
 		Harness.Command("key F");
@@ -343,10 +350,18 @@ public class WorldTests : IDisposable
 		Assert.Equal(new Vector3(0f, 4f, 0f), cabin.localPosition);
 		Assert.True(Day.Playing("sfx_aufzug_ding"));
 		Assert.Equal(0.42f, lift.transform.Find("tuere_oben_links_part1").localPosition.x, 1);	// open upstairs
+		Assert.InRange(player.position.y, 5f, 5.1f);	// up with it
+		player.rotation = Quaternion.Euler(0f, 180f, 0f);
+		Harness.Command("key W 45");	// out of its door
+		Assert.True(player.position.z < 119f);
+		Assert.Equal(5f, player.position.y, 2);	// on the upper floor
 		Day.Put(cabin.Find("positionTasteInnen").position);
 		Harness.Command("key F");
-		Until(() => lift.aufzugMode == AufzugControl.AufzugMode.BottomWait, 300);
+		var motor = player.GetComponent<CharacterMotor>();
+		Until(() => !motor.grounded || lift.aufzugMode == AufzugControl.AufzugMode.BottomWait, 300);
+		Assert.True(motor.grounded);
 		Assert.Equal(Vector3.zero, cabin.localPosition);
+		Assert.InRange(player.position.y, 1f, 1.1f);
 		Harness.NoExceptions();
 	}
 
