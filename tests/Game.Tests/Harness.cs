@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -12,17 +13,27 @@ static class Harness
 {
 	public static readonly List<string> Log = new List<string>();
 	static bool registered;
+	static Dictionary<FieldInfo, object> globals;
 
-	// No objects left from another test (the menu keeps its own across loads), default settings,
-	// a fresh data folder (savegames, PlayerPrefs) and a fresh log.
+	// GameGlobals as the game starts (arrays copied): each test begins from them, not from what the test before left.
+	static void RestoreGlobals()
+	{
+		var fields = typeof(GameGlobals).GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => !f.IsLiteral && !f.IsInitOnly);
+		if (globals == null) globals = fields.ToDictionary(f => f, f => f.GetValue(null) is Array a ? a.Clone() : f.GetValue(null));
+		foreach (var g in globals) g.Key.SetValue(null, g.Value is Array a ? a.Clone() : g.Value);
+	}
+
+	// No objects left from another test (the menu keeps its own across loads), the game's starting globals, default settings,
+	// the same random numbers, a fresh data folder (savegames, PlayerPrefs) and a fresh log.
 	public static void Reset()
 	{
 		if (!registered) { Engine.Log += Log.Add; Levels.Register(); registered = true; }
 		if (Engine.DataPath.Contains("ffs-tests-") && Directory.Exists(Engine.DataPath)) Directory.Delete(Engine.DataPath, true);
 		Engine.DataPath = Path.Combine(Path.GetTempPath(), "ffs-tests-" + Guid.NewGuid().ToString("N"));
 		foreach (Transform t in UnityEngine.Object.FindObjectsOfType(typeof(Transform))) if (t && t.parent == null) UnityEngine.Object.DestroyImmediate(t.gameObject);
-		GameGlobals.ingameExitCondition = GameGlobals.INGAME_EXIT_CONDITION.NONE;
+		RestoreGlobals();
 		Settings.Instance.Restore();
+		UnityEngine.Random.seed = 1;
 		Engine.QuitRequested = false;
 		Time.timeScale = 1f;
 		Log.Clear();

@@ -374,6 +374,8 @@ static class Day
 		GameGlobals.neues_spiel = false;
 		GameGlobals.skip_tutorial = true;
 		GameGlobals.rang = rank;
+		GameGlobals.vitalityPermanentKondition = GameGlobals.vitalityPermanentKraft = 0.6f;	// as the new game left them
+		GameGlobals.vitalityPermanentMuedigkeit = 1f;
 		Engine.LoadLevelNow(2);
 		Harness.Frames(3);
 		Get<AlarmControl>("Main").alarmCreateTimer = 320f;	// the latest first alarm: none comes within a test (sleep counts 6 times)
