@@ -131,6 +131,10 @@ public class MainMenu : MonoBehaviour
     private int   m_oldObjectDetail;
     private int   m_oldRealtimeReflections;
     private int   m_oldShadowQuality;
+    private bool  m_oldSSAO;
+    private bool  m_oldAntialiasing;
+    private bool  m_oldHDR;
+    private int   m_oldLengthOfDay;
 
     /** The selected tab in the options dialog */
     private int m_optionsToolbarInt;
@@ -1706,6 +1710,10 @@ public class MainMenu : MonoBehaviour
                     m_oldObjectDetail = m_settings.GetObjectDetail();
                     m_oldRealtimeReflections = m_settings.GetRealtimeReflections();
                     m_oldShadowQuality = m_settings.GetShadowQuality();
+                    m_oldSSAO = m_settings.GetSSAOEnabled();
+                    m_oldAntialiasing = m_settings.GetAntialiasingEnabled();
+                    m_oldHDR = m_settings.GetHDREnabled();
+                    m_oldLengthOfDay = m_settings.GetLengthOfDay();
 
                     // Change state to options
                     m_state = State.Options;
@@ -3009,6 +3017,10 @@ public class MainMenu : MonoBehaviour
                     m_settings.SetObjectDetail(m_oldObjectDetail);
                     m_settings.SetRealtimeReflections(m_oldRealtimeReflections);
                     m_settings.SetShadowQuality(m_oldShadowQuality);
+                    m_settings.SetSSAOEnabled(m_oldSSAO);
+                    m_settings.SetAntialiasingEnabled(m_oldAntialiasing);
+                    m_settings.SetHDREnabled(m_oldHDR);
+                    m_settings.SetLengthOfDay(m_oldLengthOfDay);
 
                     // Activate videomode
                     if (!Application.isEditor && videoModeHasChanged)

@@ -72,16 +72,23 @@ public class MenuTests : IDisposable
 	public void OptionsCancelRestoresTheValues()
 	{
 		Menus.Start();
+		int day = GameGlobals.schichtlaenge;
 		Menus.Click("Optionen");
 		Menus.Press("Qualität:", "Button");	// left arrow: high -> medium
 		Assert.True(Harness.Drawn("Mittel"));
+		Menus.Press("HDR:", "Toggle");	// medium quality turned SSAO and antialiasing off, HDR now too
 		Menus.Click("Audio");
 		Menus.Slide("Musik:", 0.1f);
+		Menus.Click("Spiel");
+		Menus.Press("Tageslänge:", "Button", 2);
 		Menus.Click("Abbrechen");
 		var s = Settings.Instance;
 		Assert.Equal((int)Settings.QualityLevels.Fantastic, s.GetQualityLevel());
 		Assert.Equal((int)Settings.e_ObjectDetail.HighObjectDetail, s.GetObjectDetail());
 		Assert.Equal(0.8f, s.GetMusicVolume());
+		Assert.Equal(new[] { true, true, true }, new[] { s.GetSSAOEnabled(), s.GetAntialiasingEnabled(), s.GetHDREnabled() });
+		Assert.Equal((int)Settings.e_LengthOfDay.Normal, s.GetLengthOfDay());
+		Assert.Equal(day, GameGlobals.schichtlaenge);	// the clock's speed of the next day
 		Assert.True(Harness.Drawn("Neues Spiel"));
 		Assert.True(s.Load());
 		Assert.Equal(0.8f, s.GetMusicVolume());	// nothing was stored
