@@ -1688,6 +1688,10 @@ public class MainMenu : MonoBehaviour
                 if (GUI.Button(new Rect(20, 20, dialogRect.width - 40, 50), m_textManager.GetText("ID_NEW_GAME"), m_styleLargeButton))
                 {
                     PlaySfx(sfxButton);
+                    m_rank = 0;
+                    m_points = 0;
+                    m_daysPlayed = 0;
+                    m_daysWithoutAccident = 0;
                     m_state = State.NewGameSkipTutorial;
                 }
 

@@ -55,6 +55,32 @@ public class DayResultsTests : IDisposable
 		Assert.Equal(1, Application.loadedLevel);
 	}
 
+	// A day ends at the punch clock with a soiled vehicle and points; a new game after it starts from nothing.
+	[Fact]
+	public void ASecondNewGameStartsFromNothing()
+	{
+		Day.Start();
+		var dirt = Day.Get<CarDirtManager>("Main");
+		Assert.True(Fleet.Soil(GameGlobals.player_fahrzeug_list[0].GetComponent<VehicleController>(), dirt) > 0.01f);
+		GameGlobals.rang = 2;
+		GameGlobals.score = 500;
+		Day.SetClock(7, 59);
+		Harness.Frames(25);
+		Day.Put(new Vector3(184f, 1f, 128f));	// at the punch clock
+		Harness.Command("key G");
+		Harness.Command("key F");
+		Harness.Frames(40);
+		Menus.Click("Weiter");
+		Menus.Click("Schließen");
+		Menus.Click("Neues Spiel");
+		Menus.Click("Nein");
+		Assert.Equal(new[] { 0, 0, 0, 0 }, new[] { GameGlobals.rang, GameGlobals.score, GameGlobals.spieltage, GameGlobals.unfallfreieTage });
+		for (int i = 0; i < 200 && Application.loadedLevel != 2; i++) Harness.Frames(1);
+		Harness.Frames(3);
+		Assert.Equal(0f, Day.Get<CarDirtManager>("Main").carDirtStatus[0]);
+		Harness.NoExceptions();
+	}
+
 	[Fact]
 	public void TheTutorialEndContinuesIntoTheGame()
 	{

@@ -521,6 +521,7 @@ public class MainGame : MonoBehaviour
 			}
 
 			carDirtManager.cleanAllCars();
+			carDirtManager.GrabBlendmaps();
 			
 			if ( GameGlobals.skip_tutorial )
 			{
