@@ -25,6 +25,7 @@ static class Harness
 		Settings.Instance.Restore();
 		Engine.QuitRequested = false;
 		Time.timeScale = 1f;
+		AudioListener.volume = 1f;
 		Log.Clear();
 	}
 	public static void Menu() { Reset(); Engine.LoadLevelNow(1); Program.Frames(60); }

@@ -250,6 +250,8 @@ public class MainGameTests : IDisposable
 		Assert.Equal(State.PAUSE, GameGlobals.main_game_state);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(Harness.Drawn("Das Spiel ist angehalten."));
+		Day.Slide("Gesamtlautstärke:", 0.5f);
+		Assert.Equal(0.5f, AudioListener.volume);
 		Day.Slide("Musik:", 0.25f);
 		Day.Slide("Mausempfindlichkeit:", 0.75f);
 		Harness.Command("click Weiterspielen");

@@ -129,7 +129,7 @@ public class PauseDialog : MonoBehaviour {
 
 		GameGlobals.music_volume = m_settings.GetMusicVolume();
 		GameGlobals.sfx_volume = m_settings.GetSfxVolume();
-		GameGlobals.master_volume = m_settings.GetMasterVolume();
+		AudioListener.volume = m_settings.GetMasterVolume();
 
 		if (GUI.Button (new Rect (20, dialogRect.height - 60, 240, 40), m_textManager.GetText("ID_PAUSE_CONTINUE"))) {
 			m_settings.Save();
