@@ -385,7 +385,8 @@ public class WorldTests : IDisposable
 		Harness.NoExceptions();
 	}
 
-	// The fence check (the ELF's duty): from the ELF within 30 m of a hole, F marks it (+50); the control room answers; all found, the check ends.
+	// The fence check (the ELF's duty): from the ELF within 30 m of a hole, F1 shows its help and F marks it (+50); the control room answers;
+	// all found, the check ends.
 	[Fact]
 	public void FromTheElfThePlayerMarksEachFenceHoleWithF()
 	{
@@ -404,6 +405,9 @@ public class WorldTests : IDisposable
 		{
 			elf.position = new Vector3(holes[i].position.x + 25f, 0.1f, holes[i].position.z);
 			Harness.Frames(1);
+			Harness.Command("key F1");
+			Assert.True(Harness.Drawn("Fahre den Zaun ab und markiere jedes Loch mit F."));
+			Harness.Command("key F1");
 			Harness.Command("key F");
 			Assert.True(holes[i] == null);
 			Assert.Equal(holes.Length - i - 1, GameGlobals.zaunLoecherNichtGefunden);

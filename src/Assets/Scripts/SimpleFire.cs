@@ -115,6 +115,7 @@ public class Zaunkontrolle : MonoBehaviour
 
         if (mode == 0)
         {
+            hudDisplay.showF1Button = false;
             for (int i = 0; i < loecherErzeugt; ++i)
             {
                 if (lochStatus[i])
@@ -149,7 +150,6 @@ public class Zaunkontrolle : MonoBehaviour
                             hudDisplay.interactionLochMarkierung = true;
                         }
                     }
-                    hudDisplay.showF1Button = false;
                 }
             }
         }
