@@ -437,6 +437,24 @@ public class VehicleTests : IDisposable
 		Harness.NoExceptions();
 	}
 
+	// AIObstacle and AIDriverSimple: the player's parked vehicle (his layer) on the way: the truck steers round it and drives on.
+	[Fact]
+	public void TheAIDriverSteersRoundThePlayersParkedVehicle()
+	{
+		var car = Fleet.Send(3, FireObject.FIRETYP.TRAINING_PALETTENBRAND);
+		var elf = GameGlobals.player_fahrzeug_list[GameGlobals.player_vehicle].transform;
+		var t = car.transform;
+		elf.position = t.position + 50f * t.forward + 0.5f * t.right;
+		elf.rotation = t.rotation;
+		var line = new Ray(t.position, t.forward);
+		float aside = 0f;
+		for (int i = 0; i < 300; i++) { Harness.Frames(1); aside = Mathf.Max(aside, Vector3.Cross(line.direction, t.position - line.origin).magnitude); }
+		Assert.InRange(aside, 3f, 8f);
+		Assert.True(Vector3.Dot(t.position - elf.position, line.direction) > 10f);	// past it
+		Assert.True(car.rigidbody.velocity.magnitude > 5f);
+		Harness.NoExceptions();
+	}
+
 	// AIDriverSimple's fuzzy rules: full throttle on the straight, brakes before the sharp turn at the garage exit, then the stop at the path's end.
 	[Fact]
 	public void TheAIDriverBrakesForTheTurnAndStopsAtItsTarget()

@@ -30,7 +30,7 @@ public class AIObstacle
     public void Clone (ref AIObstacle dst)
     {
         dst.type = type;
-        dst.layer = -1;
+        dst.layer = layer;
         dst.transform = transform;
         dst.rigidbody = rigidbody;
         dst.velocity = velocity;
