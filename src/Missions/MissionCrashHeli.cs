@@ -214,6 +214,7 @@ public class MissionCrashHeli : MonoBehaviour
 			if((GameGlobals.fireActive == false))
 			{
 				GameGlobals.missionCrashHeliActive = false;
+				GameGlobals.entsperreLandbahnen = (rollfeldToBlock[einsatzLocation] != EinsatzRollfeldBlock.Rollfeld.ROLLFELD_NONE);
 				missionMode = 6;
 			}	
 		}

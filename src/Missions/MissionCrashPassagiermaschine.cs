@@ -224,6 +224,7 @@ public class MissionCrashPassagiermaschine : MonoBehaviour
 			if((GameGlobals.fireActive == false))
 			{
 				GameGlobals.missionCrashPassagiermaschineActive = false;
+				GameGlobals.entsperreLandbahnen = (rollfeldToBlock[einsatzLocation] != EinsatzRollfeldBlock.Rollfeld.ROLLFELD_NONE);
 				missionMode = 6;
 			}	
 		}

@@ -214,6 +214,7 @@ public class MissionCrashSportmaschine : MonoBehaviour
 			if((GameGlobals.fireActive == false))
 			{
 				GameGlobals.missionCrashSportmaschineActive = false;
+				GameGlobals.entsperreLandbahnen = (rollfeldToBlock[einsatzLocation] != EinsatzRollfeldBlock.Rollfeld.ROLLFELD_NONE);
 				missionMode = 6;
 			}	
 		}

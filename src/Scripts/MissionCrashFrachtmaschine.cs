@@ -202,6 +202,7 @@ public class MissionCrashFrachtmaschine : MonoBehaviour {
             if (GameGlobals.fireActive == false)
             {
                 GameGlobals.missionCrashFrachtmaschineActive = false;
+                GameGlobals.entsperreLandbahnen = (rollfeldToBlock[einsatzLocation] != EinsatzRollfeldBlock.Rollfeld.ROLLFELD_NONE);
                 missionMode = 6;
             }
         }

@@ -179,6 +179,35 @@ public class MissionTests : IDisposable
 		Harness.NoExceptions();
 	}
 
+	// A crash or cabin fire on a runway closes it as soon as the airport's traffic frees it; the mission over, the runway opens again.
+	[Theory]
+	[InlineData("createCrashHeliAlarm")]
+	[InlineData("createCrashPassagiermaschineAlarm")]
+	[InlineData("createCrashSportmaschineAlarm")]
+	[InlineData("createCrashFrachtmaschineAlarm")]
+	[InlineData("createKabinenbrandA320Alarm")]
+	public void ARunwayClosedForAMissionOpensWhenItEnds(string create)
+	{
+		Func<bool> closed = () => GameGlobals.statusLandebahnGesperrt06_24 || GameGlobals.statusLandebahnGesperrt32R_14L || GameGlobals.statusLandebahnGesperrt32L_14R;
+		for (int seed = 1; seed < 20; seed++)
+		{
+			Raise(create, 0, seed);
+			if (GameGlobals.sperreLandbahn06_24 || GameGlobals.sperreLandbahn32R_14L || GameGlobals.sperreLandbahn32L_14R) break;
+		}
+		var air = Day.Get<GameControlAirport>("AI_Flugzeuge");
+		typeof(GameControlAirport).GetMethod("RollFeldSperren", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(air, null);	// as a plane frees its runway
+		Assert.True(closed());
+		Time.timeScale = 10f;	// the wreck's timer
+		for (int i = 0; i < 300 && GameGlobals.alarmState == Alarm.ALARM_WAIT_FOR_EVENT; i++) Harness.Frames(1);
+		Assert.True(GameGlobals.fireActive);
+		Harness.Frames(30);
+		Assert.True(closed());
+		Fire.FireSystemDeleteFire();
+		Harness.Frames(3);
+		Assert.False(closed());
+		Harness.NoExceptions();
+	}
+
 	// ---- J14: fire and water ----
 
 	// The extinguisher from the station's rack, aimed at the burning pallet: its powder cools the fire out.

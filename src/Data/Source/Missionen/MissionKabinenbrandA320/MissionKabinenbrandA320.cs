@@ -164,6 +164,7 @@ public class MissionKabinenbrandA320 : MonoBehaviour {
 		else if (missionMode == 5) {
 			if (GameGlobals.fireActive == false) {
 				GameGlobals.missionKabinenbrandA320Active = false;
+				GameGlobals.entsperreLandbahnen = (rollfeldToBlock[einsatzLocation] != EinsatzRollfeldBlock.Rollfeld.ROLLFELD_NONE);
 				missionMode = 6;
 			}
 		}
