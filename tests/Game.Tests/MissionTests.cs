@@ -73,6 +73,24 @@ public class MissionTests : IDisposable
 		Harness.NoExceptions();
 	}
 
+	// The engine fire and the overheated landing gear of a passenger plane: the alarm names a passenger plane, in text and voice.
+	[Theory]
+	[InlineData("createFlugzeugTriebwerkbrandAlarm", "Triebwerk einer Passagiermaschine.", "vocal_triebwerkbrand_passagier")]
+	[InlineData("createFlugzeugFahrwerkueberhitzung", "Überhitztes Fahrwerk an einer Passagiermaschine.", "vocal_fahrwerk_passagier")]
+	public void APassengerPlanesAlarmNamesAPassengerPlane(string create, string text, string voice)
+	{
+		Raise(create, 0);
+		var air = Day.Get<GameControlAirport>("AI_Flugzeuge");
+		foreach (var p in air.flugzeuge) p.anflugHour = 99;
+		var plane = air.flugzeuge.First(p => !p.notlandung && p.mode == 0 && air.landebahnFrei[p.bahn] && p.typ <= GameGlobals.FLUGZEUG_TYP.PASSAGIERMASCHINE_BAE);
+		plane.anflugHour = plane.anflugMinute = 0;	// the next to land
+		for (int i = 0; i < 30 && GameGlobals.alarmState == Alarm.ALARM_WAIT_FOR_EVENT; i++) Harness.Frames(1);
+		Assert.True(Harness.Drawn(text));
+		var hud = Day.Get<HUDDisplay>("HUD");
+		Assert.StartsWith(voice, hud.sampleEinsatzbefehlEinsatztyp.name);
+		Harness.NoExceptions();
+	}
+
 	// MissionRadioaktiveObjete has no alarm: its public call lights a hangar and shows the barrels inside.
 	[Fact]
 	public void TheRadioactiveBarrelsMissionLightsAHangarWithItsBarrels()

@@ -98,8 +98,8 @@ public class MissionTriebwerkbrand : MonoBehaviour {
 					hudDisplay.sampleEinsatzbefehlEinsatztyp = vocalEinsatzTypLinienmaschine[typID];
 				}
 				else {
-					hudDisplay.alarmbefehlTextIDEinsatztyp = textEinsatzTypFrachtmaschine[typID];
-					hudDisplay.sampleEinsatzbefehlEinsatztyp = vocalEinsatzTypFrachtmaschine[typID];
+					hudDisplay.alarmbefehlTextIDEinsatztyp = textEinsatzTypPassagiermaschine[typID];
+					hudDisplay.sampleEinsatzbefehlEinsatztyp = vocalEinsatzTypPassagiermaschine[typID];
 				}
 				
 				// triebwerk aktivieren

@@ -142,8 +142,8 @@ public class MissionFahrwerkueberhitzung : MonoBehaviour {
 					hudDisplay.sampleEinsatzbefehlEinsatztyp = vocalEinsatzTypLinienmaschine;
 				} else {
 					//muß eigtl. alles schon gefüllt sein beim Anzeigen
-					hudDisplay.alarmbefehlTextIDEinsatztyp = textEinsatzTypFrachtmaschine;
-					hudDisplay.sampleEinsatzbefehlEinsatztyp = vocalEinsatzTypFrachtmaschine;
+					hudDisplay.alarmbefehlTextIDEinsatztyp = textEinsatzTypPassagiermaschine;
+					hudDisplay.sampleEinsatzbefehlEinsatztyp = vocalEinsatzTypPassagiermaschine;
 				}
 				
 				//Alarm bereit stellen
