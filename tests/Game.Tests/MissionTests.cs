@@ -73,6 +73,25 @@ public class MissionTests : IDisposable
 		Harness.NoExceptions();
 	}
 
+	// The cabin fire in an A320 (at a place that closes no runway) turns out the command cars and the big tankers F05 and F06 with the TLF driver.
+	[Fact]
+	public void ACabinFireSendsTheBigTankers()
+	{
+		for (int seed = 1; seed < 20; seed++)
+		{
+			Raise("createKabinenbrandA320Alarm", 1, seed);
+			if (!GameGlobals.sperreLandbahn06_24 && !GameGlobals.sperreLandbahn32R_14L && !GameGlobals.sperreLandbahn32L_14R) break;
+		}
+		Time.timeScale = 10f;	// the wreck's timer
+		for (int i = 0; i < 300 && GameGlobals.alarmState == Alarm.ALARM_WAIT_FOR_EVENT; i++) Harness.Frames(1);
+		Assert.Equal(Alarm.ALARM_AUSRUECKEN, GameGlobals.alarmState);
+		var crews = Day.Get<FeuerwehrmaennerController>("CharactersFeuerwehr");
+		Assert.Equal(new[] { true, true, true, false, true, true, false, false, false, false, false }, new[] { crews.alarmierungF01, crews.alarmierungF02,
+			crews.alarmierungF03, crews.alarmierungF04, crews.alarmierungF05, crews.alarmierungF06, crews.alarmierungF07, crews.alarmierungF08,
+			crews.alarmierungF09, crews.alarmierungF10, crews.alarmierungF11 });
+		Harness.NoExceptions();
+	}
+
 	// The engine fire and the overheated landing gear of a passenger plane: the alarm names a passenger plane, in text and voice.
 	[Theory]
 	[InlineData("createFlugzeugTriebwerkbrandAlarm", "Triebwerk einer Passagiermaschine.", "vocal_triebwerkbrand_passagier")]

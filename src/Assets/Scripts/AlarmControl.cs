@@ -1591,6 +1591,8 @@ public class AlarmControl : MonoBehaviour
 		fahrzeugActivationFlorian4 = false;
 		if (GameGlobals.player_vehicle == 4 | GameGlobals.player_vehicle == 5)
 			fahrzeugActivationFlorian4 = true;
+		fahrzeugActivationFlorian5 = true;
+		fahrzeugActivationFlorian6 = true;
 		
 		fahrzeugActivationFlorian7 = false;
 		fahrzeugActivationFlorian8 = false;
