@@ -110,18 +110,40 @@ public class MissionTests : IDisposable
 		Harness.NoExceptions();
 	}
 
-	// MissionRadioaktiveObjete has no alarm: its public call lights a hangar and shows the barrels inside.
+	// MissionRadioaktiveObjete has no alarm: its public call lights a hangar and shows the barrels inside; the fire out, each barrel is
+	// marked with the Geiger counter (F) and the mission ends. A second call begins again with its fire.
 	[Fact]
 	public void TheRadioactiveBarrelsMissionLightsAHangarWithItsBarrels()
 	{
 		Day.Start();
-		Day.Get<MissionRadioaktiveObjete>("Missionen").initMission();
+		var mission = Day.Get<MissionRadioaktiveObjete>("Missionen");
+		mission.initMission();
 		Assert.True(GameGlobals.missionRadioaktiveObjekteActive);
 		Assert.True(GameGlobals.fireActive);
 		var hangar = GameGlobals.fireObject;
 		Assert.StartsWith("HANGAR_", hangar.name);
 		Assert.True(hangar.transform.Find("faesser_radioaktiv").gameObject.activeSelf);
-		Harness.Frames(300);
+		Harness.Frames(100);
+		Fire.FireSystemDeleteFire();
+		Harness.Frames(2);
+		Assert.True(Harness.Drawn("Das Feuer ist aus. Prüfe jetzt die Fässer"));
+		Harness.Command("key F");
+		GameGlobals.playerHoldsObject = Held.GEIGERZAEHLER;
+		var cam = GameObject.Find("MainCamera").transform;
+		foreach (var barrel in mission.radioactiveObjects.Where(b => b != null))
+		{
+			cam.position = barrel.transform.position + Vector3.up;
+			Harness.Frames(1);
+			Harness.Command("key F");
+		}
+		Harness.Frames(1);
+		Assert.False(GameGlobals.missionRadioaktiveObjekteActive);
+
+		mission.initMission();
+		Harness.Frames(5);
+		Assert.True(GameGlobals.missionRadioaktiveObjekteActive);
+		Harness.Command("key F1");
+		Assert.True(Harness.Drawn("Lösche den Brand in der Halle."));
 		Harness.NoExceptions();
 	}
 

@@ -37,6 +37,7 @@ public class MissionRadioaktiveObjete : MonoBehaviour {
 	public void initMission()
 	{
 		GameGlobals.missionRadioaktiveObjekteActive = true;
+		missionState = 0;
 		
 		int i;
 		int count;
