@@ -88,7 +88,7 @@ public class MainGameTests : IDisposable
 		Harness.Command("key G");
 		Assert.Equal(State.SCHICHTENDE, GameGlobals.main_game_state);
 		Assert.Equal(Exit.DAY_END_NORMAL, GameGlobals.ingameExitCondition);
-		Assert.True(Harness.Drawn("deine Schicht ist zu Ende"));
+		Assert.True(Harness.Drawn("Du hast ausgestempelt, deine Schicht ist zu Ende."));
 		Harness.Command("key F");
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.Equal(days + 1, GameGlobals.spieltage);
@@ -143,10 +143,10 @@ public class MainGameTests : IDisposable
 		var chief = GameObject.Find("Tutorial/Chef").transform;
 		var stop = GameObject.Find("Feuerwache/Waypoints/Fuehrung/01_Stechuhr").transform.position;
 		for (int i = 0; i < 300 && Vector3.Distance(chief.position, stop) > 1f; i++) Harness.Frames(1);	// he walks to the punch clock
-		Assert.False(Harness.Drawn("Das ist unsere Küche."));
+		Assert.False(Harness.Drawn("Hier ist die Stechuhr."));
 		Day.Put(chief.position + new Vector3(2f, 0f, 0f));	// the player comes to him
-		for (int i = 0; i < 100 && !Harness.Drawn("Das ist unsere Küche."); i++) Harness.Frames(1);
-		Assert.True(Harness.Drawn("Das ist unsere Küche."));
+		for (int i = 0; i < 100 && !Harness.Drawn("Hier ist die Stechuhr."); i++) Harness.Frames(1);
+		Assert.True(Harness.Drawn("Hier ist die Stechuhr."));
 		Harness.NoExceptions();
 	}
 

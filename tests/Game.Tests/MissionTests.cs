@@ -201,6 +201,49 @@ public class MissionTests : IDisposable
 			}
 	}
 
+	// Leaking suitcases (MissionAuslaufendeKoffer) of a harmless substance: the robot's hand takes the sample, the EMF's computer analyses it,
+	// the pump at the marker pumps the liquid off, the pump goes back into the EMF; the closing box says so, not that special forces take over.
+	[Fact]
+	public void LeakingSuitcasesOfAHarmlessSubstanceArePumpedOff()
+	{
+		var field = typeof(MissionAuslaufendeKoffer).GetField("substanzTextID", BindingFlags.NonPublic | BindingFlags.Instance);
+		for (int seed = 1; seed < 20; seed++)
+		{
+			Raise("createEMFAuslaufendeKofferAlarm", 3, seed);
+			if (!((string)field.GetValue(Day.Get<MissionAuslaufendeKoffer>("Missionen"))).EndsWith("HOCHGEFAEHRLICH")) break;
+		}
+		Harness.Frames(5);
+		Harness.Command("key F");	// the order read
+		Day.Put(GameGlobals.einsatzPositionInSzene + Vector3.up);
+		Assert.Equal(Alarm.ALARM_EINSATZ, GameGlobals.alarmState);
+		var place = GameObject.FindObjectsOfType<Transform>().First(t => t.name.StartsWith("location_0") && t.parent.name == "MissionenAuslaufendeKoffer" && t.gameObject.activeInHierarchy);
+		var robot = GameObject.Find("Fahrzeuge_Spieler").transform.Find("ABC_Roboter");
+		robot.position += place.Find("fluessigkeit").position - robot.Find("body_main/hauptachse/arm1/arm2/hand/hand_pos").position;
+		Harness.Frames(2);
+		Assert.True(Harness.Drawn("Probe entnommen!"));
+		Harness.Command("key F");
+		GameGlobals.emfComputerPosition = GameGlobals.player_fahrzeug_list[6].transform.Find("body_main/computerPosition").gameObject;
+		GameGlobals.playerUsesEMFComputer = true;	// (as the EMF's side door does on F)
+		Harness.Frames(2);
+		Assert.True(Harness.Drawn("Analyse: "));
+		Harness.Command("key F");
+		GameGlobals.playerHoldsObject = Held.PUMPE;	// (as the EMF hands it out)
+		Day.Put(place.Find("markierung").position + Vector3.up);
+		Harness.Command("key F");
+		Time.timeScale = 10f;	// 10 s of pumping
+		for (int i = 0; i < 60 && !Harness.Drawn("Die Flüssigkeit ist abgepumpt."); i++) Harness.Frames(1);
+		Time.timeScale = 1f;
+		Harness.Command("key F");
+		GameObject.Find("MainCamera").transform.position = place.Find("pumpe_fass").position + Vector3.up;
+		Harness.Command("key F");
+		Assert.Equal(Held.PUMPE, GameGlobals.playerHoldsObject);
+		GameGlobals.playerHoldsObject = Held.NICHTS;	// (back in the EMF)
+		Harness.Frames(2);
+		Assert.False(GameGlobals.missionAuslaufendeKofferActive);
+		Assert.True(Harness.Drawn("Die Einsatzstelle ist gesichert. Einsatz beendet."));
+		Harness.NoExceptions();
+	}
+
 	// A crash (MissionCrashHeli at a place that closes no runway): the wreck shows and burns once the camera is far, the alarm comes;
 	// the fire out, the mission and the alarm end.
 	[Fact]
