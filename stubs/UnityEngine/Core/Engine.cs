@@ -44,6 +44,7 @@ namespace UnityEngine
 			toDestroy.RemoveAll(p => p.Key.destroyed);
 			Application.loadedLevelIndex = level;
 			Time.timeSinceLevelLoad = 0f;
+			fixedAccum = 0f;	// each level starts its fixed steps afresh, whatever frames came before
 			building = true;
 			try { if (LevelBuilder != null) LevelBuilder(level); }
 			finally { building = false; }
