@@ -460,6 +460,7 @@ public class VehicleTests : IDisposable
 	public void TheAIDriverBrakesForTheTurnAndStopsAtItsTarget()
 	{
 		var car = Fleet.Send(3, FireObject.FIRETYP.TRAINING_PALETTENBRAND);
+		GameGlobals.player_fahrzeug_list[GameGlobals.player_vehicle].transform.position = new Vector3(400f, 0.05f, 84f);	// the player's vehicle off its way: the trucks steer round it
 		var driver = car.GetComponent<AIDriverFeuerwehr>();
 		var control = car.GetComponent<CarControl>();
 		float slowGas = 0f, fastGas = 0f, brake = 0f;
