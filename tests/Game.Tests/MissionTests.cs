@@ -293,11 +293,11 @@ public class MissionTests : IDisposable
 		Func<bool> closed = () => GameGlobals.statusLandebahnGesperrt06_24 || GameGlobals.statusLandebahnGesperrt32R_14L || GameGlobals.statusLandebahnGesperrt32L_14R;
 		for (int seed = 1; seed < 20; seed++)
 		{
+			UnityEngine.Random.seed = seed;	// the day's traffic too: the runway may be taken by a landing plane
 			Raise(create, 0, seed);
-			if (GameGlobals.sperreLandbahn06_24 || GameGlobals.sperreLandbahn32R_14L || GameGlobals.sperreLandbahn32L_14R) break;
+			typeof(GameControlAirport).GetMethod("RollFeldSperren", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Day.Get<GameControlAirport>("AI_Flugzeuge"), null);	// as a plane frees its runway
+			if (closed()) break;
 		}
-		var air = Day.Get<GameControlAirport>("AI_Flugzeuge");
-		typeof(GameControlAirport).GetMethod("RollFeldSperren", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(air, null);	// as a plane frees its runway
 		Assert.True(closed());
 		Time.timeScale = 10f;	// the wreck's timer
 		for (int i = 0; i < 300 && GameGlobals.alarmState == Alarm.ALARM_WAIT_FOR_EVENT; i++) Harness.Frames(1);
