@@ -131,6 +131,10 @@ public class MainMenu : MonoBehaviour
     private int   m_oldObjectDetail;
     private int   m_oldRealtimeReflections;
     private int   m_oldShadowQuality;
+    private bool  m_oldSSAO;
+    private bool  m_oldAntialiasing;
+    private bool  m_oldHDR;
+    private int   m_oldLengthOfDay;
 
     /** The selected tab in the options dialog */
     private int m_optionsToolbarInt;
@@ -1684,6 +1688,10 @@ public class MainMenu : MonoBehaviour
                 if (GUI.Button(new Rect(20, 20, dialogRect.width - 40, 50), m_textManager.GetText("ID_NEW_GAME"), m_styleLargeButton))
                 {
                     PlaySfx(sfxButton);
+                    m_rank = 0;
+                    m_points = 0;
+                    m_daysPlayed = 0;
+                    m_daysWithoutAccident = 0;
                     m_state = State.NewGameSkipTutorial;
                 }
 
@@ -1706,6 +1714,10 @@ public class MainMenu : MonoBehaviour
                     m_oldObjectDetail = m_settings.GetObjectDetail();
                     m_oldRealtimeReflections = m_settings.GetRealtimeReflections();
                     m_oldShadowQuality = m_settings.GetShadowQuality();
+                    m_oldSSAO = m_settings.GetSSAOEnabled();
+                    m_oldAntialiasing = m_settings.GetAntialiasingEnabled();
+                    m_oldHDR = m_settings.GetHDREnabled();
+                    m_oldLengthOfDay = m_settings.GetLengthOfDay();
 
                     // Change state to options
                     m_state = State.Options;
@@ -3009,6 +3021,10 @@ public class MainMenu : MonoBehaviour
                     m_settings.SetObjectDetail(m_oldObjectDetail);
                     m_settings.SetRealtimeReflections(m_oldRealtimeReflections);
                     m_settings.SetShadowQuality(m_oldShadowQuality);
+                    m_settings.SetSSAOEnabled(m_oldSSAO);
+                    m_settings.SetAntialiasingEnabled(m_oldAntialiasing);
+                    m_settings.SetHDREnabled(m_oldHDR);
+                    m_settings.SetLengthOfDay(m_oldLengthOfDay);
 
                     // Activate videomode
                     if (!Application.isEditor && videoModeHasChanged)

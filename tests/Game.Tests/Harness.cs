@@ -36,6 +36,7 @@ static class Harness
 		UnityEngine.Random.seed = 1;
 		Engine.QuitRequested = false;
 		Time.timeScale = 1f;
+		AudioListener.volume = 1f;
 		Log.Clear();
 	}
 	public static void Menu() { Reset(); Engine.LoadLevelNow(1); Program.Frames(60); }

@@ -90,7 +90,7 @@ public class MainGameTests : IDisposable
 		Harness.Command("key G");
 		Assert.Equal(State.SCHICHTENDE, GameGlobals.main_game_state);
 		Assert.Equal(Exit.DAY_END_NORMAL, GameGlobals.ingameExitCondition);
-		Assert.True(Harness.Drawn("deine Schicht ist zu Ende"));
+		Assert.True(Harness.Drawn("Du hast ausgestempelt, deine Schicht ist zu Ende."));
 		Harness.Command("key F");
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.Equal(days + 1, GameGlobals.spieltage);
@@ -145,10 +145,10 @@ public class MainGameTests : IDisposable
 		var chief = GameObject.Find("Tutorial/Chef").transform;
 		var stop = GameObject.Find("Feuerwache/Waypoints/Fuehrung/01_Stechuhr").transform.position;
 		for (int i = 0; i < 300 && Vector3.Distance(chief.position, stop) > 1f; i++) Harness.Frames(1);	// he walks to the punch clock
-		Assert.False(Harness.Drawn("Das ist unsere Küche."));
+		Assert.False(Harness.Drawn("Hier ist die Stechuhr."));
 		Day.Put(chief.position + new Vector3(2f, 0f, 0f));	// the player comes to him
-		for (int i = 0; i < 100 && !Harness.Drawn("Das ist unsere Küche."); i++) Harness.Frames(1);
-		Assert.True(Harness.Drawn("Das ist unsere Küche."));
+		for (int i = 0; i < 100 && !Harness.Drawn("Hier ist die Stechuhr."); i++) Harness.Frames(1);
+		Assert.True(Harness.Drawn("Hier ist die Stechuhr."));
 		Harness.NoExceptions();
 	}
 
@@ -160,7 +160,7 @@ public class MainGameTests : IDisposable
 		Scene.Set(Day.Get<Tutorial>("Tutorial"), "m_targetWaypoint", 11);	// (the first eleven stops seen)
 		var chief = GameObject.Find("Tutorial/Chef").transform;
 		chief.position = new Vector3(196f, 1f, 96f);	// on his way from the rest room
-		foreach (var text in new[] { "Das ist dein Fahrzeug.", "Das war der Rundgang." })
+		foreach (var text in new[] { "Das ist die Fahrzeughalle.", "Das war der Rundgang." })
 		{
 			Harness.Command("key F");	// he walks on, the player after him
 			for (int i = 0; i < 450 && !Harness.Drawn(text); i++) { Day.Player.transform.position = chief.position - 2f * chief.forward; Harness.Frames(1); }
@@ -271,6 +271,8 @@ public class MainGameTests : IDisposable
 		Assert.Equal(State.PAUSE, GameGlobals.main_game_state);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(Harness.Drawn("Das Spiel ist angehalten."));
+		Day.Slide("Gesamtlautstärke:", 0.5f);
+		Assert.Equal(0.5f, AudioListener.volume);
 		Day.Slide("Musik:", 0.25f);
 		Day.Slide("Mausempfindlichkeit:", 0.75f);
 		Harness.Command("click Weiterspielen");

@@ -92,18 +92,76 @@ public class MissionTests : IDisposable
 		Harness.NoExceptions();
 	}
 
-	// MissionRadioaktiveObjete has no alarm: its public call lights a hangar and shows the barrels inside.
+	// The cabin fire in an A320 (at a place that closes no runway) turns out the command cars and the big tankers F05 and F06 with the TLF driver.
+	[Fact]
+	public void ACabinFireSendsTheBigTankers()
+	{
+		for (int seed = 1; seed < 20; seed++)
+		{
+			Raise("createKabinenbrandA320Alarm", 1, seed);
+			if (!GameGlobals.sperreLandbahn06_24 && !GameGlobals.sperreLandbahn32R_14L && !GameGlobals.sperreLandbahn32L_14R) break;
+		}
+		Time.timeScale = 10f;	// the wreck's timer
+		for (int i = 0; i < 300 && GameGlobals.alarmState == Alarm.ALARM_WAIT_FOR_EVENT; i++) Harness.Frames(1);
+		Assert.Equal(Alarm.ALARM_AUSRUECKEN, GameGlobals.alarmState);
+		var crews = Day.Get<FeuerwehrmaennerController>("CharactersFeuerwehr");
+		Assert.Equal(new[] { true, true, true, false, true, true, false, false, false, false, false }, new[] { crews.alarmierungF01, crews.alarmierungF02,
+			crews.alarmierungF03, crews.alarmierungF04, crews.alarmierungF05, crews.alarmierungF06, crews.alarmierungF07, crews.alarmierungF08,
+			crews.alarmierungF09, crews.alarmierungF10, crews.alarmierungF11 });
+		Harness.NoExceptions();
+	}
+
+	// The engine fire and the overheated landing gear of a passenger plane: the alarm names a passenger plane, in text and voice.
+	[Theory]
+	[InlineData("createFlugzeugTriebwerkbrandAlarm", "Triebwerk einer Passagiermaschine.", "vocal_triebwerkbrand_passagier")]
+	[InlineData("createFlugzeugFahrwerkueberhitzung", "Überhitztes Fahrwerk an einer Passagiermaschine.", "vocal_fahrwerk_passagier")]
+	public void APassengerPlanesAlarmNamesAPassengerPlane(string create, string text, string voice)
+	{
+		Raise(create, 0);
+		var air = Day.Get<GameControlAirport>("AI_Flugzeuge");
+		foreach (var p in air.flugzeuge) p.anflugHour = 99;
+		var plane = air.flugzeuge.First(p => !p.notlandung && p.mode == 0 && air.landebahnFrei[p.bahn] && p.typ <= GameGlobals.FLUGZEUG_TYP.PASSAGIERMASCHINE_BAE);
+		plane.anflugHour = plane.anflugMinute = 0;	// the next to land
+		for (int i = 0; i < 30 && GameGlobals.alarmState == Alarm.ALARM_WAIT_FOR_EVENT; i++) Harness.Frames(1);
+		Assert.True(Harness.Drawn(text));
+		var hud = Day.Get<HUDDisplay>("HUD");
+		Assert.StartsWith(voice, hud.sampleEinsatzbefehlEinsatztyp.name);
+		Harness.NoExceptions();
+	}
+
+	// MissionRadioaktiveObjete has no alarm: its public call lights a hangar and shows the barrels inside; the fire out, each barrel is
+	// marked with the Geiger counter (F) and the mission ends. A second call begins again with its fire.
 	[Fact]
 	public void TheRadioactiveBarrelsMissionLightsAHangarWithItsBarrels()
 	{
 		Day.Start();
-		Day.Get<MissionRadioaktiveObjete>("Missionen").initMission();
+		var mission = Day.Get<MissionRadioaktiveObjete>("Missionen");
+		mission.initMission();
 		Assert.True(GameGlobals.missionRadioaktiveObjekteActive);
 		Assert.True(GameGlobals.fireActive);
 		var hangar = GameGlobals.fireObject;
 		Assert.StartsWith("HANGAR_", hangar.name);
 		Assert.True(hangar.transform.Find("faesser_radioaktiv").gameObject.activeSelf);
-		Harness.Frames(300);
+		Harness.Frames(100);
+		Fire.FireSystemDeleteFire();
+		Harness.Frames(2);
+		Assert.True(Harness.Drawn("Das Feuer ist aus. Prüfe jetzt die Fässer"));
+		Harness.Command("key F");
+		GameGlobals.playerHoldsObject = Held.GEIGERZAEHLER;
+		foreach (var barrel in mission.radioactiveObjects.Where(b => b != null))
+		{
+			Day.Eye(barrel.transform.position + Vector3.up);
+			Harness.Frames(1);
+			Harness.Command("key F");
+		}
+		Harness.Frames(1);
+		Assert.False(GameGlobals.missionRadioaktiveObjekteActive);
+
+		mission.initMission();
+		Harness.Frames(5);
+		Assert.True(GameGlobals.missionRadioaktiveObjekteActive);
+		Harness.Command("key F1");
+		Assert.True(Harness.Drawn("Lösche den Brand in der Halle."));
 		Harness.NoExceptions();
 	}
 
@@ -161,6 +219,49 @@ public class MissionTests : IDisposable
 			}
 	}
 
+	// Leaking suitcases (MissionAuslaufendeKoffer) of a harmless substance: the robot's hand takes the sample, the EMF's computer analyses it,
+	// the pump at the marker pumps the liquid off, the pump goes back into the EMF; the closing box says so, not that special forces take over.
+	[Fact]
+	public void LeakingSuitcasesOfAHarmlessSubstanceArePumpedOff()
+	{
+		var field = typeof(MissionAuslaufendeKoffer).GetField("substanzTextID", BindingFlags.NonPublic | BindingFlags.Instance);
+		for (int seed = 1; seed < 20; seed++)
+		{
+			Raise("createEMFAuslaufendeKofferAlarm", 3, seed);
+			if (!((string)field.GetValue(Day.Get<MissionAuslaufendeKoffer>("Missionen"))).EndsWith("HOCHGEFAEHRLICH")) break;
+		}
+		Harness.Frames(5);
+		Harness.Command("key F");	// the order read
+		Day.Put(GameGlobals.einsatzPositionInSzene + Vector3.up);
+		Assert.Equal(Alarm.ALARM_EINSATZ, GameGlobals.alarmState);
+		var place = GameObject.FindObjectsOfType<Transform>().First(t => t.name.StartsWith("location_0") && t.parent.name == "MissionenAuslaufendeKoffer" && t.gameObject.activeInHierarchy);
+		var robot = GameObject.Find("Fahrzeuge_Spieler").transform.Find("ABC_Roboter");
+		robot.position += place.Find("fluessigkeit").position - robot.Find("body_main/hauptachse/arm1/arm2/hand/hand_pos").position;
+		Harness.Frames(2);
+		Assert.True(Harness.Drawn("Probe entnommen!"));
+		Harness.Command("key F");
+		GameGlobals.emfComputerPosition = GameGlobals.player_fahrzeug_list[6].transform.Find("body_main/computerPosition").gameObject;
+		GameGlobals.playerUsesEMFComputer = true;	// (as the EMF's side door does on F)
+		Harness.Frames(2);
+		Assert.True(Harness.Drawn("Analyse: "));
+		Harness.Command("key F");
+		GameGlobals.playerHoldsObject = Held.PUMPE;	// (as the EMF hands it out)
+		Day.Put(place.Find("markierung").position + Vector3.up);
+		Harness.Command("key F");
+		Time.timeScale = 10f;	// 10 s of pumping
+		for (int i = 0; i < 60 && !Harness.Drawn("Die Flüssigkeit ist abgepumpt."); i++) Harness.Frames(1);
+		Time.timeScale = 1f;
+		Harness.Command("key F");
+		Day.Eye(place.Find("pumpe_fass").position + Vector3.up);
+		Harness.Command("key F");
+		Assert.Equal(Held.PUMPE, GameGlobals.playerHoldsObject);
+		GameGlobals.playerHoldsObject = Held.NICHTS;	// (back in the EMF)
+		Harness.Frames(2);
+		Assert.False(GameGlobals.missionAuslaufendeKofferActive);
+		Assert.True(Harness.Drawn("Die Einsatzstelle ist gesichert. Einsatz beendet."));
+		Harness.NoExceptions();
+	}
+
 	// A crash (MissionCrashHeli at a place that closes no runway): the wreck shows and burns once the camera is far, the alarm comes;
 	// the fire out, the mission and the alarm end.
 	[Fact]
@@ -195,6 +296,35 @@ public class MissionTests : IDisposable
 		Harness.Frames(3);
 		Assert.False(GameGlobals.missionCrashHeliActive);
 		Assert.Equal(Alarm.ALARM_BEENDET, GameGlobals.alarmState);
+		Harness.NoExceptions();
+	}
+
+	// A crash or cabin fire on a runway closes it as soon as the airport's traffic frees it; the mission over, the runway opens again.
+	[Theory]
+	[InlineData("createCrashHeliAlarm")]
+	[InlineData("createCrashPassagiermaschineAlarm")]
+	[InlineData("createCrashSportmaschineAlarm")]
+	[InlineData("createCrashFrachtmaschineAlarm")]
+	[InlineData("createKabinenbrandA320Alarm")]
+	public void ARunwayClosedForAMissionOpensWhenItEnds(string create)
+	{
+		Func<bool> closed = () => GameGlobals.statusLandebahnGesperrt06_24 || GameGlobals.statusLandebahnGesperrt32R_14L || GameGlobals.statusLandebahnGesperrt32L_14R;
+		for (int seed = 1; seed < 20; seed++)
+		{
+			UnityEngine.Random.seed = seed;	// the day's traffic too: the runway may be taken by a landing plane
+			Raise(create, 0, seed);
+			typeof(GameControlAirport).GetMethod("RollFeldSperren", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Day.Get<GameControlAirport>("AI_Flugzeuge"), null);	// as a plane frees its runway
+			if (closed()) break;
+		}
+		Assert.True(closed());
+		Time.timeScale = 10f;	// the wreck's timer
+		for (int i = 0; i < 300 && GameGlobals.alarmState == Alarm.ALARM_WAIT_FOR_EVENT; i++) Harness.Frames(1);
+		Assert.True(GameGlobals.fireActive);
+		Harness.Frames(30);
+		Assert.True(closed());
+		Fire.FireSystemDeleteFire();
+		Harness.Frames(3);
+		Assert.False(closed());
 		Harness.NoExceptions();
 	}
 
