@@ -53,6 +53,7 @@ static partial class Levels
 			Cockpit + WheelsR + "body_main/cockpit/cockpit_shadow_cast! body_main/cockpit/motorhaube! body_main/cockpit/temperaturanzeige/nadel position_hecktuere position_seitentuere " +
 			"position_roboter body_main/computerPosition body_main/hecktuere_links body_main/hecktuere_rechts body_main/tuere_seite body_main/roboter " +
 			"body_main/dirt_map_collision_mesh# camera_action_pos");
+		Scene.Obj(FZ + "Florian7_EMF/position_roboter").transform.localRotation = Quaternion.Euler(0f, 180f, 0f);	// the robot is set down facing out
 		Vehicle(7, "Florian8_Wechsellader", typeof(VehicleControllerWechsellader), typeof(VehicleAIControllerWechsellader), Typ.WECHSELLADER, 8f,
 			Cockpit + WheelsR + "body_main/cockpit/cockpit_shadow_cast! wheel_ml wheel_mr body_main/Feuerwehrmann_Beifahrer body_main/details body_main/radaufhaengungen " +
 			"dirt_map_collision_main# camera_action_pos " + Container + "! " + Under(Container, "position_klappe_links position_klappe_rechts position_klappe_hinten position_absperrhut " +

@@ -324,7 +324,7 @@ public class MissionTests : IDisposable
 		Harness.NoExceptions();
 	}
 
-	// The EMF's rear door gives out the ABC robot (H): the player steers it, its tracks run, its axle turns (X), its light switches (Q).
+	// The EMF's rear door gives out the ABC robot (H), facing out: the player steers it, its tracks run, its axle turns (X), its light switches (Q).
 	[Fact]
 	public void TheRobotLeavesTheEmfAndDrives()
 	{
@@ -336,6 +336,8 @@ public class MissionTests : IDisposable
 		Assert.Equal(GameGlobals.PLAYER_MODE.ROBOTER, GameGlobals.player_mode);
 		var robot = GameObject.Find("Fahrzeuge_Spieler/ABC_Roboter");
 		Assert.True(robot.activeSelf);
+		var outward = robot.transform.forward;
+		Assert.True(Vector3.Dot(outward, robot.transform.position - car.transform.position) > 0f);
 		var control = robot.GetComponent<RoboterControl>();
 		var ketten = robot.GetComponent<RoboterKetten>();
 		var start = robot.transform.position;
