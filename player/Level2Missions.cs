@@ -339,13 +339,13 @@ static partial class Levels
 		}
 		MLook(MKid(FZ + "Florian1_Einsatzleitung/funkgeraet", 0.3f, 1.2f, 1.5f, typeof(BOSFunkgeraet)), 2);
 
-		// The ABC robot (the EMF carries it and sets it down): tracks, four wheels, the turning axle with two arms, the hand that takes samples.
+		// The ABC robot (the EMF carries it and sets it down): its body's box, tracks, four wheels, the turning axle with two arms, the hand that takes samples.
 		string R = FZ + "ABC_Roboter";
 		var rob = Scene.At(R, new Vector3(204f, 0.1f, 76f), typeof(Rigidbody), typeof(RoboterKetten));
 		rob.GetComponent<Rigidbody>().mass = 150f;
 		var ketten = rob.GetComponent<RoboterKetten>();
 		ketten.material = Scene.Mat("roboter_ketten"); ketten.textures = MTex("roboter_kette", 4); ketten.normalMaps = MTex("roboter_kette_normal", 4);
-		MLook(MKid(R + "/body_main", 0f, 0.15f, 0f));
+		MLook(MKid(R + "/body_main", 0f, 0.15f, 0f, typeof(BoxCollider))).GetComponent<BoxCollider>().size = new Vector3(0.6f, 0.2f, 1f);
 		var rc = rob.AddComponent<RoboterControl>();
 		rc.engineSound = rob.AddComponent<AudioSource>(); rc.engineSound.clip = Scene.Clip("sfx_roboter_motor", 3f); rc.engineSound.loop = true;
 		rc.jointSound = rob.AddComponent<AudioSource>(); rc.jointSound.clip = Scene.Clip("sfx_roboter_gelenk", 2f); rc.jointSound.loop = true;

@@ -10,7 +10,7 @@ using FT = FireObject.FIRETYP;
 // J13 missions, J14 fire and water, J20 the player's equipment, in level 2 as the Player builds it.
 public class MissionTests : IDisposable
 {
-	public void Dispose() { Input.SetKey(KeyCode.Mouse0, false); Input.SetKey(KeyCode.W, false); Harness.Reset(); }
+	public void Dispose() { Input.SetKey(KeyCode.Mouse0, false); Input.SetKey(KeyCode.W, false); Input.SetKey(KeyCode.S, false); Harness.Reset(); }
 
 	// A day at this rank whose alarm control has picked this alarm (its create call runs the mission's initMission), as alarmUpdate does.
 	static AlarmControl Raise(string create, int rank, int seed = 1)
@@ -324,7 +324,8 @@ public class MissionTests : IDisposable
 		Harness.NoExceptions();
 	}
 
-	// The EMF's rear door gives out the ABC robot (H), facing out: the player steers it, its tracks run, its axle turns (X), its light switches (Q).
+	// The EMF's rear door gives out the ABC robot (H), facing out: the player steers it, its tracks run, its axle turns (X), its light
+	// switches (Q); driven back through the EMF it stays on the ground.
 	[Fact]
 	public void TheRobotLeavesTheEmfAndDrives()
 	{
@@ -342,7 +343,7 @@ public class MissionTests : IDisposable
 		var ketten = robot.GetComponent<RoboterKetten>();
 		var start = robot.transform.position;
 		var tex = ketten.material.GetTexture("_MainTex");
-		Harness.Command("key W 100");
+		Harness.Command("key W 25");
 		Assert.True(Vector3.Dot(robot.transform.position - start, robot.transform.forward) > 0.5f);
 		Assert.NotSame(tex, ketten.material.GetTexture("_MainTex"));
 		Assert.True(robot.rigidbody.velocity.magnitude <= control.maxSpeed + 0.01f);
@@ -352,6 +353,15 @@ public class MissionTests : IDisposable
 		Assert.NotEqual(turn, axle.localEulerAngles.y, 1);
 		Harness.Command("key Q");
 		Assert.True(control.scheinwerferStatus);
+		Input.SetKey(KeyCode.S, true);
+		float back = 10f;
+		for (int i = 0; i < 150; i++)
+		{
+			Harness.Frames(1);
+			Assert.True(robot.transform.position.y > 0f, "sunk");
+			back = Mathf.Min(back, Vector3.Dot(robot.transform.position - car.transform.position, outward));
+		}
+		Assert.True(back < 0f);	// it went into the EMF
 		Harness.NoExceptions();
 	}
 }

@@ -11,7 +11,7 @@ namespace UnityEngine
 	public enum CollisionDetectionMode { Discrete = 0, Continuous = 1, ContinuousDynamic = 2 }
 
 	// Integrates its own velocity in EngineFixedUpdate (semi-implicit Euler about the centre of mass). Contacts:
-	// grounded WheelColliders below it (impulses), else a plain ground clamp of its collider bounds. No body-body collisions.
+	// grounded WheelColliders below it (impulses), and a plain ground clamp of its collider bounds. No body-body collisions.
 	public class Rigidbody : Component
 	{
 		Vector3 vel, angVel, force, torque, dv, dw, angAcc;
@@ -152,7 +152,7 @@ namespace UnityEngine
 			angVel += InvI(torque, rot, I) * dt + angAcc * dt + dw;
 			if (useGravity) vel += Physics.gravity * dt;
 			ClearForces();
-			bool onWheels = SolveWheels(dt, comW, rot, I);
+			SolveWheels(dt, comW, rot, I);
 			vel *= Mathf.Clamp01(1f - drag * dt);
 			angVel *= Mathf.Clamp01(1f - angularDrag * dt);
 			if (angVel.magnitude > maxAngularVelocity) angVel = angVel.normalized * maxAngularVelocity;
@@ -168,7 +168,7 @@ namespace UnityEngine
 			if (w > 1e-9f) rot = Quaternion.AngleAxis(w * dt * Mathf.Rad2Deg, angVel / w) * rot;
 			t.rotation = rot;
 			t.position = comW - rot * comLocal;
-			if (!onWheels) GroundClamp(dt);
+			GroundClamp(dt);
 		}
 
 		// ---- wheels: sequential impulses at the contact points (support towards the rest travel, side grip, brake; motor as a push) ----
@@ -230,7 +230,7 @@ namespace UnityEngine
 			return list.Count > 0;
 		}
 
-		// ---- plain ground contact for bodies not on wheels: the bottom of the collider bounds rests on what is below ----
+		// ---- plain ground contact, on wheels or not: the bottom of the collider bounds rests on what is below ----
 		void GroundClamp(float dt)
 		{
 			var own = OwnColliders();
