@@ -2,6 +2,8 @@
 // a burnable object for each fire type the alarms light, "Missionen" with the sixteen missions and their locations, "HUD_objects" with the
 // hand-held tools, the station's equipment, cones, metal detectors, the cockpit radio and the ABC robot.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using FT = FireObject.FIRETYP;
 using FS = FireObject.FIRE_TYP_SIZE;
@@ -54,6 +56,22 @@ static partial class Levels
 	{
 		float a = (i + turn) * 2f * Mathf.PI / n;
 		return new Vector3(radius * Mathf.Cos(a), 0f, radius * Mathf.Sin(a));
+	}
+	// A named alarm place (Level2Main's ortNamen), moved `weg` metres further from the station: the alarms are named after the nearest one.
+	static Vector3 MOrt(string ort, float weg = 0f)
+	{
+		var p = ortPos[Array.IndexOf(ortNamen, ort)];
+		return p + (p - ortPos[12]).normalized * weg;
+	}
+	static readonly string[] fern = { "VORFELD", "FRACHTZENTRUM", "TANKLAGER", "PARKHAUS", "HOTEL" };	// the places more than 400 m from the station
+	// The named place a burnable belongs to, by the start of its fire type's name (first word the place); the rest is luggage in terminal B.
+	static readonly string[] brandOrte = { "HANGAR HANGAR HELICOPTER SPORTFLUG", "TANKLAGER OELTANK GASTANK CHEMIE", "WERKSTATT MOTOROEL SICHERUNG TRANSFORMATOR",
+		"FRACHTZENTRUM CARGO EUROPALETTE BOX PAKET KARTON", "VORFELD FAHRWERK PRIVATJET GANGWAY", "TOWER WASSERTURM", "HOTEL BAR KISSEN SCHLAFSACK",
+		"TERMINAL_A VENT ASCHENBECHER SITZBANK", "TERMINAL_B MUELLEIMER_TERMINAL", "PARKHAUS MUELL", "GEPAECKHALLE GEPAECKROLLER KOFFER ROLLKOFFER HARTSCHALEN REISETASCHE GOLFTASCHE" };
+	static string BrandOrt(string n)
+	{
+		foreach (var o in brandOrte) foreach (var p in o.Split(' ').Skip(1)) if (n.StartsWith(p)) return o.Split(' ')[0];
+		return "TERMINAL_B";
 	}
 
 	// The size class of a fire type: how far its flames reach, how hot it gets.
@@ -123,19 +141,21 @@ static partial class Levels
 	}
 
 	// Burnable objects in the scene, one for each fire type the alarms and the training light (the missions bring their own),
-	// in rows 40 m apart on the ground west of the runways (the training's pallet and car on the training ground); some with a neighbour the fire can spread to.
+	// each on a ring round the named place it belongs to, too far apart for a fire to spread between them (the training's pallet and car
+	// on the training ground); some with a neighbour the fire can spread to.
 	static void BurnableObjects()
 	{
-		int i = 0;
+		var orte = new Dictionary<string, List<FireObject>>();
 		foreach (FT t in Enum.GetValues(typeof(FT)))
 		{
 			string n = t.ToString();
 			if (n.StartsWith("CRASH") || n.StartsWith("TRIEBWERK") || n.StartsWith("TANK") || n.StartsWith("NOTLANDUNG") || n.StartsWith("KABINENBRAND") ||
 				n.StartsWith("UNFALL") || n.StartsWith("ONLY") || t == FT.EXPLOSION || t == FT.BENZINFASS) continue;
-			var pos = new Vector3(-800f + 40f * (i % 12), 0f, 100f + 40f * (i / 12));
+			var pos = Vector3.zero;
 			if (n.StartsWith("TRAINING")) pos = Scene.Obj("Training").transform.position + new Vector3(t == FT.TRAINING_AUTO_BRAND ? -8f : 8f, 0f, 12f);
 			var go = Scene.At("Brandobjekte/" + n, pos);
-			MBurn(MLook(go), t);
+			var fire = MBurn(MLook(go), t);
+			if (!n.StartsWith("TRAINING")) { if (!orte.ContainsKey(BrandOrt(n))) orte[BrandOrt(n)] = new List<FireObject>(); orte[BrandOrt(n)].Add(fire); }
 			if (n.EndsWith("_INSIDE"))
 			{
 				// the hangar's radioactive barrels (MissionRadioaktiveObjete checks them once the fire is out)
@@ -143,7 +163,14 @@ static partial class Levels
 				for (int k = 0; k < 6; k++) MLook(MKid(faesser, "fass_0" + (k + 1), new Vector3(-6f + 2.5f * k, 0.5f, 5f)));
 				faesser.SetActive(false);
 			}
-			i++;
+		}
+		foreach (var o in orte)
+		{
+			var f = o.Value;
+			float ring = 0f, a = 0f;
+			for (int k = 0; k < f.Count; k++) ring += 1.2f * (f[k].radius + f[(k + 1) % f.Count].radius) / (2f * Mathf.PI);
+			for (int k = 0; k < f.Count; a += 1.2f * (f[k].radius + f[(k + 1) % f.Count].radius) / ring, k++)
+				f[k].transform.position = MOrt(o.Key) + new Vector3(Mathf.Cos(a), 0f, Mathf.Sin(a)) * ring;
 		}
 		// neighbours: bin bags beside the waste container, a petrol drum that explodes beside the oil tank
 		MBurn(MLook(MKid(Scene.Obj("Brandobjekte/MUELLCONTAINER"), "muellsack", new Vector3(1.5f, 0f, 0f))), FT.MUELLSACK_A);
@@ -153,17 +180,17 @@ static partial class Levels
 	// ---- J13: the missions ----
 	static void MissionLocations()
 	{
-		// Oil spill: 16 accident sites with a burning car (more than 350 m from the station), 30 plain spill places on the roads.
+		// Oil spill: 16 accident sites with a burning car beside the places more than 350 m from the station, 30 plain spill places beside the others.
 		var oel = Scene.Add<MissionOelfleck>("Missionen");
 		oel.oelfleckPrefab1 = oel.oelfleckPrefab2 = Scene.Prefab("oelfleck", typeof(MeshRenderer), typeof(Oelfleck));
 		for (int i = 1; i <= 16; i++)
 		{
-			var site = Scene.At(MI + "MissionenOelfleck/Brand/position_" + i.ToString("00"), MRing(i, 16, 750f, 0.3f));
+			var site = Scene.At(MI + "MissionenOelfleck/Brand/position_" + i.ToString("00"), MOrt(fern[i % 5], 30f + 10f * (i / 5)));
 			MLook(MKid(site, "unfallwagen", new Vector3(0f, 0f, 3f)));
 			MKid(site, "oelfleck_01", new Vector3(3f, 0f, -2f));
 			MBurn(MKid(site, "fire", new Vector3(0f, 0f, 3f)), FT.UNFALL_01 + (i - 1) % 4);
 		}
-		for (int i = 1; i <= 30; i++) Scene.At(MI + "MissionenOelfleck/Einfach/position_" + i.ToString("00"), MRing(i, 30, 420f, 0.5f));
+		for (int i = 1; i <= 30; i++) Scene.At(MI + "MissionenOelfleck/Einfach/position_" + i.ToString("00"), ortPos[13 + i % 11] + MRing(i, 30, 30f, 0.5f));
 
 		// Automatic fire alarms: a detector and its reset switch beside burnable objects (so a real fire can break out near them).
 		var bma = Scene.Add<MissionBMA>("Missionen");
@@ -179,14 +206,14 @@ static partial class Levels
 			MLook(MKid(MKid(m, "rauchmelderSchalter", new Vector3(1.5f, 0f, 0f)), "flare_rot", new Vector3(0f, 1.4f, 0f)));
 		}
 
-		// Refuelling watch: three tankers and the two fires as templates, the stands of the 707s and 757s.
+		// Refuelling watch: three tankers and the two fires as templates, the stands of the 707s and 757s at the terminals and on the apron.
 		var tank = Scene.Add<MissionTanksicherung>("Missionen");
 		tank.sampleListEinsatzbefehlEinsatztyp = Scene.Clips("vocal_einsatztyp_betankungssicherung", 2, 3f);
 		tank.pos707 = new Transform[3]; tank.pos757 = new Transform[3];
 		for (int i = 0; i < 3; i++)
 		{
-			tank.pos707[i] = Scene.At(MI + "MissionenTanksicherung/stand_707_0" + (i + 1), MRing(i, 6, 520f, 0.2f)).transform;
-			tank.pos757[i] = Scene.At(MI + "MissionenTanksicherung/stand_757_0" + (i + 1), MRing(i + 3, 6, 520f, 0.2f)).transform;
+			tank.pos707[i] = Scene.At(MI + "MissionenTanksicherung/stand_707_0" + (i + 1), ortPos[13 + i] + new Vector3(-25f, 0f, 0f)).transform;
+			tank.pos757[i] = Scene.At(MI + "MissionenTanksicherung/stand_757_0" + (i + 1), ortPos[13 + i] + new Vector3(25f, 0f, 0f)).transform;
 			var tw = MLook(Scene.Obj(MI + "MissionenTanksicherung/Tankwagen_0" + (i + 1)));
 			MBurn(tw, FT.TANKWAGEN);
 			MLook(MKid(tw, "markierung", new Vector3(-4f, 0.05f, 0f)));
@@ -226,28 +253,30 @@ static partial class Levels
 		// Cabin fire in an A320 and the four crashes: "location" markers (with the runway each one closes) and the wreck as inactive templates under baseSetup.
 		Scene.Add<MissionKabinenbrandA320>("Missionen");
 		for (int i = 0; i < 3; i++)
-			MKid(Scene.Obj(MI + "MissionenKabinenbrand"), "location", MRing(i, 3, 650f, 0.7f), typeof(EinsatzRollfeldBlock)).GetComponent<EinsatzRollfeldBlock>().RollfeldToBlock = (EinsatzRollfeldBlock.Rollfeld)i;
+			MKid(Scene.Obj(MI + "MissionenKabinenbrand"), "location", MOrt(fern[i], 40f), typeof(EinsatzRollfeldBlock)).GetComponent<EinsatzRollfeldBlock>().RollfeldToBlock = (EinsatzRollfeldBlock.Rollfeld)i;
 		MBurn(MLook(Scene.Obj(MI + "MissionenKabinenbrand/baseSetup/flugzeug_main")), FT.KABINENBRAND_A320_01);
 		Scene.Obj(MI + "MissionenKabinenbrand/baseSetup").SetActive(false);
 		Scene.Add<MissionCrashHeli>("Missionen");
 		Scene.Add<MissionCrashPassagiermaschine>("Missionen");
 		Scene.Add<MissionCrashSportmaschine>("Missionen");
 		Scene.Add<MissionCrashFrachtmaschine>("Missionen");
-		MCrash("MissionenCrashHeli", FT.CRASH_HELI_PART1, 6, 0.1f);
-		MCrash("MissionenCrash747", FT.CRASH_747_PART1, 10, 0.35f);
-		MCrash("MissionenCrashSportflugzeug", FT.CRASH_SPORTFLUGZEUG_PART1, 6, 0.6f);
-		MCrash("MissionenCrashAntonov", FT.CRASH_ANTONOV_PART1, 5, 0.85f);
+		MCrash("MissionenCrashHeli", FT.CRASH_HELI_PART1, 6, "PARKHAUS TANKLAGER HOTEL");
+		MCrash("MissionenCrash747", FT.CRASH_747_PART1, 10, "VORFELD HOTEL FRACHTZENTRUM");
+		MCrash("MissionenCrashSportflugzeug", FT.CRASH_SPORTFLUGZEUG_PART1, 6, "FRACHTZENTRUM PARKHAUS VORFELD");
+		MCrash("MissionenCrashAntonov", FT.CRASH_ANTONOV_PART1, 5, "TANKLAGER VORFELD PARKHAUS");
 
-		// Leaking barrels, container and suitcase (hazmat): six locations each with the liquid, the marker for the pump and the pump.
+		// Leaking barrels, container and suitcase (hazmat): six locations each (beside these places) with the liquid, the marker for the pump and the pump.
 		Scene.Add<MissionAuslaufendeFaesser>("Missionen").MAX_LOCATIONS = 6;
 		Scene.Add<MissionAuslaufendeContainer>("Missionen").MAX_LOCATIONS = 6;
 		Scene.Add<MissionAuslaufendeKoffer>("Missionen").MAX_LOCATIONS = 6;
 		string[] abc = { "MissionenAuslaufendeFaesser", "MissionenAuslaufendeContainer", "MissionenAuslaufendeKoffer" };
+		string[] abcOrte = { "TANKLAGER WERKSTATT HANGAR FRACHTZENTRUM PARKHAUS HOTEL", "FRACHTZENTRUM VORFELD GEPAECKHALLE HANGAR TANKLAGER WERKSTATT",
+			"TERMINAL_A TERMINAL_B GEPAECKHALLE HOTEL PARKHAUS VORFELD" };
 		for (int m = 0; m < 3; m++)
 			for (int i = 1; i <= 6; i++)
 			{
 				string loc = MI + abc[m] + "/location_0" + i;
-				Scene.At(loc, MRing(i, 6, 600f, 0.15f + 0.3f * m));
+				Scene.At(loc, MOrt(abcOrte[m].Split(' ')[i - 1]) + MRing(m, 3, 12f));
 				MLook(MKid(loc + "/object_main", 0f, 0f, 0f));
 				MLook(MKid(loc + (m == 0 ? "/object_main/fluessigkeit" : "/fluessigkeit"), 1.5f, 0.05f, 0f));
 				MLook(MKid(loc + "/markierung", 2.5f, 0.05f, 1.5f));
@@ -276,14 +305,14 @@ static partial class Levels
 		MLook(Scene.Obj(MI + "MissionenRadioaktiveObjekte/haekchen")).SetActive(false);
 	}
 
-	// A crash site: three locations (no runway, runway 06/24, runway 14L/32R), each with the places of the parts and of the explosion,
-	// and the wreck as inactive templates: the burning parts and an explosive charge that goes off as soon as the first part burns.
-	static void MCrash(string holder, FT part1, int parts, float turn)
+	// A crash site: three locations (no runway, runway 06/24, runway 14L/32R) 50 m beyond these places, each with the places of the parts and of the
+	// explosion, and the wreck as inactive templates: the burning parts and an explosive charge that goes off as soon as the first part burns.
+	static void MCrash(string holder, FT part1, int parts, string orte)
 	{
 		var h = Scene.Obj(MI + holder);
 		for (int i = 0; i < 3; i++)
 		{
-			var loc = MKid(h, "location", MRing(i, 3, 800f, turn), typeof(EinsatzRollfeldBlock));
+			var loc = MKid(h, "location", MOrt(orte.Split(' ')[i], 50f), typeof(EinsatzRollfeldBlock));
 			loc.GetComponent<EinsatzRollfeldBlock>().RollfeldToBlock = (EinsatzRollfeldBlock.Rollfeld)i;
 			for (int k = 1; k <= parts; k++) MKid(loc, "crash_part" + k, new Vector3(6f * ((k - 1) % 4), 0f, 6f * ((k - 1) / 4)));
 			MKid(loc, "explosion", new Vector3(3f, 0f, -3f));

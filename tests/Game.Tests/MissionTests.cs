@@ -62,7 +62,11 @@ public class MissionTests : IDisposable
 		int f = 0;
 		for (; f < 300 && GameGlobals.alarmState == Alarm.ALARM_WAIT_FOR_EVENT; f++) Harness.Frames(1);
 		Assert.True(Flag(active), active);
-		if (readyFrames > 0 || !active.Contains("_mission_")) Assert.NotEqual(before, GameGlobals.einsatzPositionInSzene);	// the mission's place
+		if (readyFrames > 0 || !active.Contains("_mission_"))
+		{
+			Assert.NotEqual(before, GameGlobals.einsatzPositionInSzene);	// the mission's place, beside the place the alarm names (the crews stop there)
+			Assert.InRange(Vector3.Distance(GameGlobals.alarmEinsatzort.position, GameGlobals.einsatzPositionInSzene), 0f, 80f);
+		}
 		if (readyFrames > 0)
 		{
 			Assert.InRange(f, 0, readyFrames);
@@ -212,7 +216,7 @@ public class MissionTests : IDisposable
 	}
 
 	// A burning waste container heats the bin bags 1.5 m beside it (by its heat over the fourth power of the distance), not the
-	// objects 40 m away; the bags wait for their ignition temperature.
+	// objects beyond its reach; the bags wait for their ignition temperature.
 	[Fact]
 	public void AFireHeatsItsNeighbourButNotTheObjectsFarAway()
 	{
