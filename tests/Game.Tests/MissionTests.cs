@@ -10,7 +10,7 @@ using FT = FireObject.FIRETYP;
 // J13 missions, J14 fire and water, J20 the player's equipment, in level 2 as the Player builds it.
 public class MissionTests : IDisposable
 {
-	public void Dispose() { Input.SetKey(KeyCode.Mouse0, false); Input.SetKey(KeyCode.W, false); Harness.Reset(); }
+	public void Dispose() { Input.SetKey(KeyCode.Mouse0, false); Input.SetKey(KeyCode.W, false); Input.SetKey(KeyCode.S, false); Harness.Reset(); }
 
 	// A day at this rank whose alarm control has picked this alarm (its create call runs the mission's initMission), as alarmUpdate does.
 	static AlarmControl Raise(string create, int rank, int seed = 1)
@@ -53,7 +53,11 @@ public class MissionTests : IDisposable
 		int f = 0;
 		for (; f < 300 && GameGlobals.alarmState == Alarm.ALARM_WAIT_FOR_EVENT; f++) Harness.Frames(1);
 		Assert.True(Flag(active), active);
-		if (readyFrames > 0 || !active.Contains("_mission_")) Assert.NotEqual(before, GameGlobals.einsatzPositionInSzene);	// the mission's place
+		if (readyFrames > 0 || !active.Contains("_mission_"))
+		{
+			Assert.NotEqual(before, GameGlobals.einsatzPositionInSzene);	// the mission's place, beside the place the alarm names (the crews stop there)
+			Assert.InRange(Vector3.Distance(GameGlobals.alarmEinsatzort.position, GameGlobals.einsatzPositionInSzene), 0f, 80f);
+		}
 		if (readyFrames > 0)
 		{
 			Assert.InRange(f, 0, readyFrames);
@@ -370,7 +374,7 @@ public class MissionTests : IDisposable
 	}
 
 	// A burning waste container heats the bin bags 1.5 m beside it (by its heat over the fourth power of the distance), not the
-	// objects 40 m away; the bags wait for their ignition temperature.
+	// objects beyond its reach; the bags wait for their ignition temperature.
 	[Fact]
 	public void AFireHeatsItsNeighbourButNotTheObjectsFarAway()
 	{
@@ -482,7 +486,8 @@ public class MissionTests : IDisposable
 		Harness.NoExceptions();
 	}
 
-	// The EMF's rear door gives out the ABC robot (H): the player steers it, its tracks run, its axle turns (X), its light switches (Q).
+	// The EMF's rear door gives out the ABC robot (H), facing out: the player steers it, its tracks run, its axle turns (X), its light
+	// switches (Q); driven back through the EMF it stays on the ground.
 	[Fact]
 	public void TheRobotLeavesTheEmfAndDrives()
 	{
@@ -494,11 +499,13 @@ public class MissionTests : IDisposable
 		Assert.Equal(GameGlobals.PLAYER_MODE.ROBOTER, GameGlobals.player_mode);
 		var robot = GameObject.Find("Fahrzeuge_Spieler/ABC_Roboter");
 		Assert.True(robot.activeSelf);
+		var outward = robot.transform.forward;
+		Assert.True(Vector3.Dot(outward, robot.transform.position - car.transform.position) > 0f);
 		var control = robot.GetComponent<RoboterControl>();
 		var ketten = robot.GetComponent<RoboterKetten>();
 		var start = robot.transform.position;
 		var tex = ketten.material.GetTexture("_MainTex");
-		Harness.Command("key W 100");
+		Harness.Command("key W 25");
 		Assert.True(Vector3.Dot(robot.transform.position - start, robot.transform.forward) > 0.5f);
 		Assert.NotSame(tex, ketten.material.GetTexture("_MainTex"));
 		Assert.True(robot.rigidbody.velocity.magnitude <= control.maxSpeed + 0.01f);
@@ -508,6 +515,15 @@ public class MissionTests : IDisposable
 		Assert.NotEqual(turn, axle.localEulerAngles.y, 1);
 		Harness.Command("key Q");
 		Assert.True(control.scheinwerferStatus);
+		Input.SetKey(KeyCode.S, true);
+		float back = 10f;
+		for (int i = 0; i < 150; i++)
+		{
+			Harness.Frames(1);
+			Assert.True(robot.transform.position.y > 0f, "sunk");
+			back = Mathf.Min(back, Vector3.Dot(robot.transform.position - car.transform.position, outward));
+		}
+		Assert.True(back < 0f);	// it went into the EMF
 		Harness.NoExceptions();
 	}
 }
