@@ -257,14 +257,20 @@ static partial class Levels
 			ort.textEinsatzort = "ID_EINSATZORT_" + ortNamen[i];
 			ort.vocalEinsatzort = Scene.Clip("einsatzort_" + ortNamen[i].ToLowerInvariant(), 2f);
 			ort.anfahrtRadiusEinsatzort = i < 12 ? 100f : 50f;
-			for (int v = 0; v < 11; v++)	// each vehicle its own stop around the place, approach then stop
+			// each vehicle leaves the station's forecourt (z 60) by the gate on the place's side, then comes to its own stop on the place's side
+			// facing that gate, approach then stop: no vehicle turns about or crosses another's way
+			var gate = new Vector3(ortPos[i].x > 196.5f ? 275f : 120f, 0f, 60f);
+			float r = Mathf.Min(45f, 0.7f * Vector3.Distance(gate, ortPos[i]));	// the approach 45 m out, short of the gate for a place near it
+			for (int v = 0; v < 11; v++)
 			{
-				float a = v * Mathf.PI * 2f / 11f;
-				var first = Scene.At(path + "/anfahrtspunkt_" + fahrtNamen[v], ortPos[i] + new Vector3(Mathf.Cos(a), 0, Mathf.Sin(a)) * 45f).AddComponent<AIWaypoint>();
-				var stop = Scene.At(path + "/anfahrtspunkt_" + fahrtNamen[v] + "/halt", ortPos[i] + new Vector3(Mathf.Cos(a), 0, Mathf.Sin(a)) * 22f).AddComponent<AIWaypoint>();
-				first.next = stop;
-				first.textEinsatzort = stop.textEinsatzort = ort.textEinsatzort;
-				first.vocalEinsatzort = stop.vocalEinsatzort = ort.vocalEinsatzort;
+				var dir = Quaternion.Euler(0f, (5 - v) * 15f, 0f) * (gate - ortPos[i]).normalized;
+				var first = Scene.At(path + "/anfahrtspunkt_" + fahrtNamen[v], gate).AddComponent<AIWaypoint>();
+				var near = Scene.At(path + "/anfahrtspunkt_" + fahrtNamen[v] + "/anfahrt", ortPos[i] + dir * r).AddComponent<AIWaypoint>();
+				var stop = Scene.At(path + "/anfahrtspunkt_" + fahrtNamen[v] + "/halt", ortPos[i] + dir * r / 2f).AddComponent<AIWaypoint>();
+				first.next = near;
+				near.next = stop;
+				first.textEinsatzort = near.textEinsatzort = stop.textEinsatzort = ort.textEinsatzort;
+				first.vocalEinsatzort = near.vocalEinsatzort = stop.vocalEinsatzort = ort.vocalEinsatzort;
 			}
 		}
 		for (int i = 0; i < 8; i++)

@@ -174,8 +174,8 @@ static partial class Levels
 		go.transform.Find(Innen).gameObject.name = "body_main";
 		go.transform.position = pos;
 		go.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
-		// its garage exit lies 100 m out, so that the straight paths of the Pathfinding stand-in to the alarm places pass beside the station
-		Scene.At("Garagenausfahrten/" + driver.carID, new Vector3(pos.x, 0f, -16f));
+		// its garage exit lies 20 m straight out on the forecourt, whose gates beside the station lead to the alarm places (Level2Main's approaches)
+		Scene.At("Garagenausfahrten/" + driver.carID, new Vector3(pos.x, 0f, 64f));
 	}
 
 	// The parts of a list (see the marks above), made at the vehicle's origin with what their mark asks for.

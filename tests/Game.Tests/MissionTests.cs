@@ -332,6 +332,22 @@ public class MissionTests : IDisposable
 		Harness.NoExceptions();
 	}
 
+	// The apron crash of a passenger plane calls out all ten AI vehicles: they leave the station by their garage exits and all reach the place.
+	[Fact]
+	public void AllTenVehiclesReachTheApronCrash()
+	{
+		for (int seed = 1; seed < 20; seed++)
+		{
+			Raise("createCrashPassagiermaschineAlarm", 0, seed);
+			if (!GameGlobals.sperreLandbahn06_24 && !GameGlobals.sperreLandbahn32R_14L && !GameGlobals.sperreLandbahn32L_14R) break;
+		}
+		Assert.Equal("ID_EINSATZORT_VORFELD", GameGlobals.alarmEinsatzort.textEinsatzort);
+		var trucks = GameGlobals.player_fahrzeug_list.Skip(1).Select(c => c.GetComponent<AIDriverFeuerwehr>()).ToArray();
+		for (int i = 0; i < 3000 && !trucks.All(t => t.TargetReached()); i++) Harness.Frames(1);
+		Assert.Empty(trucks.Where(t => !t.TargetReached()).Select(t => t.name));
+		Harness.NoExceptions();
+	}
+
 	// ---- J14: fire and water ----
 
 	// The extinguisher from the station's rack; the player walks to the burning pallet, aims with the mouse, and its powder cools the fire out.

@@ -397,7 +397,7 @@ public class VehicleTests : IDisposable
 		Harness.Frames(240);
 		for (int i = 0; i < sent.Length; i++)
 		{
-			Assert.True(Fleet.Remaining(sent[i]) < left[i] - 50f, sent[i].name);
+			Assert.True(Fleet.Remaining(sent[i]) < left[i] - 20f, sent[i].name);	// (they leave one after the other by the forecourt)
 			Assert.True(sent[i].GetComponent<FahrzeugBeleuchtung>().blaulichtActive, sent[i].name);	// within 3-7 s
 		}
 		for (int i = 5; i < 11; i++) Assert.Equal(home[i], GameGlobals.player_fahrzeug_list[i].transform.position);	// not alarmed: they stay
@@ -446,8 +446,8 @@ public class VehicleTests : IDisposable
 		var car = Fleet.Send(3, FireObject.FIRETYP.TRAINING_PALETTENBRAND);
 		var other = GameGlobals.player_fahrzeug_list[5].transform;
 		var home = other.position;
-		other.position = car.transform.position + 40f * car.transform.forward;
-		other.rotation = car.transform.rotation;
+		other.position = car.transform.position + 20f * car.transform.forward + 20f * car.transform.right;	// on its way: out of the garage, right to the west gate
+		other.rotation = Quaternion.LookRotation(car.transform.right);
 		Harness.Frames(250);
 		float gap = Vector3.Distance(car.transform.position, other.position);
 		Assert.InRange(gap, 7f, 15f);
@@ -459,34 +459,42 @@ public class VehicleTests : IDisposable
 		Harness.NoExceptions();
 	}
 
-	// AIObstacle and AIDriverSimple: the player's parked vehicle (his layer) on the way: the truck steers round it and drives on.
+	// AIObstacle and AIDriverSimple: the player's parked vehicle (his layer) on the way from the garage exit to the forecourt's gate:
+	// the truck steers round it and drives on.
 	[Fact]
 	public void TheAIDriverSteersRoundThePlayersParkedVehicle()
 	{
 		var car = Fleet.Send(3, FireObject.FIRETYP.TRAINING_PALETTENBRAND);
 		var elf = GameGlobals.player_fahrzeug_list[GameGlobals.player_vehicle].transform;
 		var t = car.transform;
-		elf.position = t.position + 50f * t.forward + 0.5f * t.right;
-		elf.rotation = t.rotation;
-		var line = new Ray(t.position, t.forward);
+		for (int i = 0; i < 300 && t.position.z > 66f; i++) Harness.Frames(1);	// out of the hall at its exit
+		var gate = GameGlobals.alarmEinsatzort.anfahrtspunkte[3].position;	// its first approach point: the gate
+		var line = new Ray(t.position, new Vector3(gate.x - t.position.x, 0f, gate.z - t.position.z));
+		elf.position = line.GetPoint(25f) + 0.5f * Vector3.Cross(Vector3.up, line.direction);
+		elf.rotation = Quaternion.LookRotation(line.direction);
 		float aside = 0f;
-		for (int i = 0; i < 300; i++) { Harness.Frames(1); aside = Mathf.Max(aside, Vector3.Cross(line.direction, t.position - line.origin).magnitude); }
+		Func<float> along = () => Vector3.Dot(t.position - elf.position, line.direction);
+		for (int i = 0; i < 300 && along() < 10f; i++)
+		{
+			Harness.Frames(1);
+			if (Mathf.Abs(along()) < 4f) aside = Mathf.Max(aside, Vector3.Cross(line.direction, t.position - line.origin).magnitude);	// beside it
+		}
 		Assert.InRange(aside, 3f, 8f);
-		Assert.True(Vector3.Dot(t.position - elf.position, line.direction) > 10f);	// past it
+		Assert.True(along() >= 10f);	// past it
 		Assert.True(car.rigidbody.velocity.magnitude > 5f);
 		Harness.NoExceptions();
 	}
 
-	// AIDriverSimple's fuzzy rules: full throttle on the straight, brakes before the sharp turn at the garage exit, then the stop at the path's end.
+	// AIDriverSimple's fuzzy rules (to the hotel): full throttle on the straight, the brakes when fast, then the stop at the path's end.
 	[Fact]
 	public void TheAIDriverBrakesForTheTurnAndStopsAtItsTarget()
 	{
-		var car = Fleet.Send(3, FireObject.FIRETYP.TRAINING_PALETTENBRAND);
+		var car = Fleet.Send(3, FireObject.FIRETYP.BAR_STUHL);
 		GameGlobals.player_fahrzeug_list[GameGlobals.player_vehicle].transform.position = new Vector3(400f, 0.05f, 84f);	// the player's vehicle off its way: the trucks steer round it
 		var driver = car.GetComponent<AIDriverFeuerwehr>();
 		var control = car.GetComponent<CarControl>();
 		float slowGas = 0f, fastGas = 0f, brake = 0f;
-		for (int i = 0; i < 1200 && !driver.TargetReached(); i++)
+		for (int i = 0; i < 1800 && !driver.TargetReached(); i++)
 		{
 			Harness.Frames(1);
 			float speed = car.rigidbody.velocity.magnitude;
