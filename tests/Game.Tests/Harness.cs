@@ -13,13 +13,18 @@ static class Harness
 {
 	public static readonly List<string> Log = new List<string>();
 	static bool registered;
-	static Dictionary<FieldInfo, object> globals;
 
-	// GameGlobals as the game starts (arrays copied): each test begins from them, not from what the test before left.
+	// GameGlobals as the game starts, read when the tests are loaded (arrays copied): each test begins from them, not from what the
+	// test before left.
+	static Dictionary<FieldInfo, object> globals;
+	[System.Runtime.CompilerServices.ModuleInitializer]
+	internal static void ReadGlobals()
+	{
+		globals = typeof(GameGlobals).GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => !f.IsLiteral && !f.IsInitOnly)
+			.ToDictionary(f => f, f => f.GetValue(null) is Array a ? a.Clone() : f.GetValue(null));
+	}
 	static void RestoreGlobals()
 	{
-		var fields = typeof(GameGlobals).GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => !f.IsLiteral && !f.IsInitOnly);
-		if (globals == null) globals = fields.ToDictionary(f => f, f => f.GetValue(null) is Array a ? a.Clone() : f.GetValue(null));
 		foreach (var g in globals) g.Key.SetValue(null, g.Value is Array a ? a.Clone() : g.Value);
 	}
 
