@@ -22,6 +22,15 @@ public class MissionTests : IDisposable
 		GameGlobals.alarmState = Alarm.ALARM_WAIT_FOR_EVENT;
 		return alarm;
 	}
+	// Raise, trying seeds until the alarm's place closes no runway.
+	static void RaiseWhereNoRunwayCloses(string create, int rank)
+	{
+		for (int seed = 1; seed < 20; seed++)
+		{
+			Raise(create, rank, seed);
+			if (!GameGlobals.sperreLandbahn06_24 && !GameGlobals.sperreLandbahn32R_14L && !GameGlobals.sperreLandbahn32L_14R) break;
+		}
+	}
 	static bool Flag(string names) { return names.Split('|').Any(n => (bool)typeof(GameGlobals).GetField(n).GetValue(null)); }
 	static FireWaterSystem Fire { get { return Day.Get<FireWaterSystem>("FireSystem"); } }
 	// ---- J13: each mission from its alarm; a few seconds of it ----
@@ -100,11 +109,7 @@ public class MissionTests : IDisposable
 	[Fact]
 	public void ACabinFireSendsTheBigTankers()
 	{
-		for (int seed = 1; seed < 20; seed++)
-		{
-			Raise("createKabinenbrandA320Alarm", 1, seed);
-			if (!GameGlobals.sperreLandbahn06_24 && !GameGlobals.sperreLandbahn32R_14L && !GameGlobals.sperreLandbahn32L_14R) break;
-		}
+		RaiseWhereNoRunwayCloses("createKabinenbrandA320Alarm", 1);
 		Time.timeScale = 10f;	// the wreck's timer
 		for (int i = 0; i < 300 && GameGlobals.alarmState == Alarm.ALARM_WAIT_FOR_EVENT; i++) Harness.Frames(1);
 		Assert.Equal(Alarm.ALARM_AUSRUECKEN, GameGlobals.alarmState);
@@ -271,11 +276,7 @@ public class MissionTests : IDisposable
 	[Fact]
 	public void AHelicopterCrashBurnsUntilTheFireIsOut()
 	{
-		for (int seed = 1; seed < 20; seed++)
-		{
-			Raise("createCrashHeliAlarm", 0, seed);
-			if (!GameGlobals.sperreLandbahn06_24 && !GameGlobals.sperreLandbahn32R_14L && !GameGlobals.sperreLandbahn32L_14R) break;
-		}
+		RaiseWhereNoRunwayCloses("createCrashHeliAlarm", 0);
 		var mission = Day.Get<MissionCrashHeli>("Missionen");
 		Assert.Equal(2, mission.missionMode);
 		bool wave = false, flash = false;
@@ -336,11 +337,7 @@ public class MissionTests : IDisposable
 	[Fact]
 	public void AllTenVehiclesReachTheApronCrash()
 	{
-		for (int seed = 1; seed < 20; seed++)
-		{
-			Raise("createCrashPassagiermaschineAlarm", 0, seed);
-			if (!GameGlobals.sperreLandbahn06_24 && !GameGlobals.sperreLandbahn32R_14L && !GameGlobals.sperreLandbahn32L_14R) break;
-		}
+		RaiseWhereNoRunwayCloses("createCrashPassagiermaschineAlarm", 0);
 		Assert.Equal("ID_EINSATZORT_VORFELD", GameGlobals.alarmEinsatzort.textEinsatzort);
 		var trucks = GameGlobals.player_fahrzeug_list.Skip(1).Select(c => c.GetComponent<AIDriverFeuerwehr>()).ToArray();
 		for (int i = 0; i < 3000 && !trucks.All(t => t.TargetReached()); i++) Harness.Frames(1);
