@@ -155,7 +155,12 @@ static partial class Levels
 			if (n.StartsWith("TRAINING")) pos = Scene.Obj("Training").transform.position + new Vector3(t == FT.TRAINING_AUTO_BRAND ? -8f : 8f, 0f, 12f);
 			var go = Scene.At("Brandobjekte/" + n, pos);
 			var fire = MBurn(MLook(go), t);
-			if (!n.StartsWith("TRAINING")) { if (!orte.ContainsKey(BrandOrt(n))) orte[BrandOrt(n)] = new List<FireObject>(); orte[BrandOrt(n)].Add(fire); }
+			if (!n.StartsWith("TRAINING"))
+			{
+				string ort = BrandOrt(n);
+				if (!orte.ContainsKey(ort)) orte[ort] = new List<FireObject>();
+				orte[ort].Add(fire);
+			}
 			if (n.EndsWith("_INSIDE"))
 			{
 				// the hangar's radioactive barrels (MissionRadioaktiveObjete checks them once the fire is out)
@@ -167,9 +172,10 @@ static partial class Levels
 		foreach (var o in orte)
 		{
 			var f = o.Value;
+			var gap = new float[f.Count];	// the arc between a fire and the next
 			float ring = 0f, a = 0f;
-			for (int k = 0; k < f.Count; k++) ring += 1.2f * (f[k].radius + f[(k + 1) % f.Count].radius) / (2f * Mathf.PI);
-			for (int k = 0; k < f.Count; a += 1.2f * (f[k].radius + f[(k + 1) % f.Count].radius) / ring, k++)
+			for (int k = 0; k < f.Count; k++) { gap[k] = 1.2f * (f[k].radius + f[(k + 1) % f.Count].radius); ring += gap[k] / (2f * Mathf.PI); }
+			for (int k = 0; k < f.Count; a += gap[k] / ring, k++)
 				f[k].transform.position = MOrt(o.Key) + new Vector3(Mathf.Cos(a), 0f, Mathf.Sin(a)) * ring;
 		}
 		// neighbours: bin bags beside the waste container, a petrol drum that explodes beside the oil tank
