@@ -238,7 +238,7 @@ static partial class Levels
 				v[f * 4 + k] = Vector3.Scale(p, new Vector3(1.25f, 1.5f, 3.5f)) + new Vector3(0f, 1.5f, 0f);
 				uv[f * 4 + k] = new Vector2((f % 2 + (a + 1f) * 0.5f) * 0.5f, (axis + (b + 1f) * 0.5f) / 3f);
 			}
-			int[] q = { 0, 1, 2, 2, 1, 3 };
+			int[] q = (axis == 1) == (s > 0) ? new[] { 0, 2, 1, 1, 2, 3 } : new[] { 0, 1, 2, 2, 1, 3 };
 			for (int k = 0; k < 6; k++) t[f * 6 + k] = f * 4 + q[k];
 		}
 		m.vertices = v; m.uv = uv; m.triangles = t;
