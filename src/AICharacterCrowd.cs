@@ -418,10 +418,12 @@ public class AICharacterCrowd : AICharacter {
 
 			FireObject fireObject = m_fireWaterSystem.burningObjectsList[i].GetComponent<FireObject>();
 			if (IsCloseToFire(fireObject)) {
+				float distance = Pathfinding.Mathfx.MagnitudeXZ(this.transform.position, fireObject.transform.position);
+				if (!found || distance < threatDistance) {
+					threatPosition = fireObject.transform.position;
+					threatDistance = distance;
+				}
 				found = true;
-
-				threatPosition = fireObject.transform.position;
-				threatDistance = Pathfinding.Mathfx.MagnitudeXZ(this.transform.position, threatPosition);
 			}
 		}
 
