@@ -247,10 +247,10 @@ public class VehicleAIControllerWechsellader : VehicleAIController {
 		heckklappeAngle=0f;
 		rollklappenOffen=false;
 		rollklappenStartOpenAnim=false;
-		rollklappenStartCloseAnim=true;
+		rollklappenStartCloseAnim=false;
 		heckklappeOffen=false;
 		heckklappeStartOpenAnim=false;
-		heckklappeStartCloseAnim=true;
+		heckklappeStartCloseAnim=false;
 		
 		
 		rollklappenMode=0;
