@@ -386,6 +386,26 @@ public class MissionTests : IDisposable
 		Harness.NoExceptions();
 	}
 
+	// The fire hurts the player who stands in it, the more the nearer he is to its flames: more in its middle than a metre out.
+	[Fact]
+	public void TheFireHurtsThePlayerMostInItsMiddle()
+	{
+		Day.Start();
+		Fire.createFire(FT.TRAINING_PALETTENBRAND);
+		var pallet = GameGlobals.fireObject.GetComponent<FireObject>();
+		Harness.Frames(100);
+		Func<Vector3, float> hurt = at =>
+		{
+			Day.Put(at);
+			GameGlobals.playerDamage = 0f;
+			Harness.Frames(60);
+			return GameGlobals.playerDamage;
+		};
+		float middle = hurt(pallet.fireCenterWorldPos), aside = hurt(pallet.fireCenterWorldPos + Vector3.right);
+		Assert.True(middle > aside && aside > 0f);
+		Harness.NoExceptions();
+	}
+
 	// A burning waste container heats the bin bags 1.5 m beside it (by its heat over the fourth power of the distance), not the
 	// objects beyond its reach; the bags wait for their ignition temperature.
 	[Fact]

@@ -285,6 +285,7 @@ HARTSCHALENKOFFER
 	private float maxFireCollisionDistance;
 	
 	private float waitForDisable;
+	private bool hasStarted = false;
 	
 	
 	
@@ -347,10 +348,11 @@ HARTSCHALENKOFFER
 		
 		mainCamera = GameGlobals.mainCamera;
 		fireSystem = GameGlobals.fireSystem;
-		fireSystem.fireObjectsInScene ++;
+		if(hasStarted==false)
+			fireSystem.fireObjectsInScene ++;
 		
 		
-		if(this.autoActivate==true)
+		if(this.autoActivate==true && hasStarted==false)
 		{
 			if(this.onlyIndirectInflameable==false)
 			{	
@@ -420,7 +422,9 @@ HARTSCHALENKOFFER
 		scanIterations=0;
 		scanNow = false;
 		status = false;
-		fireObjectID =-1;
+		if(hasStarted==false)
+			fireObjectID =-1;
+		hasStarted = true;
 		
 		if(fireTypSize==FIRE_TYP_SIZE.VERY_SMALL)
 		{	
@@ -920,7 +924,7 @@ HARTSCHALENKOFFER
 				
 				if(tempDist < this.maxFireCollisionDistance)
 				{
-					float tempDistFactor = ( tempDist / this.maxFireCollisionDistance)*0.5f;
+					float tempDistFactor = (1.0f - ( tempDist / this.maxFireCollisionDistance))*0.5f;
 					
 					
 					float tempTempFactor = (this.fireTemperature[i]/this.internal_maxTemperature) * 0.5f;
