@@ -57,6 +57,7 @@ public class RoboterControl : MonoBehaviour
 	private float m_axisHorizontal = 0f; // Eingabe horizontal
 	private bool m_motorSoundStarted = false; // Motorgeräusch
 	private float m_timeSinceMotorStart = 0f;
+	private float m_jointVolume = 1f; // Grundlautstärke des Gelenksounds
 	
 	private RoboterKetten m_kettenAnim; // Animation der Gelenkketten
 
@@ -116,6 +117,7 @@ public class RoboterControl : MonoBehaviour
 		m_hauptachse = transform.Find("body_main/hauptachse");
 		m_arm1 = transform.Find("body_main/hauptachse/arm1");
 		m_arm2 = transform.Find("body_main/hauptachse/arm1/arm2");
+		m_jointVolume = jointSound.volume;
 		
 		// Schwerpunkt tiefer setzen
 		rigidbody.centerOfMass = centerOfMass.localPosition;
@@ -396,7 +398,7 @@ public class RoboterControl : MonoBehaviour
 			{
 				jointSound.Play();
 			}
-			jointSound.volume *= Settings.Instance.GetSfxVolume();
+			jointSound.volume = m_jointVolume * Settings.Instance.GetSfxVolume();
 		}
 		else
 		{
@@ -611,6 +613,7 @@ public class RoboterControl : MonoBehaviour
 		dir.Normalize();
 		pos = transform.position - 1f * dir;
 
+		int tries = 0;
 		while (true)
 		{
 			if (Physics.Raycast(pos + Vector3.up, -Vector3.up, 3f))
@@ -618,7 +621,12 @@ public class RoboterControl : MonoBehaviour
 				Debug.DrawRay(pos + Vector3.up, -3f * Vector3.up, Color.magenta);
 				break;
 			}
-			pos -= transform.forward;
+			pos -= dir;
+			if (++tries > 100)
+			{
+				pos = transform.position;
+				break;
+			}
 		}
 
 		// Eingaben zurücksetzen
