@@ -75,6 +75,8 @@ public class AICharacter : MonoBehaviour
 
 	public void OnEnable()
 	{
+		m_seeker.pathCallback -= OnPathComplete;
+		m_seeker.pathCallback += OnPathComplete;
 	}
 
 	public void OnDisable()
@@ -247,8 +249,8 @@ public class AICharacter : MonoBehaviour
 		m_targetPos = CalcTargetPoint( m_path, pos, ref m_nextWaypoint );
 		m_targetDir = m_targetPos - pos;
 		m_targetDir.y = 0;
-		m_targetDir.Normalize();
 		m_targetDist = m_targetDir.magnitude;
+		m_targetDir.Normalize();
 		
 		// Calc target speed
 		float speed = moveSpeed;
