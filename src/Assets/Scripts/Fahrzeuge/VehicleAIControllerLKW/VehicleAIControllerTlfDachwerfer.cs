@@ -288,6 +288,11 @@ public class VehicleAIControllerTlfDachwerfer : VehicleAIController
                     {
                         dachwerfer_mode = 3;
                         dachwerfer_active = false;
+                        if (werferGrossSound != null)
+                        {
+                            Destroy(werferGrossSound);
+                            werferGrossSound = null;
+                        }
                     }
                     else
                     {
