@@ -175,12 +175,12 @@ public class FeuerwehrmaennerController : MonoBehaviour
                 {
                     alarmStarten = true;
                 }
-                if (alarmierungF02 == true
+                if (alarmierungF02 == true && GameGlobals.player_vehicle != 1
                     && i == CHARACTER_FAHRER_F02)
                 {
                     alarmStarten = true;
                 }
-                if (alarmierungF03 == true)
+                if (alarmierungF03 == true && GameGlobals.player_vehicle != 2)
                 {
                     if (i == CHARACTER_FAHRER_F03 || i == CHARACTER_BEIFAHRER_F03)
                     {
