@@ -494,7 +494,9 @@ public class AIDriverSimple : MonoBehaviour
                 m_brakeInput = 1f;
                 m_motorInput = 0f;
                 m_steerInput = 0f;
-                if (m_sensorFront.obstacle.type == AIObstacleType.None || m_sensorFront.obstacle.hitDistance > 3f)
+                if ((m_sensorFront.obstacle.type == AIObstacleType.None || m_sensorFront.obstacle.hitDistance > 3f) &&
+                    !CheckBlocked(m_sensorFrontLeft, 0.5f + 1f * forwardSpeedFactor) &&
+                    !CheckBlocked(m_sensorFrontRight, 0.5f + 1f * forwardSpeedFactor))
                 {
                     m_blocked = false;
                     m_blockedTimer = 0;
