@@ -44,7 +44,7 @@ public class Zaunkontrolle : MonoBehaviour
         {
             if (t.name == "lochpos")
             {
-                lochPos[n] = t.transform.position;
+                lochPos[n] = t.transform.localPosition;
                 Destroy(t.gameObject);
                 ++n;
             }
