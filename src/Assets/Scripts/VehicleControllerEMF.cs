@@ -119,7 +119,7 @@ public class VehicleControllerEMF : VehicleController {
 			cockpit_shadow_cast.renderer.enabled = true;
 			cockpit_lenkrad.renderer.enabled = true;
 			cockpit_motorhaube.renderer.enabled = true;
-			body_main.SetActive(false);
+			body_main.renderer.enabled = false;
 			reifen_vorne_links.SetActive(false);
 			reifen_vorne_rechts.SetActive(false);
 			reifen_hinten_links.SetActive(false);
@@ -129,7 +129,7 @@ public class VehicleControllerEMF : VehicleController {
 			cockpit_shadow_cast.renderer.enabled = false;
 			cockpit_lenkrad.renderer.enabled = false;
 			cockpit_motorhaube.renderer.enabled = false;
-			body_main.SetActive(true);
+			body_main.renderer.enabled = true;
 			reifen_vorne_links.SetActive(true);
 			reifen_vorne_rechts.SetActive(true);
 			reifen_hinten_links.SetActive(true);
