@@ -3029,7 +3029,7 @@ public class MainMenu : MonoBehaviour
                     // Activate videomode
                     if (!Application.isEditor && videoModeHasChanged)
                     {
-                        Screen.SetResolution(m_settings.GetScreenWidth(), m_settings.GetScreenHeight(), true, m_settings.GetRefreshRate());
+                        Screen.SetResolution(m_settings.GetScreenWidth(), m_settings.GetScreenHeight(), !windowed, m_settings.GetRefreshRate());
                     }
 
                     // Re-apply quality settings
