@@ -438,7 +438,7 @@ public class CarDirtManager : MonoBehaviour {
 						dirtBlendMaps[j].SetPixel( x, y, tColor );
 					}
 				}
-				carDirtStatus[j] = 0f;
+				carDirtStatus[j] = 1f;
 				dirtBlendMaps[j].Apply();
 			}
 		}
