@@ -117,7 +117,7 @@ public class CarInput : MonoBehaviour {
 			float flipForceMultiplier = 5 * this.rigidbody.mass;
 			float moveForceMultiplier = 4 * this.rigidbody.mass;
 			this.rigidbody.AddForce(
-				flipForceMultiplier * this.transform.up
+				flipForceMultiplier * Vector3.up
 				- moveForceMultiplier * this.transform.forward,
 				ForceMode.Impulse);
 		}
