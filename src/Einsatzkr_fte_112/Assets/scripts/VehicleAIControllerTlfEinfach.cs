@@ -147,9 +147,9 @@ public class VehicleAIControllerTlfEinfach : VehicleAIController {
 		
 		base.reset();
 		
-		klappeLinksStartCloseAnim = true;
-		klappeRechtsStartCloseAnim = true;
-		klappeHintenStartCloseAnim = true;	
+		klappeLinksStartCloseAnim = (klappeLinksMode == 1) || (klappeLinksMode == 2);
+		klappeRechtsStartCloseAnim = (klappeRechtsMode == 1) || (klappeRechtsMode == 2);
+		klappeHintenStartCloseAnim = (klappeHintenMode == 1) || (klappeHintenMode == 2);	
 	}
 	
 	
