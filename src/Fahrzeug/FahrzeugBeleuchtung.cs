@@ -563,7 +563,7 @@ public class FahrzeugBeleuchtung : MonoBehaviour {
 				float frontDirt = (frontLightRightDirtStatus + frontLightLeftDirtStatus) / 2.0f;
 				float invFront = (1.0f - frontDirt) * 0.19f;
 				
-				lightconesFront.GetComponent<Renderer>().renderer.material.SetColor("_TintColor", new Color(invFront, invFront, invFront, 0.043f));
+				lightconesFront.GetComponent<Renderer>().material.SetColor("_TintColor", new Color(invFront, invFront, invFront, 0.043f));
 				
 			}
 			
