@@ -45,6 +45,7 @@ public class Tankstelle : MonoBehaviour {
 	private GameObject SoundFXWasserTanken;
 	private GameObject SoundKraftstoffTanken;
 	private GameObject SoundWasserTanken;
+	private static GameObject volumeAppliedTemplate;
 
 	
 	void Awake () {
@@ -86,8 +87,12 @@ public class Tankstelle : MonoBehaviour {
 		SoundFXKraftstoffTanken = DynamicSoundFX.transform.Find("sfx_kraftstoff_tanken").gameObject;
 		SoundFXWasserTanken = DynamicSoundFX.transform.Find("sfx_wasser_tanken").gameObject;
 		
-		SoundFXKraftstoffTanken.GetComponent<AudioSource>().volume = SoundFXKraftstoffTanken.GetComponent<AudioSource>().volume * GameGlobals.sfx_volume;
-		SoundFXWasserTanken.GetComponent<AudioSource>().volume = SoundFXWasserTanken.GetComponent<AudioSource>().volume * GameGlobals.sfx_volume;
+		if (volumeAppliedTemplate != SoundFXKraftstoffTanken)
+		{
+			volumeAppliedTemplate = SoundFXKraftstoffTanken;
+			SoundFXKraftstoffTanken.GetComponent<AudioSource>().volume = SoundFXKraftstoffTanken.GetComponent<AudioSource>().volume * GameGlobals.sfx_volume;
+			SoundFXWasserTanken.GetComponent<AudioSource>().volume = SoundFXWasserTanken.GetComponent<AudioSource>().volume * GameGlobals.sfx_volume;
+		}
 		
 		soundPlays = false;
 	}
