@@ -91,9 +91,10 @@ Debug.Log("AIDriverZone ("+gameObject.name+") has been reset because no valid pa
                         if (!IsInsideAlarmZone())
                         {
                             int oldIndex = nextWaypointIndex;
-                            nextWaypointIndex = zone.SelectRandomPoint(nextWaypointIndex, out m_targetPosition);
-                            if (nextWaypointIndex != -1)
+                            int selectedIndex = zone.SelectRandomPoint(nextWaypointIndex, out m_targetPosition);
+                            if (selectedIndex != -1)
                             {
+                                nextWaypointIndex = selectedIndex;
                                 zone.MarkPointAsFree(oldIndex);
                                 zone.MarkPointAsBlocked(nextWaypointIndex);
                                 m_mode = Mode.StartCalcPath;
