@@ -237,6 +237,7 @@ public class AIPath : MonoBehaviour
             }
         }
         points = pointList.ToArray();
+        Precalculate();
     }
     
     public bool LoadFromFile (string filename)
