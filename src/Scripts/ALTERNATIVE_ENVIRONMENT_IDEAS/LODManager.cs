@@ -63,14 +63,14 @@ public class LODManager : MonoBehaviour {
 		lodObjectsInScene=0;
 		
 		mainCamera = GameObject.Find("MainCamera");
-        xSectors1000 = (int)((xMax - xMin) / 1000f);
+        xSectors1000 = Mathf.Max(1, (int)((xMax - xMin) / 1000f));
         xSectors500  = (int)((xMax - xMin) / 500f);
         xSectors250  = (int)((xMax - xMin) / 250f);
         xSectors125  = (int)((xMax - xMin) / 125f);
         xSectors50   = (int)((xMax - xMin) / 50f);
 		
 
-        zSectors1000 = (int)((zMax - zMin) / 1000f);
+        zSectors1000 = Mathf.Max(1, (int)((zMax - zMin) / 1000f));
         zSectors500  = (int)((zMax - zMin) / 500f);
         zSectors250  = (int)((zMax - zMin) / 250f);
         zSectors125  = (int)((zMax - zMin) / 125f);
