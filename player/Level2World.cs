@@ -458,9 +458,8 @@ static partial class Levels
 		var owl = Scene.Sound("SoundFXBG/eule", 3f);
 		owl.gameObject.AddComponent<BGSoundFX>().eule = true;
 		float[] owls = { 120, 160, 280, 40, 150, 20, 260, 170 };
-		for (int i = 0; i < 4; i++)	// the owl counts the marks under eulenPos but takes the places of its own children: both hold the same four
-			foreach (var parent in new[] { "SoundFXBG/eulenPos", "SoundFXBG/eule" })
-				Scene.At(parent + "/pos_0" + (i + 1), new Vector3(owls[2 * i], 10f, owls[2 * i + 1]));
+		for (int i = 0; i < 4; i++)	// the owl's four places, marks under eulenPos
+			Scene.At("SoundFXBG/eulenPos/pos_0" + (i + 1), new Vector3(owls[2 * i], 10f, owls[2 * i + 1]));
 	}
 }
 

@@ -28,7 +28,7 @@ public class BGSoundFX : MonoBehaviour {
             }
             eulenPos = new Vector3[countEulenPos];
             int count = 0;
-            foreach (Transform child in gameObject.transform) {
+            foreach (Transform child in eulenPositions.transform) {
                 eulenPos[count] = child.transform.position;
                 count += 1;
             }

@@ -464,7 +464,7 @@ public class WorldTests : IDisposable
 		Day.Start();
 		var crickets = Day.Get<AudioSource>("SoundFXBG/grillen");
 		var owl = Day.Get<AudioSource>("SoundFXBG/eule");
-		var places = owl.transform.Cast<Transform>().Select(t => t.position).ToArray();
+		var places = new[] { new Vector3(120f, 10f, 160f), new Vector3(280f, 10f, 40f), new Vector3(150f, 10f, 20f), new Vector3(260f, 10f, 170f) };	// the marks under eulenPos
 		Day.SetClock(19, 58);
 		Harness.Frames(2);
 		Assert.False(crickets.isPlaying || owl.isPlaying);
