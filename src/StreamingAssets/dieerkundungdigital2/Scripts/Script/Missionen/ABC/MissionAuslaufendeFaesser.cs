@@ -72,12 +72,20 @@ public class MissionAuslaufendeFaesser : MonoBehaviour
 		Vector3 location0Position = new Vector3(0,0,0);
 		int locationIndex = -1;
 		bool found = false;
+		bool anyFar = false;
+		for(int i=0;i<MAX_LOCATIONS;i++)
+		{
+			if(Vector3.Distance (mainCamera.transform.position, locations[i].transform.position) > 150.0f)
+			{
+				anyFar = true;
+			}
+		}
 		
 		while(!found)
 		{
 			locationIndex = Random.Range(0, MAX_LOCATIONS);
 			location0Position = locations[locationIndex].transform.position;
-			if(Vector3.Distance (mainCamera.transform.position, location0Position) > 150.0f)
+			if(!anyFar || Vector3.Distance (mainCamera.transform.position, location0Position) > 150.0f)
 			{
 				found = true;
 			}
