@@ -32,7 +32,7 @@ public class PointArray : MonoBehaviour {
             for (int i = 0; i < points.Length; i++) {
 
                 RaycastHit hit;
-                if (Physics.Raycast(points[i] + 0.1f * Vector3.up, 10.1f * Vector3.up, out hit, (int)groundLayers)) {
+                if (Physics.Raycast(points[i] + 0.1f * Vector3.up, Vector3.down, out hit, 10.1f, (int)groundLayers)) {
                     points[i].y = hit.point.y;
                     movedPoints++;
                 }
@@ -109,8 +109,8 @@ public class PointArray : MonoBehaviour {
 				writer.Write(c32.b);
 				writer.Write(c32.a);
 
-			    writer.Write(points.Length);
-			    for (int i = 0; i < points.Length; i++) {
+			    writer.Write(Count);
+			    for (int i = 0; i < Count; i++) {
 			        writer.Write(points[i].x);
 			        writer.Write(points[i].y);
 			        writer.Write(points[i].z);
