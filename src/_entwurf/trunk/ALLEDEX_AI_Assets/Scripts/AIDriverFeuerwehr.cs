@@ -737,7 +737,7 @@ public class AIDriverFeuerwehr : AIDriverSimple
 				break;
 		}
 		
-		if (anzugId == -1 || verhaltenId == -1)
+		if (anzugId == -1 || verhaltenId == -1 || m_einsatzkraefteController == null)
 			return;
 		
 		// Einsatztyp bestimmen
@@ -798,7 +798,7 @@ public class AIDriverFeuerwehr : AIDriverSimple
 	private GameObject SpawnCharacter(AICharacterEinsatzType type, AICharacterEinsatzBehaviour behaviour, Transform spawnPoint)
 	{
 		// Position des Spawnings bestimmen
-		Vector3 tmpPosition0 = new Vector3(spawnPoint.position.x, 0.5f, spawnPoint.position.z);
+		Vector3 tmpPosition0 = new Vector3(spawnPoint.localPosition.x, 0.5f, spawnPoint.localPosition.z);
 		// Position vom Auto aus bestimmen
 		tmpPosition0 = transform.TransformPoint(tmpPosition0);
 		
