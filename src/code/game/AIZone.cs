@@ -56,7 +56,7 @@ public class AIZone : MonoBehaviour
 	
 	public Vector3 GetRandomStartPosition(out int startIdx)
 	{
-		startIdx = m_nextStartIndex;
+		startIdx = m_randomOrder[m_nextStartIndex];
 		Vector3 startPos = m_pointArray[m_randomOrder[m_nextStartIndex]];
 		m_nextStartIndex = (m_nextStartIndex + 1) % m_randomOrder.Length;
 		return startPos;
