@@ -257,7 +257,7 @@ public class VehicleControllerPanther7 : VehicleController {
 			cockpit.renderer.enabled = true;
 			cockpit_shadow_cast.renderer.enabled = true;
 			cockpit_lenkrad.renderer.enabled = true;
-			body_main.SetActive(false);
+			body_main.renderer.enabled = false;
 			tireVorne1Links.SetActive(false);
 			tireVorne1Rechts.SetActive(false);
 			tireVorne2Links.SetActive(false);
@@ -277,7 +277,7 @@ public class VehicleControllerPanther7 : VehicleController {
 			cockpit.renderer.enabled = false;
 			cockpit_shadow_cast.renderer.enabled = false;
 			cockpit_lenkrad.renderer.enabled = false;
-			body_main.SetActive(true);
+			body_main.renderer.enabled = true;
 			tireVorne1Links.SetActive(true);
 			tireVorne1Rechts.SetActive(true);
 			tireVorne2Links.SetActive(true);
