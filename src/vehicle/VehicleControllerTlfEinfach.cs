@@ -101,7 +101,7 @@ public class VehicleControllerTlfEinfach: VehicleController
 			cockpit_shadow_cast.GetComponent<Renderer>().enabled = true;
 			cockpit_lenkrad.GetComponent<Renderer>().enabled = true;
 
-			body_main.SetActive(false);
+			body_main.GetComponent<Renderer>().enabled = false;
 			reifen_vorne_links.SetActive(false);
 			reifen_vorne_rechts.SetActive(false);
 			reifen_hinten_links.SetActive(false);
@@ -118,7 +118,7 @@ public class VehicleControllerTlfEinfach: VehicleController
 			cockpit_lenkrad.GetComponent<Renderer>().enabled = false;
 			
 			
-			body_main.SetActive(true);
+			body_main.GetComponent<Renderer>().enabled = true;
 			reifen_vorne_links.SetActive(true);
 			reifen_vorne_rechts.SetActive(true);
 			reifen_hinten_links.SetActive(true);
