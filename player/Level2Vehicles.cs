@@ -7,10 +7,6 @@ using Typ = FahrzeugBeleuchtung.Fahrzeugtyp;
 static partial class Levels
 {
 	const string FZ = "Fahrzeuge_Spieler/";
-	// The cockpit and the collider hang under a second "body_main" beside the body (built under this name, renamed at the end):
-	// the inside view hides the body, and the scripts find "body_main/cockpit" and "body_main/colmesh" in the other one.
-	const string Innen = "body_main_innen";
-
 	// Part lists: a path below the vehicle, with a mark for what it holds:
 	// ! renderer, * light, ~ Animation "open"/"close", % particle system, # dirt collider (layer 10, for the cleaner).
 	const string Cockpit = "body_main/cockpit! body_main/cockpit/lenkrad! body_main/cockpit/tacho/nadel body_main/cockpit/tankanzeige/nadel body_main/cockpit/drehzahlmesser/nadel ";
@@ -147,7 +143,7 @@ static partial class Levels
 		}
 		var main = Scene.Obj(path + "/body_main", typeof(MeshRenderer));
 		main.GetComponent<Renderer>().materials = Mats(20);
-		var col = Scene.Obj(path + "/" + Innen + "/colmesh", typeof(BoxCollider));
+		var col = Scene.Obj(path + "/body_main/colmesh", typeof(BoxCollider));
 		col.layer = 13;
 		var box = col.GetComponent<BoxCollider>();
 		box.size = new Vector3(2.5f, 3f, length);
@@ -171,7 +167,6 @@ static partial class Levels
 			w.gameObject.AddComponent<WheelCollider>().radius = 0.5f;
 		}
 		Places(path, PartPlaces);
-		go.transform.Find(Innen).gameObject.name = "body_main";
 		go.transform.position = pos;
 		go.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
 		// its garage exit lies 20 m straight out on the forecourt, whose gates beside the station lead to the alarm places (Level2Main's approaches)
@@ -185,7 +180,7 @@ static partial class Levels
 		{
 			char mark = item[item.Length - 1];
 			string part = "!*~%#".IndexOf(mark) >= 0 ? item.Substring(0, item.Length - 1) : item;
-			var go = Scene.Obj(root + "/" + (part.StartsWith("body_main/cockpit") ? Innen + part.Substring(9) : part));
+			var go = Scene.Obj(root + "/" + part);
 			if (mark == '!' && go.GetComponent<Renderer>() == null) go.AddComponent<MeshRenderer>().materials = Mats(8);
 			if (mark == '*' && go.GetComponent<Light>() == null) { var l = go.AddComponent<Light>(); l.type = LightType.Spot; l.enabled = false; }
 			if (mark == '~') Anim(root + "/" + part, "open", "close", 1.5f);

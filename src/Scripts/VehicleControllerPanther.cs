@@ -180,7 +180,7 @@ public class VehicleControllerPanther : VehicleController {
 			cockpit.renderer.enabled = true;
 			cockpit_shadow_cast.renderer.enabled = true;
 			cockpit_lenkrad.renderer.enabled = true;
-			body_main.active = false;
+			body_main.renderer.enabled = false;
 			tireVorne1Links.active = false;
 			tireVorne1Rechts.active = false;
 			tireVorne2Links.active = false;
@@ -198,7 +198,7 @@ public class VehicleControllerPanther : VehicleController {
 			cockpit.renderer.enabled = false;
 			cockpit_shadow_cast.renderer.enabled = false;
 			cockpit_lenkrad.renderer.enabled = false;
-			body_main.active = true;
+			body_main.renderer.enabled = true;
 			tireVorne1Links.active = true;
 			tireVorne1Rechts.active = true;
 			tireVorne2Links.active = true;

@@ -25,8 +25,8 @@ public class VehicleTests : IDisposable
 		Fleet.Enter(car);
 		Assert.Equal(Mode.FAHREN, GameGlobals.player_mode);
 		Assert.True(input.enabled);
-		var cockpit = t.Find("body_main/cockpit");	// the inside view hides the body, not the cockpit or the collider beside it
-		Assert.False(t.Find("body_main").gameObject.activeSelf);
+		var cockpit = t.Find("body_main/cockpit");	// the inside view hides the body, not the cockpit or the collider under it
+		Assert.False(t.Find("body_main").renderer.enabled);
 		Assert.True(cockpit.gameObject.activeInHierarchy && cockpit.renderer.enabled && GameGlobals.player_fahrzeug_colmesh_list[v].activeInHierarchy);
 		Vector3 from = t.position, ahead = t.forward;
 		float fuel = GameGlobals.fahrzeugTankstand[v];

@@ -132,7 +132,7 @@ public class VehicleControllerWechsellader : VehicleController
             cockpit_shadow_cast.renderer.enabled = true;
             cockpit_lenkrad.renderer.enabled = true;
             
-            body_main.active = false;
+            body_main.renderer.enabled = false;
             reifen_vorne_links.active = false;
             reifen_vorne_rechts.active = false;
             reifen_hinten_links1.active = false;
@@ -149,7 +149,7 @@ public class VehicleControllerWechsellader : VehicleController
             cockpit_shadow_cast.renderer.enabled = false;
             cockpit_lenkrad.renderer.enabled = false;
             
-            body_main.active = true;
+            body_main.renderer.enabled = true;
             reifen_vorne_links.active = true;
             reifen_vorne_rechts.active = true;
             reifen_hinten_links1.active = true;

@@ -146,7 +146,7 @@ public class VehicleControllerDrehleiter : VehicleController {
 			cockpit.renderer.enabled = true;
 			cockpit_shadow_cast.renderer.enabled = true;
 			cockpit_lenkrad.renderer.enabled = true;
-			body_main.active = false;
+			body_main.renderer.enabled = false;
 			reifen_vorne_links.active = false;
 			reifen_vorne_rechts.active = false;
 			reifen_hinten_links.active = false;
@@ -158,7 +158,7 @@ public class VehicleControllerDrehleiter : VehicleController {
 			cockpit.renderer.enabled = false;
 			cockpit_shadow_cast.renderer.enabled = false;
 			cockpit_lenkrad.renderer.enabled = false;
-			body_main.active = true;
+			body_main.renderer.enabled = true;
 			reifen_vorne_links.active = true;
 			reifen_vorne_rechts.active = true;
 			reifen_hinten_links.active = true;

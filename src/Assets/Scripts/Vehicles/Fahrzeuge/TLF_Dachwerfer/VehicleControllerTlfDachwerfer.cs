@@ -149,7 +149,7 @@ public class VehicleControllerTlfDachwerfer : VehicleController
 			cockpit_shadow_cast.renderer.enabled = true;
 			cockpit_lenkrad.renderer.enabled = true;
 			//body
-			body_main.active = false;
+			body_main.renderer.enabled = false;
 			//reifen
 			reifen_vorne_links.active = false;
 			reifen_vorne_rechts.active = false;
@@ -168,7 +168,7 @@ public class VehicleControllerTlfDachwerfer : VehicleController
 			cockpit_shadow_cast.renderer.enabled = false;
 			cockpit_lenkrad.renderer.enabled = false;
 			//body
-			body_main.active = true;
+			body_main.renderer.enabled = true;
 			//reifen
 			reifen_vorne_links.active = true;
 			reifen_vorne_rechts.active = true;
