@@ -159,8 +159,8 @@ public class VehicleAIControllerDrehleiter : VehicleAIController {
 		
 		base.reset();
 		
-		klappeLinksStartCloseAnim = true;
-		klappeRechtsStartCloseAnim = true;
+		klappeLinksStartCloseAnim = (klappeLinksMode == 1) || (klappeLinksMode == 2);
+		klappeRechtsStartCloseAnim = (klappeRechtsMode == 1) || (klappeRechtsMode == 2);
 	}
 
 

@@ -242,9 +242,9 @@ public class VehicleAIControllerTlfFrontwerfer : VehicleAIController
 		monitor_vertical_axis.transform.localEulerAngles = new Vector3(monitor_rot_vertical, 0f, 0f);
 		monitor_horizontal_axis.transform.localEulerAngles = new Vector3(0f, monitor_rot_horizontal, 0f);
 		partSystemMonitor.enableEmission = false;
-		klappeLinksStartCloseAnim = true;
-		klappeRechtsStartCloseAnim = true;
-		klappeHintenStartCloseAnim = true;
+		klappeLinksStartCloseAnim = (klappeLinksMode == 1) || (klappeLinksMode == 2);
+		klappeRechtsStartCloseAnim = (klappeRechtsMode == 1) || (klappeRechtsMode == 2);
+		klappeHintenStartCloseAnim = (klappeHintenMode == 1) || (klappeHintenMode == 2);
 	}
 
 	public override void Update()

@@ -240,9 +240,9 @@ public class VehicleAIControllerTlfDachwerfer : VehicleAIController
         dachwerfer_horizontal_axis.transform.localEulerAngles = new Vector3(0f, dachwerfer_rot_horizontal, 0f);
 
         //Rollklappen
-        klappeLinksStartCloseAnim = true;
-        klappeRechtsStartCloseAnim = true;
-        klappeHintenStartCloseAnim = true;
+        klappeLinksStartCloseAnim = (klappeLinksMode == 1) || (klappeLinksMode == 2);
+        klappeRechtsStartCloseAnim = (klappeRechtsMode == 1) || (klappeRechtsMode == 2);
+        klappeHintenStartCloseAnim = (klappeHintenMode == 1) || (klappeHintenMode == 2);
 
         //ParticleEmitter
         partSystemWerfer.enableEmission = false;
