@@ -57,12 +57,18 @@ public class MissionAuslaufendeKoffer : MonoBehaviour {
 		Vector3 pos = new Vector3(0,0,0);
 		bool	found = false;
 		int 	index = -1;
+		bool	anyFar = false;
+		for(int i = 0; i < MAX_LOCATIONS; i++) {
+			if (Vector3.Distance(mainCamera.transform.position, locations[i].transform.position) > 150) {
+				anyFar = true;
+			}
+		}
 
 		while(!found) {
 			index = Random.Range(0, MAX_LOCATIONS);
 			pos = locations[index].transform.position;
 			
-			if (Vector3.Distance(mainCamera.transform.position, pos) > 150) {
+			if (!anyFar || Vector3.Distance(mainCamera.transform.position, pos) > 150) {
 				found = true;
 			}
 		}
