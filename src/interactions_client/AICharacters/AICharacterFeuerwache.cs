@@ -144,7 +144,8 @@ public class AICharacterFeuerwache : AICharacter
 	
 	public void OnEnable()
 	{
-		
+		AstarPath.OnGraphsUpdated -= OnGraphsUpdated;
+		AstarPath.OnGraphsUpdated += OnGraphsUpdated;
 	}
 	
 	public void OnDisable()
