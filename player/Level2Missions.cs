@@ -1,4 +1,4 @@
-// Level 2, the missions, the fire and the player's equipment (jobs J13, J14, J20): "FireSystem" with its fire prefabs and one preset per fire type,
+// Level 2, the missions, the fire and the player's equipment: "FireSystem" with its fire prefabs and one preset per fire type,
 // a burnable object for each fire type the alarms light, "Missionen" with the sixteen missions and their locations, "HUD_objects" with the
 // hand-held tools, the station's equipment, cones, metal detectors, the cockpit radio and the ABC robot.
 using System;
@@ -103,7 +103,7 @@ static partial class Levels
 		return f;
 	}
 
-	// ---- J14: the fire and water system ----
+	// ---- the fire and water system ----
 	static void FireSystemObjects()
 	{
 		var fs = Scene.Add<FireWaterSystem>("FireSystem");
@@ -183,7 +183,7 @@ static partial class Levels
 		MBlast(MKid(Scene.Obj("Brandobjekte/OELTANK_01"), "benzinfass", new Vector3(2.5f, 0f, 0f)), FT.BENZINFASS, 3f, false);
 	}
 
-	// ---- J13: the missions ----
+	// ---- the missions ----
 	static void MissionLocations()
 	{
 		// Oil spill: 16 accident sites with a burning car beside the places more than 350 m from the station, 30 plain spill places beside the others.
@@ -329,7 +329,7 @@ static partial class Levels
 		setup.SetActive(false);
 	}
 
-	// ---- J20: the player's equipment ----
+	// ---- the player's equipment ----
 	static void EquipmentObjects()
 	{
 		// The hand-held tools in front of the camera (HUDArmsObjects hands the three nozzles to the fire system, which hangs them on the camera:

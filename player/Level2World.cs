@@ -1,4 +1,4 @@
-// Level 2, the world around the player (jobs J18, J19, J22): the air traffic ("AI_Flugzeuge", "HelicoptersAnimated") and the apron vehicles,
+// Level 2, the world around the player: the air traffic ("AI_Flugzeuge", "HelicoptersAnimated") and the apron vehicles,
 // the people (the station's crew "CharactersFeuerwehr" and its waypoints, the responders "CharactersEinsatz", the passengers "CharactersCrowd",
 // rabbits), the station's gates, doors, fire-pole doors and lifts, the fence check, the terminal, the tower, trees, weather and night sounds.
 // Runway ends as the alarm places have them: 06 (-1200,-200) / 24 (1600,300), 14R (-300,500) / 32L (900,-700), 14L (-100,700) / 32R (1100,-500).
@@ -100,7 +100,7 @@ static partial class Levels
 		return go;
 	}
 
-	// ---- J18: planes on the three runways ----
+	// ---- planes on the three runways ----
 	static void Airport()
 	{
 		const string A = "AI_Flugzeuge/";
@@ -152,7 +152,7 @@ static partial class Levels
 		}
 	}
 
-	// ---- J18: apron vehicles driving between the free points of their zone ----
+	// ---- apron vehicles driving between the free points of their zone ----
 	static void ApronTraffic()
 	{
 		var apron = WZone("Vorfeld", 360, 330, 420, 330, 480, 330, 540, 330, 600, 330, 660, 330, 360, 400, 420, 400, 480, 400, 540, 400, 600, 400, 660, 400);
@@ -214,7 +214,7 @@ static partial class Levels
 				s == "sensor_front_left" ? AISensorType.FrontLeft : s == "sensor_front_right" ? AISensorType.FrontRight : AISensorType.Front;
 	}
 
-	// ---- J19: the station's crew, their waypoints and the responders ----
+	// ---- the station's crew, their waypoints and the responders ----
 	static void StationCrew()
 	{
 		var spots = stationSpots.Split('|');
@@ -280,7 +280,7 @@ static partial class Levels
 
 	static float WF(string s) { return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture); }
 
-	// ---- J19: passengers in the terminal and visitors in front of the station, rabbits in the grass ----
+	// ---- passengers in the terminal and visitors in front of the station, rabbits in the grass ----
 	static void People()
 	{
 		var crowd = Scene.Obj("CharactersCrowd").AddComponent<CrowdController>();
@@ -305,7 +305,7 @@ static partial class Levels
 		}
 	}
 
-	// ---- J22: the station: gates, doors, fire-pole doors, lifts, the broom locker, the fence check ----
+	// ---- the station: gates, doors, fire-pole doors, lifts, the broom locker, the fence check ----
 	static void StationWorld()
 	{
 		// the 11 hall gates in front of the vehicles and the wash hall's two; the gate's box is a trigger (its size is what counts)
@@ -382,7 +382,7 @@ static partial class Levels
 		}
 	}
 
-	// ---- J22: terminal, tower, trees, weather, night sounds ----
+	// ---- terminal, tower, trees, weather, night sounds ----
 	static void AirportWorld()
 	{
 		// terminal announcements: a gong, then one of 25 announcements (26th: during an alarm) from the speakers near the player

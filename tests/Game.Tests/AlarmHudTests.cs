@@ -5,7 +5,7 @@ using Xunit;
 using Alarm = GameGlobals.AlarmState;
 using Typ = AlarmControl.EINSATZTYP;
 
-// J12 alarms (AlarmControl, the alarm places) and J21 HUD (HUDDisplay, MinimapControl) in level 2 as the Player builds it.
+// Alarms (AlarmControl, the alarm places) and HUD (HUDDisplay, MinimapControl) in level 2 as the Player builds it.
 public class AlarmHudTests : IDisposable
 {
 	public void Dispose() { Harness.Reset(); }

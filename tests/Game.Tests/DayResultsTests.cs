@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using Exit = GameGlobals.INGAME_EXIT_CONDITION;
 
-// J03: level 2 ends a day (results in GameGlobals, exit condition, LoadLevel(1)); the menu scores it, autosaves and shows it.
+// Level 2 ends a day (results in GameGlobals, exit condition, LoadLevel(1)); the menu scores it, autosaves and shows it.
 public class DayResultsTests : IDisposable
 {
 	public void Dispose() { Menus.Clear(); }

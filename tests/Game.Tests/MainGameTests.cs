@@ -7,8 +7,8 @@ using State = GameGlobals.MAIN_GAME_STATE;
 using Mode = GameGlobals.PLAYER_MODE;
 using Exit = GameGlobals.INGAME_EXIT_CONDITION;
 
-// Level 2 as the Player builds it: J06 day cycle (MainGame, VisSky, MusicManager, VitalitySystem), J07 tutorial, J08 training,
-// J09 gym, J10 fuel and water, J11 pause dialog, J23 cameras.
+// Level 2 as the Player builds it: day cycle (MainGame, VisSky, MusicManager, VitalitySystem), tutorial, training,
+// gym, fuel and water, pause dialog, cameras.
 public class MainGameTests : IDisposable
 {
 	public void Dispose() { Levels.Register(); Harness.Reset(); }

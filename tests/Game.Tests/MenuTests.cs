@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J01 main menu, J02 options, and the Settings and TextManager rules under them.
+// Main menu, options, and the Settings and TextManager rules under them.
 public class MenuTests : IDisposable
 {
 	public void Dispose() { Menus.Clear(); }

@@ -7,7 +7,7 @@ using Alarm = GameGlobals.AlarmState;
 using Held = GameGlobals.PLAYER_OBJECT;
 using FT = FireObject.FIRETYP;
 
-// J13 missions, J14 fire and water, J20 the player's equipment, in level 2 as the Player builds it.
+// Missions, fire and water, the player's equipment, in level 2 as the Player builds it.
 public class MissionTests : IDisposable
 {
 	public void Dispose() { Input.SetKey(KeyCode.Mouse0, false); Input.SetKey(KeyCode.W, false); Input.SetKey(KeyCode.S, false); Harness.Reset(); }
@@ -33,7 +33,7 @@ public class MissionTests : IDisposable
 	}
 	static bool Flag(string names) { return names.Split('|').Any(n => (bool)typeof(GameGlobals).GetField(n).GetValue(null)); }
 	static FireWaterSystem Fire { get { return Day.Get<FireWaterSystem>("FireSystem"); } }
-	// ---- J13: each mission from its alarm; a few seconds of it ----
+	// ---- each mission from its alarm; a few seconds of it ----
 
 	// active: the mission's flag (the airport's missions: asked for, or given a plane); readyFrames: within how many frames the alarm
 	// turns out (0: when the airport's traffic brings a plane or frees a runway, or the wreck is placed)
@@ -345,7 +345,7 @@ public class MissionTests : IDisposable
 		Harness.NoExceptions();
 	}
 
-	// ---- J14: fire and water ----
+	// ---- fire and water ----
 
 	// The extinguisher from the station's rack; the player walks to the burning pallet, aims with the mouse, and its powder cools the fire out.
 	[Fact]
@@ -448,7 +448,7 @@ public class MissionTests : IDisposable
 		return go;
 	}
 
-	// ---- J20: the player's equipment ----
+	// ---- the player's equipment ----
 
 	// Cones (HUDArmsObjects, Absperrhut): taken from the TLF's shutter with H, set down with the left button a metre ahead on the ground,
 	// taken up again with H; no more than ten.

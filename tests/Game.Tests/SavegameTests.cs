@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J04: savegames from the day results dialog (the demo's only way; loading is off in its menu), and Savegame's own calls.
+// Savegames from the day results dialog (the demo's only way; loading is off in its menu), and Savegame's own calls.
 public class SavegameTests : IDisposable
 {
 	public void Dispose() { Menus.Clear(); Savegame.blendmaps[0] = null; }

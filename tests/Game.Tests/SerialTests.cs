@@ -5,7 +5,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// J05: serial activation. The menu has it off (MenuTests checks it starts without the dialog); its SerialChecker still works.
+// Serial activation. The menu has it off (MenuTests checks it starts without the dialog); its SerialChecker still works.
 // Nothing may pass: only wrong serials and hashes here.
 public class SerialTests : IDisposable
 {

@@ -6,14 +6,14 @@ using Mode = GameGlobals.PLAYER_MODE;
 using Held = GameGlobals.PLAYER_OBJECT;
 using Alarm = GameGlobals.AlarmState;
 
-// Level 2's fire vehicles: J15 the player's vehicles (VehicleController and its nine kinds, CarInput, VehicleExit, ExtraWheels),
-// J16 their lights and dirt (FahrzeugBeleuchtung, Rundumleuchte, Scheinwerfer, CarDirtManager), J17 the AI's vehicles
+// Level 2's fire vehicles: the player's vehicles (VehicleController and its nine kinds, CarInput, VehicleExit, ExtraWheels),
+// their lights and dirt (FahrzeugBeleuchtung, Rundumleuchte, Scheinwerfer, CarDirtManager), the AI's vehicles
 // (VehicleAIController kinds, AIDriverFeuerwehr, AIDriverSimple, AIPath, AISensor).
 public class VehicleTests : IDisposable
 {
 	public void Dispose() { Harness.Reset(); }
 
-	// ---- J15: the player's vehicles ----
+	// ---- the player's vehicles ----
 
 	[Theory]
 	[InlineData(0)] [InlineData(3)] [InlineData(4)] [InlineData(5)] [InlineData(6)] [InlineData(7)] [InlineData(8)] [InlineData(9)] [InlineData(10)]
@@ -242,7 +242,7 @@ public class VehicleTests : IDisposable
 		Assert.Equal(back.position.y, middle.position.y, 4);
 	}
 
-	// ---- J16: lights and dirt ----
+	// ---- lights and dirt ----
 
 	[Fact]
 	public void TheLightKeysSwitchTheLightsAndTheSiren()
@@ -379,7 +379,7 @@ public class VehicleTests : IDisposable
 		Harness.NoExceptions();
 	}
 
-	// ---- J17: the AI's vehicles ----
+	// ---- the AI's vehicles ----
 
 	// A fire-alarm system alarm of the ELF driver sends F02-F05: as their crews are aboard they turn out with blue lights and
 	// follow their paths towards the place; the alarm's end puts them back into the station.

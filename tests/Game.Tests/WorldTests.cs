@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Level 2's world as the Player builds it: J18 airport traffic, J19 characters, J22 station and airport world.
+// Level 2's world as the Player builds it: airport traffic, characters, station and airport world.
 public class WorldTests : IDisposable
 {
 	public void Dispose() { Harness.Reset(); GameGlobals.object_detail = GameGlobals.objectDetailMed; GameGlobals.sfx_volume = 1f; }
@@ -25,7 +25,7 @@ public class WorldTests : IDisposable
 		return f;
 	}
 
-	// J18: a plane due lands on its runway (closed to others meanwhile), taxis to its stand, and, its departure due, taxis out, takes off and climbs out.
+	// A plane due lands on its runway (closed to others meanwhile), taxis to its stand, and, its departure due, taxis out, takes off and climbs out.
 	[Fact]
 	public void APlaneLandsTaxisToItsStandAndTakesOff()
 	{
@@ -160,7 +160,7 @@ public class WorldTests : IDisposable
 		foreach (var t in mesh.tangents) Assert.Equal(new Vector4(0f, 0f, 1f, w), t);
 	}
 
-	// ---- J19 ----
+	// ---- characters ----
 	static FeuerwehrmaennerController Crews { get { return Day.Get<FeuerwehrmaennerController>("CharactersFeuerwehr"); } }
 	static AICharacterFeuerwache Crew(string name) { return Day.Get<AICharacterFeuerwache>("CharactersFeuerwehr/" + name); }
 	// A fire alarm system alarm for the ELF's day (its vehicles F01-F05), tried with seeds until it comes; the camera where the player looks from.
@@ -179,7 +179,7 @@ public class WorldTests : IDisposable
 		throw new InvalidOperationException("no BMA");
 	}
 
-	// J19: on an alarm the crews of the alarmed vehicles run to their doors and report them ready; the reset after the alarm brings them back.
+	// On an alarm the crews of the alarmed vehicles run to their doors and report them ready; the reset after the alarm brings them back.
 	[Fact]
 	public void OnAnAlarmTheCrewsRunToTheirVehiclesDoorsAndReportThemReady()
 	{
@@ -271,9 +271,9 @@ public class WorldTests : IDisposable
 		Harness.NoExceptions();
 	}
 
-	// ---- J22 ----
+	// ---- station and airport world ----
 
-	// J22: the player opens and closes a hall gate with E in front of it (not while a vehicle stands in it); swing doors open for whoever comes near.
+	// The player opens and closes a hall gate with E in front of it (not while a vehicle stands in it); swing doors open for whoever comes near.
 	[Fact]
 	public void TheStationsGatesOpenAndCloseWithEAndItsDoorsOpenForPeople()
 	{
