@@ -413,6 +413,11 @@ public class VehicleTests : IDisposable
 			Assert.False(c.GetComponent<AIDriverFeuerwehr>().IsDriving());
 			Assert.False(c.GetComponent<FahrzeugBeleuchtung>().blaulichtActive);
 		}
+		var tlf = GameGlobals.player_fahrzeug_list[3].GetComponent<VehicleAIControllerTlfEinfach>();
+		Day.Put(tlf.transform.Find("position_klappe_links_absperrhut").position);	// back home, a shutter opened on foot stays open
+		Harness.Command("key E");
+		Harness.Frames(120);
+		Assert.True(tlf.klappeLinksOffen);
 		Harness.NoExceptions();
 	}
 
