@@ -333,8 +333,6 @@ public class VehicleControllerPanther : VehicleController {
 	}
 
 	public override void Update(){
-		bool dummy = true;
-		
 		base.Update();
 		
 		if(GameGlobals.wasserfuellstand[GameGlobals.player_vehicle] <= 0){
@@ -377,7 +375,7 @@ public class VehicleControllerPanther : VehicleController {
 		// Angriffssystem aktiv
 		}else if(angriffSystemMode == 2){
 			
-			if ( get_input(KeyCode.R) || wassertank_leer == dummy ) {
+			if ( get_input(KeyCode.R) || wassertank_leer == true ) {
 				pumpeSoundStop = Instantiate(sfxPumpeStop) as GameObject;
 				pumpeSoundStop.transform.parent = soundPosPumpe.transform;
 				pumpeSoundStop.transform.localPosition = Vector3.zero;

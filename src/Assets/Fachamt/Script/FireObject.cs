@@ -939,8 +939,6 @@ HARTSCHALENKOFFER
 	
 	void Update ()
 	{
-		bool something=true;
-		
 		this.collisionDetectionDelay = (++this.collisionDetectionDelay) & 7;
 		
 		if(killFire==true)
@@ -969,7 +967,7 @@ HARTSCHALENKOFFER
 				burn = false;
 				Debug.Log("fireObject ID: " + fireObjectID);
 				
-			}else if((scanNow==true && this.onlyDirectInflameable==false && (GameGlobals.innenbrandActive == InnenbrandObjekt)) || inflameOnActivate==something) //waiting or loading
+			}else if((scanNow==true && this.onlyDirectInflameable==false && (GameGlobals.innenbrandActive == InnenbrandObjekt)) || inflameOnActivate==true) //waiting or loading
 			{
 				
 				bool inserted = false;
